@@ -1,0 +1,25 @@
+using UnityEngine;
+using UnityEngine.EventSystems;
+
+public class DebugEventSystem : MonoBehaviour
+{
+    EventSystem eventSystem;
+
+    // Use this for initialization
+    void Start()
+    {
+        eventSystem = GetComponent<EventSystem>();
+        if (eventSystem == null)
+        {
+            return;
+        }
+
+        // The count includes this EventSystem, so more than one means another active one exists
+        // and this object turns itself off.
+        EventSystem[] count = FindObjectsOfType<EventSystem>();
+        if (count.Length > 1)
+        {
+            eventSystem.gameObject.SetActive(false);
+        }
+    }
+}

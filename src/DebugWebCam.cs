@@ -1,0 +1,22 @@
+using UnityEngine;
+
+public class DebugWebCam : MonoBehaviour {
+
+	public bool autoStart;
+	public KeyCode startKey = KeyCode.Alpha1;
+	public KeyCode stopKey = KeyCode.Alpha2;
+
+	public UIWebCamFeed cameraFeed;
+
+	/// <summary>
+	/// cameraFeed must be assigned in the Inspector, or Start throws.
+	/// </summary>
+	void Start()
+	{
+		cameraFeed.TurnOn();
+	}
+
+	void Update () 
+	{
+	}
+}

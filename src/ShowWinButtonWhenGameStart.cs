@@ -1,0 +1,88 @@
+using Spine.Unity;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// At game start this reads the winning button's tag and copies that button's sprite and colour
+/// into the player's instruction. It also points the car light at the button's light object. On a
+/// win or a loss it greys the other visible buttons and flashes the winner.
+/// </summary>
+public class ShowWinButtonWhenGameStart : MonoBehaviour,IMicrogameDisableable
+{
+    public MicrogameCondition winCondition;
+    public MicrogameCondition loseCondition;
+
+    public RandomShowButtonsAndChooseWinOneBasedOnDifficulty buttonsGroup;
+    ShowGameObjectOnWinCondition carLight;
+    RandomRepeatActiveChildObject winLightEffect;
+    string winButtonTag;
+    MicrogamePlayer mp;
+    // Use this for initialization
+    void Start ()
+    {
+        mp = FindObjectOfType<MicrogamePlayer>();
+        carLight = GetComponent<ShowGameObjectOnWinCondition>();
+        winLightEffect = GetComponent<RandomRepeatActiveChildObject>();
+        // Kept off until a win or loss sets which object it should flash.
+        winLightEffect.enabled = false;
+        StartCoroutine(showWinCar(0f));
+	}
+    private void OnEnable()
+    {
+        loseCondition.OnConditionMet += ConditionEvent;
+        winCondition.OnConditionMet += ConditionEvent;
+    }
+    private void OnDisable()
+    {
+        loseCondition.OnConditionMet -= ConditionEvent;
+        winCondition.OnConditionMet -= ConditionEvent;
+    }
+
+    /// <summary>
+    /// Both win and lose call this, so the winning button is revealed either way. Only buttons
+    /// whose first child is active are touched. That first child carries the tag, and its first
+    /// child holds the Image.
+    /// </summary>
+    void ConditionEvent(MicrogameCondition mc)
+    {
+        foreach (GameObject a in buttonsGroup.buttonsGroup)
+        {
+            if (a.transform.childCount > 0)
+            {
+                if (a.transform.GetChild(0).gameObject.activeSelf)
+                {
+                    if (a.transform.GetChild(0).tag != winButtonTag)
+                    {
+                        a.transform.GetChild(0).transform.GetChild(0).GetComponent<Image>().color = Color.gray;
+                    }
+                    else
+                    {
+                        winLightEffect.gameObj =
+                            a.transform.GetChild(0).transform.GetChild(0).transform.GetChild(0).gameObject;
+                        winLightEffect.enabled = true;
+                    }
+
+                }
+            }
+        }
+    }
+    System.Collections.IEnumerator showWinCar(float time)
+    {
+        yield return Yielders.Get(time);
+        RandomShowButtonsAndChooseWinOneBasedOnDifficulty scriptObj = FindObjectOfType<RandomShowButtonsAndChooseWinOneBasedOnDifficulty>();
+        winButtonTag = scriptObj.winButtonTag;
+        GameObject winButton = GameObject.FindGameObjectWithTag(winButtonTag);
+        mp.instructionSprite = winButton.transform.GetChild(0).GetComponent<Image>().sprite;
+        mp.instructionSpriteColour = winButton.transform.GetChild(0).GetComponent<Image>().color;
+        // The light is the second child of the winning button's first child.
+        GameObject light = winButton.GetComponent<RectTransform>().GetChild(0).GetComponent<RectTransform>().GetChild(1).gameObject;
+        carLight.showObjects = new GameObject[] {light};
+    }
+    public void EnableComponent(bool state)
+    {
+        enabled = state;
+    }
+
+   
+    
+}
