@@ -50,7 +50,7 @@ public class GachaTrunk : MonoBehaviour
 		{
 			GameSave.Instance.Data.PlayerSave.Coins -= coinCost;
 			GameSave.Instance.Data.PlayerSave.CoinsSpentOnGacha += coinCost;
-			if (carType == GachaUI.GachaCarType.Lowrider)
+			if (carType == GachaUI.GachaCarType.LowRider)
 			{
 				GameSave.Instance.Data.PlayerSave.NumOfLowRiderTrunksOpened++;
 			}
@@ -147,7 +147,7 @@ public class GachaTrunk : MonoBehaviour
 						GameSave.Instance.Data.PlayerSave.ChallengeRefreshers ++;
 						numOfTimesAcquired = GameSave.Instance.Data.PlayerSave.LifetimeChallengeRefreshers;
 					}
-					else if(powerupDefinition.powerType == PowerupDefinition.PowerupType.CoinTrebler)
+					else if(powerupDefinition.powerType == PowerupDefinition.PowerupType.CoinDoubler)
 					{
 						GameSave.Instance.Data.PlayerSave.CoinDoublers ++;
 						numOfTimesAcquired = GameSave.Instance.Data.PlayerSave.LifetimeCoinDoublers;

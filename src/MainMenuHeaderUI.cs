@@ -222,7 +222,7 @@ public class MainMenuHeaderUI : MonoBehaviour
         {
             State = HeaderState.ChallengeMenu;
         }
-        else if (navState == QuickNavUI.NavBarState.Default)
+        else if (navState == QuickNavUI.NavBarState.GachaMenuOn)
         {
             State = HeaderState.Gacha;
         }

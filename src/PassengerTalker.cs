@@ -13,6 +13,13 @@ public class PassengerTalker : MonoBehaviour
 	public event VoidDelegate OnStart;
 	public event VoidDelegate OnEnd;
 
+	public static class PassengerResponses
+	{
+		public const int FirstPowerup = 1;
+		public const int FirstMegaChallengeUnlocked = 4;
+		public const int FirstMegaChallengeViewed = 5;
+	}
+
 	public static PassengerTalker Instance;
 	public Animator anim;
 	public TextMeshProUGUI text;
