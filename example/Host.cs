@@ -150,7 +150,14 @@ namespace Example
 				output.WriteLine("no active button " + name);
 				return false;
 			}
-			button.onClick.Invoke();
+			try
+			{
+				button.onClick.Invoke();
+			}
+			catch (Exception e)
+			{
+				Debug.LogException(e);
+			}
 			Engine.Step();
 			return true;
 		}

@@ -29,7 +29,9 @@ namespace Example
 			{
 				c.MicrogameList = Scenes.MicrogameList;
 				c.TutorialChallengeSet = Scenes.TutorialSet;
+				c.LoadSceneOnComplete = Scenes.MainMenu;
 			});
+			Add<LeaderboardManager>(managers);
 			Add<SetTargetFramerate>(managers);
 			Add<RecordAppPauseTime>(managers);
 			Add<LocalNotificationRegistration>(managers, n =>

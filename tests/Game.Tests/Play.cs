@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using UnityEngine;
 using Example;
 using Xunit;
 
@@ -14,10 +16,34 @@ namespace Game.Tests
 		public readonly Host Host;
 		public readonly string DataPath = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"), "data");
 
-		public Play(bool boot = true)
+		/// <summary>Each finished microgame's result, as ChallengeManager reports it.</summary>
+		public readonly List<bool> Results = new List<bool>();
+
+		public Play()
 		{
 			Host = new Host(DataPath, Output);
-			if (boot) Host.Boot();
+			Host.Boot();
+			ChallengeManager.Instance.OnEndMicrogame += Results.Add;
+		}
+
+		/// <summary>Picks a microgame in the debug menu and returns once its play has started (one frame in).</summary>
+		public Play StartMicrogame(string scene)
+		{
+			Do("load DebugMicrogames", "click " + scene);
+			Assert.True(WaitForStart(), scene + " did not start");
+			return this;
+		}
+
+		/// <summary>Runs frames until the next microgame starts (the between-games screen has hidden), at most 20 s.</summary>
+		public bool WaitForStart()
+		{
+			bool started = false;
+			ChallengeManager.VoidDelegate handler = () => started = true;
+			ChallengeManager.Instance.OnStartMicrogame += handler;
+			for (int i = 0; i < 1200 && !started; i++) Engine.Step();
+			ChallengeManager.Instance.OnStartMicrogame -= handler;
+			Engine.Step();
+			return started;
 		}
 
 		/// <summary>Runs commands, one a line, as a person types them.</summary>
