@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.Audio;
+using UnityEngine.UI;
 using static Example.Build;
 
 namespace Example
@@ -25,6 +26,7 @@ namespace Example
 			Add<SetAchievementProgress>(managers);
 			Add<PreserveGameObject>(root.gameObject);
 			Add<SceneLoader>(managers);
+			LoadingScreen(root);
 			ChallengeManager challenges = Add<ChallengeManager>(managers, c =>
 			{
 				c.MicrogameList = Scenes.MicrogameList;
@@ -47,6 +49,17 @@ namespace Example
 				l.isAdditive = false;
 				l.loadOnStart = true;
 			});
+		}
+
+		/// <summary>The panel with its load bar that shows while SceneLoader loads a scene.</summary>
+		static void LoadingScreen(Transform root)
+		{
+			GameObject screen = Ui("LoadingScreen", root);
+			GameObject panel = Ui("Loading", screen.transform);
+			Text("LoadingLabel", panel.transform, "Loading...");
+			Image barBG = Add<Image>(Ui("LoadBarBG", panel.transform), i => i.rectTransform.sizeDelta = new Vector2(600f, 40f));
+			Add<SimpleLoadBar>(panel, b => { b.loadBarBG = barBG; b.loadBar = Add<Image>(Ui("LoadBar", barBG.transform)); b.smoothTime = 0.1f; });
+			Add<GenericLoadingScreenUI>(screen, l => l.loadingRoot = panel);
 		}
 
 		static void Audio(Transform root)
