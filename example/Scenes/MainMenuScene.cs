@@ -15,6 +15,7 @@ namespace Example
 		static partial void GachaTab(Transform gachaTab);
 		static partial void PassengerTab(Transform passengerTab);
 		static partial void Popups(Transform canvas);
+		static partial void StorePanels(Transform canvas);
 
 		public static void Build()
 		{
@@ -130,6 +131,7 @@ namespace Example
 			Add<FooterUI>(footer.gameObject, f => f.animatedRect = footer);
 			Add<ApplicationVersionNumber>(Tmp("Version", footer.transform).gameObject);
 
+			StorePanels(canvas);
 			ChallengeTabExtras(challengeTab, menu);
 			GachaTab(gachaTab);
 			PassengerTab(passengerTab);
