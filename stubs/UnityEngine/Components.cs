@@ -384,8 +384,17 @@ namespace UnityEngine
         public float GetFloat(string name) => floats.TryGetValue(name, out var v) ? v : 0f;
         public void SetInteger(string name, int value) => ints[name] = value;
         public int GetInteger(string name) => ints.TryGetValue(name, out var v) ? v : 0;
-        /// <summary>A trigger stays set until ResetTrigger (no state machine consumes it here).</summary>
-        public void SetTrigger(string name) => triggers.Add(name);
+        /// <summary>Trigger transitions of the controller (trigger -> state, optional, set by a host's scene): such a trigger enters its state at once.</summary>
+        public Dictionary<string, string> transitions = new Dictionary<string, string>();
+        /// <summary>Animation events (state -> method sent to this object on entering the state, optional, set by a host's scene).</summary>
+        public Dictionary<string, string> events = new Dictionary<string, string>();
+
+        /// <summary>A trigger without a transition stays set until ResetTrigger.</summary>
+        public void SetTrigger(string name)
+        {
+            if (!transitions.TryGetValue(name, out var state)) triggers.Add(name);
+            else if (state != CurrentStateName) Play(state);
+        }
         public void ResetTrigger(string name) => triggers.Remove(name);
         public bool IsTriggerSet(string name) => triggers.Contains(name);
 
@@ -404,6 +413,7 @@ namespace UnityEngine
             CurrentStateName = stateName;
             IsStopped = false;
             foreach (var b in behaviours.ToArray()) b?.OnStateEnter(this, new AnimatorStateInfo(stateName, normalizedTime), 0);
+            if (events.TryGetValue(stateName, out var method)) Engine.Send(gameObject, method);
         }
 
         public void Stop() => IsStopped = true;
