@@ -132,19 +132,21 @@ namespace Example
 		static Vector2 Point(string[] words) { return new Vector2(Number(words[1]), Number(words[2])); }
 
 		/// <summary>The text a person reads on an object: its Text or TextMeshPro labels, active ones only.</summary>
-		public static string Label(GameObject go)
+		public static string Label(GameObject go) { return string.Join(" | ", Texts(go)); }
+
+		static string[] Texts(GameObject go)
 		{
-			return string.Join(" | ", go.GetComponentsInChildren<Text>().Select(t => t.text)
+			return go.GetComponentsInChildren<Text>().Select(t => t.text)
 				.Concat(go.GetComponentsInChildren<TMP_Text>().Select(t => t.text))
-				.Where(t => !string.IsNullOrEmpty(t)));
+				.Where(t => !string.IsNullOrEmpty(t)).ToArray();
 		}
 
-		/// <summary>Presses an active, interactable Button found by its object's name or its label.</summary>
+		/// <summary>Presses an active, interactable Button found by its object's name or one of its labels.</summary>
 		public bool Click(string name)
 		{
 			Button button = UnityEngine.Object.FindObjectsOfType<Button>()
 				.Where(b => b.isActiveAndEnabled && b.interactable)
-				.FirstOrDefault(b => b.name == name || Label(b.gameObject) == name);
+				.FirstOrDefault(b => b.name == name || Texts(b.gameObject).Contains(name));
 			if (button == null)
 			{
 				output.WriteLine("no active button " + name);

@@ -34,6 +34,7 @@ namespace Example
 				c.LoadSceneOnComplete = Scenes.MainMenu;
 			});
 			Add<LeaderboardManager>(managers);
+			Add<MegaChallengeSetLocking>(managers);
 			Add<SetTargetFramerate>(managers);
 			Add<RecordAppPauseTime>(managers);
 			Add<LocalNotificationRegistration>(managers, n =>
