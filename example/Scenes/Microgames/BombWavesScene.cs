@@ -61,7 +61,7 @@ namespace Example
 				b.timeBeforeFirstWave = 1f;
 				b.objectStartSpeed = 5f;
 			});
-			Drive.Player(game, 23f, new MicrogameCondition[] { win }, new MicrogameCondition[] { lose });
+			Drive.Player(game, 26f, new MicrogameCondition[] { win }, new MicrogameCondition[] { lose });
 		}
 	}
 }

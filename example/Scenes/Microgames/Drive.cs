@@ -7,7 +7,10 @@ namespace Example
 	/// <summary>What the driving, tilting and physics microgames share: camera, root, player, sounds.</summary>
 	public static class Drive
 	{
-		/// <summary>The camera and the microgame's root; the root switches its disableables on and off.</summary>
+		/// <summary>
+		/// The camera and the microgame's root, which switches the disableables under it on and off; with
+		/// togglesFirst that switch comes first, so the game's scripts first start when the play does.
+		/// </summary>
 		public static GameObject Root(Vector3 camera, bool togglesFirst = false)
 		{
 			Add<Camera>(Go("Main Camera", camera), c => c.tag = "MainCamera");
