@@ -138,7 +138,14 @@ namespace UnityEngine
 
 		public Component GetComponent(Type type) { return components.FirstOrDefault(c => !c.destroyed && type.IsInstanceOfType(c)); }
 
-		public T GetComponent<T>() { return components.Where(c => !c.destroyed).OfType<T>().FirstOrDefault(); }
+		public T GetComponent<T>()
+		{
+			for (int i = 0; i < components.Count; i++)
+			{
+				if (!components[i].destroyed && components[i] is T found) return found;
+			}
+			return default(T);
+		}
 
 		public T[] GetComponents<T>() { return components.Where(c => !c.destroyed).OfType<T>().ToArray(); }
 

@@ -179,39 +179,22 @@ namespace UnityEngine
 		internal static void Step()
 		{
 			float dt = Time.fixedDeltaTime * Time.timeScale;
-			foreach (Rigidbody rb in Object.FindObjectsOfType<Rigidbody>())
+			List<Component> all = Engine.Physical();
+			foreach (Rigidbody rb in all.OfType<Rigidbody>())
 			{
 				if (rb.isKinematic) continue;
 				if (rb.useGravity) rb.velocity += gravity * dt;
 				rb.transform.position += rb.velocity * dt;
 			}
-			foreach (Rigidbody2D rb in Object.FindObjectsOfType<Rigidbody2D>())
+			foreach (Rigidbody2D rb in all.OfType<Rigidbody2D>())
 			{
 				if (rb.isKinematic) continue;
 				rb.velocity += (Vector2)gravity * rb.gravityScale * dt;
 				rb.transform.position += (Vector3)(rb.velocity * dt);
 			}
 			var now = new HashSet<(Component, Component)>();
-			Collider[] c3 = Object.FindObjectsOfType<Collider>().Where(Live).ToArray();
-			for (int i = 0; i < c3.Length; i++)
-			{
-				for (int j = i + 1; j < c3.Length; j++)
-				{
-					Collider a = c3[i], b = c3[j];
-					if (a.gameObject == b.gameObject || (a.attachedRigidbody == null && b.attachedRigidbody == null)) continue;
-					if (a.bounds.Intersects(b.bounds)) now.Add((a, b));
-				}
-			}
-			Collider2D[] c2 = Object.FindObjectsOfType<Collider2D>().Where(Live).ToArray();
-			for (int i = 0; i < c2.Length; i++)
-			{
-				for (int j = i + 1; j < c2.Length; j++)
-				{
-					Collider2D a = c2[i], b = c2[j];
-					if (a.gameObject == b.gameObject || (a.attachedRigidbody == null && b.attachedRigidbody == null)) continue;
-					if (Overlap2D(a.bounds, b.bounds)) now.Add((a, b));
-				}
-			}
+			Pairs(all.OfType<Collider>().Where(Live).Select(c => (c as Component, c.bounds, c.attachedRigidbody != null)).ToArray(), false, now);
+			Pairs(all.OfType<Collider2D>().Where(Live).Select(c => (c as Component, c.bounds, c.attachedRigidbody != null)).ToArray(), true, now);
 			foreach (var pair in touching.ToList())
 			{
 				if (now.Contains(pair)) continue;
@@ -221,6 +204,19 @@ namespace UnityEngine
 			foreach (var pair in now)
 			{
 				if (touching.Add(pair)) Tell(pair.Item1, pair.Item2, true);
+			}
+		}
+
+		/// <summary>Overlapping pairs of one dimension where at least one side has a rigidbody, as the engine requires.</summary>
+		static void Pairs((Component c, Bounds b, bool body)[] cs, bool flat, HashSet<(Component, Component)> now)
+		{
+			for (int i = 0; i < cs.Length; i++)
+			{
+				for (int j = i + 1; j < cs.Length; j++)
+				{
+					if ((!cs[i].body && !cs[j].body) || cs[i].c.gameObject == cs[j].c.gameObject) continue;
+					if (flat ? Overlap2D(cs[i].b, cs[j].b) : cs[i].b.Intersects(cs[j].b)) now.Add((cs[i].c, cs[j].c));
+				}
 			}
 		}
 

@@ -27,10 +27,12 @@ namespace UnityEngine
 
 		static readonly List<GameObject> objects = new List<GameObject>();
 		static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
+		static readonly List<MonoBehaviour> unstarted = new List<MonoBehaviour>();
+		static readonly List<Component> physical = new List<Component>();
 		static readonly List<Coroutine> coroutines = new List<Coroutine>();
 		static readonly List<(MonoBehaviour owner, string method, float at, float repeat)> invokes = new List<(MonoBehaviour, string, float, float)>();
 		static readonly List<(Object target, float at)> doomed = new List<(Object, float)>();
-		static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
+		static readonly Dictionary<(Type, string), Func<object, object, object>> methods = new Dictionary<(Type, string), Func<object, object, object>>();
 		static readonly List<(string name, Action build)> scenes = new List<(string, Action)>();
 		static readonly List<(AsyncOperation op, int index, LoadSceneMode mode)> loads = new List<(AsyncOperation, int, LoadSceneMode)>();
 		static int building;
@@ -50,6 +52,8 @@ namespace UnityEngine
 			foreach (MonoBehaviour b in behaviours) b.destroyed = true;
 			objects.Clear();
 			behaviours.Clear();
+			unstarted.Clear();
+			physical.Clear();
 			coroutines.Clear();
 			invokes.Clear();
 			doomed.Clear();
@@ -89,17 +93,21 @@ namespace UnityEngine
 			}
 		}
 
-		internal static IEnumerable<Object> Find(Type type)
+		internal static List<Object> Find(Type type)
 		{
-			foreach (GameObject go in Live())
+			var found = new List<Object>();
+			for (int i = 0; i < objects.Count; i++)
 			{
-				if (!go.activeInHierarchy) continue;
-				if (type.IsInstanceOfType(go)) yield return go;
-				foreach (Component c in go.components.ToList())
+				GameObject go = objects[i];
+				if (go.destroyed || !go.activeInHierarchy) continue;
+				if (type.IsInstanceOfType(go)) found.Add(go);
+				List<Component> components = go.components;
+				for (int j = 0; j < components.Count; j++)
 				{
-					if (!c.destroyed && type.IsInstanceOfType(c)) yield return c;
+					if (!components[j].destroyed && type.IsInstanceOfType(components[j])) found.Add(components[j]);
 				}
 			}
+			return found;
 		}
 
 		internal static Transform ToRect(Transform t)
@@ -115,38 +123,51 @@ namespace UnityEngine
 
 		// ---- messages ----
 
-		static MethodInfo Method(Type type, string name)
+		/// <summary>The message method of that name (none or one parameter) as a compiled call, or null.</summary>
+		static Func<object, object, object> Method(Type type, string name)
 		{
-			if (!methods.TryGetValue((type, name), out MethodInfo m))
+			if (!methods.TryGetValue((type, name), out Func<object, object, object> call))
 			{
+				MethodInfo m = null;
 				for (Type t = type; t != null && m == null; t = t.BaseType)
 				{
 					m = t.GetMethods(Any | BindingFlags.DeclaredOnly).FirstOrDefault(x => x.Name == name && x.GetParameters().Length <= 1);
 				}
-				methods[(type, name)] = m;
+				if (m != null)
+				{
+					var target = System.Linq.Expressions.Expression.Parameter(typeof(object));
+					var arg = System.Linq.Expressions.Expression.Parameter(typeof(object));
+					ParameterInfo[] ps = m.GetParameters();
+					System.Linq.Expressions.Expression body = System.Linq.Expressions.Expression.Call(
+						System.Linq.Expressions.Expression.Convert(target, m.DeclaringType), m,
+						ps.Select(p => System.Linq.Expressions.Expression.Convert(arg, p.ParameterType)));
+					body = m.ReturnType == typeof(void)
+						? System.Linq.Expressions.Expression.Block(body, System.Linq.Expressions.Expression.Constant(null))
+						: (System.Linq.Expressions.Expression)System.Linq.Expressions.Expression.Convert(body, typeof(object));
+					call = System.Linq.Expressions.Expression.Lambda<Func<object, object, object>>(body, target, arg).Compile();
+				}
+				methods[(type, name)] = call;
 			}
-			return m;
+			return call;
 		}
-
-		internal static bool Has(Object target, string name) { return Method(target.GetType(), name) != null; }
 
 		/// <summary>Calls a message method by name, like the engine: a missing method is no error, an exception is logged.</summary>
 		public static object Call(Object target, string name, object arg = null)
 		{
-			MethodInfo m = Method(target.GetType(), name);
+			Func<object, object, object> m = Method(target.GetType(), name);
 			if (m == null) return null;
 			try
 			{
-				object result = m.Invoke(target, m.GetParameters().Length == 0 ? null : new[] { arg });
+				object result = m(target, arg);
 				if (name == "Start" && result is IEnumerator routine && target is MonoBehaviour mb)
 				{
 					mb.StartCoroutine(routine);
 				}
 				return result;
 			}
-			catch (TargetInvocationException e)
+			catch (Exception e)
 			{
-				Debug.LogException(e.InnerException);
+				Debug.LogException(e);
 				return null;
 			}
 		}
@@ -171,8 +192,16 @@ namespace UnityEngine
 
 		// ---- activation ----
 
+		/// <summary>The live colliders and rigidbodies on active objects, for the physics step.</summary>
+		internal static List<Component> Physical()
+		{
+			physical.RemoveAll(c => c.destroyed);
+			return physical.Where(c => c.gameObject.activeInHierarchy).ToList();
+		}
+
 		internal static void Added(Component c)
 		{
+			if (c is Collider || c is Collider2D || c is Rigidbody || c is Rigidbody2D) physical.Add(c);
 			if (c is MonoBehaviour mb) behaviours.Add(mb);
 			if (building == 0 && cloning == 0 && c.gameObject.activeInHierarchy) Wake(c);
 		}
@@ -184,6 +213,7 @@ namespace UnityEngine
 				if (!mb.awoken)
 				{
 					mb.awoken = true;
+					unstarted.Add(mb);
 					Call(mb, "Awake");
 				}
 				if (mb.isEnabled && !mb.destroyed && mb.gameObject.activeInHierarchy) Call(mb, "OnEnable");
@@ -422,18 +452,20 @@ namespace UnityEngine
 
 		static void Each(string message)
 		{
-			foreach (MonoBehaviour b in behaviours.ToList())
+			foreach (MonoBehaviour b in behaviours.ToArray())
 			{
-				if (!b.destroyed && b.started && b.isActiveAndEnabled) Call(b, message);
+				if (!b.destroyed && b.started && Method(b.GetType(), message) != null && b.isActiveAndEnabled) Call(b, message);
 			}
 		}
 
 		static void RunStarts()
 		{
-			foreach (MonoBehaviour b in behaviours.ToList())
+			foreach (MonoBehaviour b in unstarted.ToArray())
 			{
-				if (!b.destroyed && b.awoken && !b.started && b.isActiveAndEnabled)
+				if (b.destroyed) unstarted.Remove(b);
+				else if (b.isActiveAndEnabled)
 				{
+					unstarted.Remove(b);
 					b.started = true;
 					Call(b, "Start");
 				}
@@ -588,7 +620,7 @@ namespace UnityEngine
 				cc.gameObject = copy;
 				copy.components.Add(cc);
 				if (cc is Behaviour b) b.isEnabled = ((Behaviour)c).isEnabled;
-				if (cc is MonoBehaviour mb) behaviours.Add(mb);
+				Added(cc);
 				map[c] = cc;
 			}
 			foreach (Transform child in from.children)
