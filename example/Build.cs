@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
@@ -79,6 +80,24 @@ namespace Example
 			Engine.Call(asset, "Awake");
 			Engine.Call(asset, "OnEnable");
 			return asset;
+		}
+
+		/// <summary>
+		/// What a microgame scene holds beside its game: the Main Camera, the MicrogamePlayer with its
+		/// conditions, and on the game's root the parts that hand on the difficulty and the start.
+		/// </summary>
+		public static Camera Microgame(GameObject game, float beats, MicrogameCondition[] win, MicrogameCondition[] lose, bool stopOnEnd = false)
+		{
+			Add<InitiateMicrogameDifficultyAdjustables>(game);
+			Add<ToggleMicrogameDisableables>(game, t => t.disableAllOnMicrogamePass = t.disableAllOnMicrogameFail = stopOnEnd);
+			Add<MicrogamePlayer>("MicrogamePlayer", null, p =>
+			{
+				p.beats = beats;
+				p.winConditions = win.ToList();
+				p.loseConditions = lose.ToList();
+				p.winGameEndDelay = p.loseGameEndDelay = 1f;
+			});
+			return Add<Camera>(Go("Main Camera", new Vector3(0, 0, -10)), c => { c.tag = "MainCamera"; c.orthographicSize = 5; });
 		}
 	}
 }
