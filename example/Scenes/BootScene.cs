@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.Audio;
+using UnityEngine.UI;
 using static Example.Build;
 
 namespace Example
@@ -25,11 +26,14 @@ namespace Example
 			Add<SetAchievementProgress>(managers);
 			Add<PreserveGameObject>(root.gameObject);
 			Add<SceneLoader>(managers);
+			LoadingScreen(root);
 			ChallengeManager challenges = Add<ChallengeManager>(managers, c =>
 			{
 				c.MicrogameList = Scenes.MicrogameList;
 				c.TutorialChallengeSet = Scenes.TutorialSet;
+				c.LoadSceneOnComplete = Scenes.MainMenu;
 			});
+			Add<LeaderboardManager>(managers);
 			Add<SetTargetFramerate>(managers);
 			Add<RecordAppPauseTime>(managers);
 			Add<LocalNotificationRegistration>(managers, n =>
@@ -47,6 +51,17 @@ namespace Example
 				l.isAdditive = false;
 				l.loadOnStart = true;
 			});
+		}
+
+		/// <summary>The panel with its load bar that shows while SceneLoader loads a scene.</summary>
+		static void LoadingScreen(Transform root)
+		{
+			GameObject screen = Ui("LoadingScreen", root);
+			GameObject panel = Ui("Loading", screen.transform);
+			Text("LoadingLabel", panel.transform, "Loading...");
+			Image barBG = Add<Image>(Ui("LoadBarBG", panel.transform), i => i.rectTransform.sizeDelta = new Vector2(600f, 40f));
+			Add<SimpleLoadBar>(panel, b => { b.loadBarBG = barBG; b.loadBar = Add<Image>(Ui("LoadBar", barBG.transform)); b.smoothTime = 0.1f; });
+			Add<GenericLoadingScreenUI>(screen, l => l.loadingRoot = panel);
 		}
 
 		static void Audio(Transform root)
