@@ -23,7 +23,7 @@ namespace Example
 			GameObject wrench = Go("Wrench", game.transform);
 			wrench.layer = Secure.Grab;
 			Add<SphereCollider>(wrench, s => s.radius = 2.2f);
-			// A touch turns it only on the frame the touch begins, so one turn a tap.
+			// A touch turns it only on the frame it begins; at 60 x 1/60 s that turn goes all the way to the touched side.
 			Add<RotateWithTouch>(wrench, r => { r.layerMask = 1 << Secure.Grab; r.rotateSpeed = 60f; });
 			GameObject head = Go("Head", new Vector3(0f, -1.5f), wrench.transform);
 			Add<BoxCollider>(head, b => { b.size = new Vector3(0.4f, 0.4f, 0.4f); b.isTrigger = true; });
