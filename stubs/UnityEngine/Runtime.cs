@@ -458,18 +458,20 @@ namespace UnityEngine
 			}
 		}
 
+		/// <summary>Start for each woken behaviour that is active and enabled, in the order the behaviours were added.</summary>
 		static void RunStarts()
 		{
-			foreach (MonoBehaviour b in unstarted.ToArray())
+			if (unstarted.Count == 0) return;
+			foreach (MonoBehaviour b in behaviours.ToArray())
 			{
-				if (b.destroyed) unstarted.Remove(b);
-				else if (b.isActiveAndEnabled)
+				if (!b.destroyed && b.awoken && !b.started && b.isActiveAndEnabled)
 				{
 					unstarted.Remove(b);
 					b.started = true;
 					Call(b, "Start");
 				}
 			}
+			unstarted.RemoveAll(b => b.destroyed);
 		}
 
 		/// <summary>Runs one frame of 1/60 s: Start, FixedUpdate and physics, Update, coroutines, Invoke, LateUpdate, scene loads, end of frame, destruction.</summary>
