@@ -61,6 +61,7 @@ namespace Example
 			Engine.RegisterScene(MainMenu, MainMenuScene.Build);
 			Engine.RegisterScene(Empty, () => { });
 			Engine.RegisterScene(DebugMicrogames, DebugMicrogamesScene.Build);
+			Engine.RegisterScene("DebugTools", DebugToolsScene.Build);
 			Definitions = new Dictionary<string, MicrogameDefinition>();
 			foreach (var (build, info) in Microgames())
 			{
