@@ -5,7 +5,7 @@ namespace Example
 {
 	/// <summary>
 	/// The start: boots the game, then reads one command a line from standard input.
-	/// Usage: dotnet run --project example [-- --data DIR]
+	/// Usage: dotnet run --project example [-- --data DIR] [--version V]
 	/// </summary>
 	public static class Program
 	{
@@ -15,6 +15,7 @@ namespace Example
 			for (int i = 0; i + 1 < args.Length; i++)
 			{
 				if (args[i] == "--data") data = args[i + 1];
+				if (args[i] == "--version") UnityEngine.Application.version = args[i + 1];
 			}
 			var host = new Host(data, Console.Out);
 			host.Boot();

@@ -49,6 +49,14 @@ public class LeaderboardManager : MonoBehaviour {
     }
 
     public void Login() {
+        if (triedToLoginOnce) {
+            if (OnLoginSecondTime != null) {
+                OnLoginSecondTime();
+            }
+            return;
+        }
+        triedToLoginOnce = true;
+        Social.localUser.Authenticate(AuthentificationCallback);
     }
 
     private string LeaderboardID = "LEADERBOARD_ID_PLACEHOLDER";
@@ -98,6 +106,9 @@ public class LeaderboardManager : MonoBehaviour {
     }
 
     public void SubmitScore(int score) {
+        if (IsUserLoggedIn) {
+            Social.ReportScore(score, LeaderboardID, ScoreReportCallback);
+        }
     }
 
     void ScoreReportCallback(bool wasSuccessful) {
@@ -152,6 +163,7 @@ public class LeaderboardManager : MonoBehaviour {
             else if (name == AchievementName.CompleteAMegaChallenge) {
                 id = "ACHIEVEMENT_ID_PLACEHOLDER_5";
             }
+            Social.ReportProgress(id, progress, AchievementReportCallback);
         }
     }
 
@@ -165,8 +177,22 @@ public class LeaderboardManager : MonoBehaviour {
     }
 
     public void ShowLeaderboardUI() {
+        if (IsUserLoggedIn) {
+            Social.ShowLeaderboardUI();
+        }
+        else {
+            returnToShowLeaderboard = true;
+            Login();
+        }
     }
 
     public void ShowAchievementUI() {
+        if (IsUserLoggedIn) {
+            Social.ShowAchievementsUI();
+        }
+        else {
+            returnToShowAchievements = true;
+            Login();
+        }
     }
 }

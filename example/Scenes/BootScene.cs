@@ -36,6 +36,7 @@ namespace Example
 			Add<LeaderboardManager>(managers);
 			Add<SetTargetFramerate>(managers);
 			Add<RecordAppPauseTime>(managers);
+			Add<DeleteCachedFilesOnQuit>(managers);
 			Add<LocalNotificationRegistration>(managers, n =>
 			{
 				n.titles = new[] { "Your passenger misses you", "New challenges are waiting" };

@@ -15,6 +15,7 @@ namespace Example
 		static partial void GachaTab(Transform gachaTab);
 		static partial void PassengerTab(Transform passengerTab);
 		static partial void Popups(Transform canvas);
+		static partial void ServicePopups(Transform canvas);
 
 		public static void Build()
 		{
@@ -134,6 +135,7 @@ namespace Example
 			GachaTab(gachaTab);
 			PassengerTab(passengerTab);
 			Popups(canvas);
+			ServicePopups(canvas);
 		}
 	}
 }
