@@ -26,7 +26,7 @@ namespace Example
 			}
 			LivesGames(menu.startChallengeSetButton, false);
 			LivesGames(menu.startMegaChallengeSetButton, true);
-			Add<MegaChallengeBonusUI>(Ui("MegaBonus", menu.startMegaChallengeSetButton.transform), b => b.coinText = Tmp("MegaBonusCoins", b.transform));
+			Add<MegaChallengeBonusUI>(Ui("MegaBonus", menu.startMegaChallengeSetButton.transform), b => b.coinText = Tmp("MegaBonusAmount", b.transform));
 			Add<EndlessModeTopScoreUI>(Ui("EndlessTopScore", menu.startEndlessChallengeSetButton.transform), t => t.text = Tmp("TopScore", t.transform));
 			// The scene binds the refresh button to the persistent ChallengeManager.
 			Button("RefreshButton", types, "Refresh").onClick.AddListener(() => ChallengeManager.Instance.RefreshChallengeSets());

@@ -168,5 +168,63 @@ namespace Game.Tests
 				Assert.Equal("6", Text("TopScore"));
 			}
 		}
+
+		static void WinEatSet(Play play, string button)
+		{
+			EatSet(1, 3);
+			play.Do("click " + button, "wait 1", "click Play", "click Let's go");
+			EatAll(play, 1);
+			play.Do("wait 8", "click Continue", "wait 1");
+		}
+
+		[Fact]
+		public void ThreeNormalWinsUnlockTheMegaSetWhoseWinPaysTheDailyBonus()
+		{
+			using (var play = new Play())
+			{
+				MegaChallengeSetData mega = GameSave.Instance.Data.MegaChallengeSetSave;
+				play.Do("click Mega");
+				Assert.True(Engine.Objects.First(g => g.name == "MegaChallengeLockedPopup").activeSelf);
+				for (int i = 0; i < 3; i++) WinEatSet(play, "Normal");
+				Assert.Equal(0, mega.ChallengeSetsUntilUnlock);
+				Assert.Equal("50", Text("MegaBonusAmount"));
+				var boss = GameSave.Instance.Data.MicrogameSave.UnlockedMegaGames.Single();
+				mega.CurrentMegaChallengeSet = new ChallengeSet(3, new[] { new Microgame(Scenes.Definitions["0014_Eat"]) }, new[] { ChallengeSet.ChallengeEvent.None }, boss);
+				play.Do("click Mega", "wait 1");
+				Assert.False(Engine.Objects.First(g => g.name == "MegaChallengeLockedPopup").activeSelf);
+				play.Do("click Play");
+				EatAll(play, 1);
+				Assert.True(play.WaitForStart());
+				MegaGameTests.Drive(play, false);
+				play.Do("wait 20");
+				Assert.Equal("50", Text("MegaBonusCoinsCount"));
+				Assert.Equal(1, mega.MegaBonusesCollectedToday);
+				// Three bonuses a day pay 50; then 10 until the day's reset date has passed.
+				mega.MegaBonusesCollectedToday = 3;
+				play.Do("click Continue", "wait 1");
+				Assert.Equal("10", Text("MegaBonusAmount"));
+				mega.MegaBonusResetDateUTC = System.DateTime.UtcNow.Date;
+				Assert.Equal(0, mega.MegaBonusesCollectedToday);
+			}
+		}
+
+		[Fact]
+		public void RefreshSpendsARefresherAndReplacesBothSets()
+		{
+			using (var play = new Play())
+			{
+				PlayerData player = GameSave.Instance.Data.PlayerSave;
+				player.ChallengeRefreshers = 1;
+				ChallengeSet normal = GameSave.Instance.Data.ChallengeSetSave.CurrentChallengeSet;
+				ChallengeSet mega = GameSave.Instance.Data.MegaChallengeSetSave.CurrentMegaChallengeSet;
+				play.Do("click Refresh");
+				Assert.Equal(0, player.ChallengeRefreshers);
+				Assert.Equal(1, player.ChallengeRefreshersUsed);
+				ChallengeSet newNormal = GameSave.Instance.Data.ChallengeSetSave.CurrentChallengeSet;
+				Assert.NotEqual(normal.StartingMicrogameCount, newNormal.StartingMicrogameCount);
+				Assert.NotSame(mega, GameSave.Instance.Data.MegaChallengeSetSave.CurrentMegaChallengeSet);
+				Assert.Equal(newNormal.StartingMicrogameCount.ToString(), Text("Start Challenge Set Games"));
+			}
+		}
 	}
 }

@@ -11,7 +11,7 @@ namespace Game.Tests
 		/// Plays a mega set of one regular game (left to run out) and the boss game, as the menu's mega
 		/// button starts it; returns once the boss game has started.
 		/// </summary>
-		static Play StartBoss()
+		internal static Play StartBoss()
 		{
 			var play = new Play();
 			MicrogameData games = GameSave.Instance.Data.MicrogameSave;
@@ -28,7 +28,7 @@ namespace Game.Tests
 		/// over the lane to be in. To win, a lane the car gets to before anything in its way comes down into
 		/// its row, nearest the truck's lane once the truck is out; to crash, the lane of the nearest one.
 		/// </summary>
-		static void Drive(Play play, bool toCrash)
+		internal static void Drive(Play play, bool toCrash)
 		{
 			Transform car = Object.FindObjectOfType<FollowMouseToMoveLeftRight>().transform;
 			int results = play.Results.Count;
