@@ -12,6 +12,12 @@ namespace Example
 			// The menu outlives the microgame scenes it loads: its manager runs the loop and destroys itself on Stop.
 			Transform canvas = Ui("DebugCanvas").transform;
 			Add<PreserveGameObject>(canvas.gameObject);
+			Menu(canvas);
+		}
+
+		/// <summary>The microgame menu on a canvas: a button template cloned for each microgame, and its controls.</summary>
+		internal static void Menu(Transform canvas)
+		{
 			GameObject children = Ui("DebugMenu", canvas);
 			Transform list = Ui("MicrogameButtons", children.transform).transform;
 			Button template = Button("MicrogameButton", list);

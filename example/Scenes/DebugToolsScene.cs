@@ -31,20 +31,7 @@ namespace Example
 			Set("ScenePathsButton", "Eat and Swat", d => { d.scenePaths = new[] { "0014_Eat", "0035_Swat" }; d.lives = 1; });
 			// The microgame menu turns on debug mode while this scene shows, so that PlayChallengeSet plays the
 			// set just built instead of the saved one; it is not kept, so the set then plays on as a normal one.
-			GameObject menu = Ui("DebugMenu", canvas);
-			Button template = Button("MicrogameButton", Ui("MicrogameButtons", menu.transform).transform);
-			Add<DebugMicrogameButton>(template.gameObject, b => { b.myButton = template; b.myText = Text("Label", template.transform); });
-			Add<DebugMicrogameManager>(canvas.gameObject, m =>
-			{
-				m.buttonTemplate = template.gameObject;
-				m.childObjects = menu;
-				m.stopButton = Button("StopButton", canvas, "Stop");
-				m.mainMenuButton = Button("MainMenuButton", menu.transform, "Main Menu");
-				m.difficultyText = Text("DifficultyText", canvas);
-				m.timeUp = Button("TimeUpButton", canvas, "+");
-				m.timeDown = Button("TimeDownButton", canvas, "-");
-				m.timeText = Text("TimeText", canvas, "x 1.00");
-			});
+			DebugMicrogamesScene.Menu(canvas);
 			Add<DebugChallengeSet2>(canvas.gameObject);
 			Add<DebugDate>(canvas.gameObject);
 			Add<DebugAccelerometer>(canvas.gameObject);
