@@ -34,8 +34,10 @@ namespace Example
 				c.LoadSceneOnComplete = Scenes.MainMenu;
 			});
 			Add<LeaderboardManager>(managers);
+			Add<MegaChallengeSetLocking>(managers);
 			Add<SetTargetFramerate>(managers);
 			Add<RecordAppPauseTime>(managers);
+			Add<DeleteCachedFilesOnQuit>(managers);
 			Add<LocalNotificationRegistration>(managers, n =>
 			{
 				n.titles = new[] { "Your passenger misses you", "New challenges are waiting" };

@@ -10,36 +10,26 @@ using Rarity = GachaAsset.Rarity;
 namespace Example
 {
 	/// <summary>
-	/// The store panels on the canvas (IAPcoins: a panel only, billing is not rebuilt; IAPPowerUps:
-	/// one button a pack, bound to PowerUpStoreUsingCoins) and the gacha tab: GachaUI with its three
-	/// car trunks on a FakeScroller, their pools, the reveal with its level meter.
+	/// The gacha tab: GachaUI with its three car trunks on a FakeScroller, their pools, the reveal
+	/// with its level meter and the IAPcoins panel (a panel only: billing is not rebuilt). Also the
+	/// packs of the challenge tab's IAPPowerUps panel, each bound to PowerUpStoreUsingCoins.
 	/// </summary>
 	public static partial class MainMenuScene
 	{
-		static GameObject iapCoins;
-
-		static partial void StorePanels(Transform canvas)
-		{
-			PowerUpStoreUsingCoins store = Add<PowerUpStoreUsingCoins>(Ui("Store", canvas));
-			iapCoins = Ui("IAPcoins", store.transform, false);
-			GameObject powerUps = Ui("IAPPowerUps", store.transform, false);
-			foreach (GameObject panel in new[] { iapCoins, powerUps })
-			{
-				bool coins = panel == iapCoins;
-				Text(panel.name + "Title", panel.transform, coins ? "Coins" : "Power-ups");
-				Add<ToggleOnOrOffObjectWhenOnButtonClick>(Button(panel.name + "Tab", panel.transform, coins ? "Power-ups" : "Coins").gameObject,
-					t => t.toggleObjects = new[] { iapCoins, powerUps });
-				Add<CloseButton>(Button(panel.name + "Close", panel.transform, "Close").gameObject, c => c.toBeClosed = panel);
-				Add<DisableObjectUsingAndroidBackButton>(panel, d => d.obj = panel);
-			}
-			foreach (PowerUp pack in Enum.GetValues(typeof(PowerUp)))
-			{
-				Button(pack.ToString(), powerUps.transform, pack.ToString().Replace('_', ' ')).onClick.AddListener(() => store.useCoinsBuyPowerUps(pack));
-			}
-		}
-
 		static partial void GachaTab(Transform gachaTab)
 		{
+			// The store wakes with the challenge tab, before the toggles that listen to it.
+			Transform challengeTab = gachaTab.parent.Find("ChallengeTab");
+			PowerUpStoreUsingCoins store = Add<PowerUpStoreUsingCoins>(challengeTab.gameObject);
+			foreach (PowerUp pack in Enum.GetValues(typeof(PowerUp)))
+			{
+				Button(pack.ToString(), challengeTab.Find("IAPPowerUps"), pack.ToString().Replace('_', ' ')).onClick.AddListener(() => store.useCoinsBuyPowerUps(pack));
+			}
+			GameObject iapCoins = Ui("IAPcoins", gachaTab, false);
+			Text("IAPcoinsTitle", iapCoins.transform, "Get more coins");
+			Add<CloseButton>(Button("IAPcoinsClose", iapCoins.transform, "Close").gameObject, c => c.toBeClosed = iapCoins);
+			Add<DisableObjectUsingAndroidBackButton>(iapCoins, d => d.obj = iapCoins);
+
 			CanvasScaler scaler = gachaTab.parent.GetComponent<CanvasScaler>();
 			AnimatedRectTransform Animated(GameObject go, bool offScreen = false, AnimatedRectTransform.AnimationDirection from = AnimatedRectTransform.AnimationDirection.Down)
 			{

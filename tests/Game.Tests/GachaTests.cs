@@ -10,16 +10,11 @@ namespace Game.Tests
 	public class GachaTests
 	{
 		static PlayerData Player { get { return GameSave.Instance.Data.PlayerSave; } }
-		static Microgame Eat { get { return GameSave.Instance.Data.MicrogameSave.UnlockedMicrogames.First(m => m.ScenePath == "0014_Eat"); } }
 		static GameObject Named(string name) { return Engine.Objects.First(g => g.name == name); }
+		static GachaAsset FirstItem { get { return Named("Lowrider").GetComponent<GachaTrunk>().firstItem.Asset; } }
+		static Microgame First { get { return GameSave.Instance.Data.MicrogameSave.UnlockedMicrogames.First(m => m.ScenePath == FirstItem.name); } }
 
-		/// <summary>A new player in the gacha tab, past its tutorial (GachaTrunk reads the last one performed).</summary>
-		static Play Gacha()
-		{
-			var play = new Play();
-			Player.TutorialsPerformed.Add(3);
-			return play.Do("click Gacha", "wait 1");
-		}
+		static Play Gacha() { return new Play().Do("click Gacha", "wait 1"); }
 
 		[Fact]
 		public void FirstTrunkPaysItsCostLevelsItsFirstItemAndSavesShortOfCoinsOpensTheCoinStore()
@@ -27,11 +22,11 @@ namespace Game.Tests
 			using (var play = Gacha())
 			{
 				play.Do("click Lowrider", "wait 6");
-				Assert.Equal("Eat!", Named("ItemLabel").GetComponent<TMP_Text>().text);
+				Assert.Equal(FirstItem.UnlocalizedName, Named("ItemLabel").GetComponent<TMP_Text>().text);
 				GameSave.Instance.Load();
 				Assert.Equal(200, Player.Coins);
 				Assert.Equal(100, Player.CoinsSpentOnGacha);
-				Assert.Equal(2, Eat.NumberOfTimesUnlocked);
+				Assert.Equal(2, First.NumberOfTimesUnlocked);
 
 				// Two swipes bring the sports car into focus; at 500 coins it sends to the coin store.
 				play.Do("click GachaRevealClose", "wait 1", "press 375 667", "move 300 667", "release", "wait 1", "press 375 667", "move 300 667", "release", "wait 2");
@@ -49,19 +44,19 @@ namespace Game.Tests
 		{
 			using (var play = Gacha())
 			{
-				// The lowrider's first item is Eat: 6 unlocks, then 16, then past level 3 a power-up.
+				// The lowrider's first item, a microgame: 6 unlocks, then 16, then past level 3 a power-up.
 				foreach (var (before, level) in new[] { (5, 2), (15, 3), (16, 3) })
 				{
-					if (Eat.NumberOfTimesUnlocked != before) Eat.NumberOfTimesUnlocked = before;
+					if (First.NumberOfTimesUnlocked != before) First.NumberOfTimesUnlocked = before;
 					Player.NumOfLowRiderTrunksOpened = 0; // the next open gives the first item
 					int powerups = Player.TotalPowerups;
 					play.Do("click Lowrider", "wait 7");
-					Assert.Equal(level, Eat.Level);
+					Assert.Equal(level, First.Level);
 					Assert.Equal(level.ToString(), Named("LevelNumber").GetComponent<TMP_Text>().text);
 					Assert.Equal(before == 16 ? powerups + 1 : powerups, Player.TotalPowerups);
 					play.Do("click GachaRevealClose", "wait 1");
 				}
-				Assert.Equal(17, Eat.NumberOfTimesUnlocked);
+				Assert.Equal(17, First.NumberOfTimesUnlocked);
 				Assert.Equal(1, GameSave.Instance.Data.MicrogameSave.Level2GamesUnlocked);
 				Assert.Equal(1, GameSave.Instance.Data.MicrogameSave.Level3GamesUnlocked);
 			}
@@ -70,10 +65,11 @@ namespace Game.Tests
 		[Fact]
 		public void EachPowerUpPackTakesItsPriceAddsItsCountAndItsStoreCounter()
 		{
-			using (var play = Gacha())
+			using (var play = new Play())
 			{
-				play.Do("click Sports Car", "click Power-ups");
+				Player.ExtraLives = 0; // out of extra lives, their toggle opens the store
 				Player.Coins = 4000;
+				play.Do("click Normal", "wait 1", "click ExtraLife");
 				Assert.True(Named("IAPPowerUps").activeSelf);
 				int[] prices = { 300, 600, 900, 200, 400, 600, 150, 300, 450 };
 				Func<int>[] stocks = { () => Player.GameTrimmers, () => Player.ExtraLives, () => Player.SpeedDowns };
@@ -88,6 +84,7 @@ namespace Game.Tests
 					Assert.Equal(1, (int)typeof(StoreData).GetField(counter).GetValue(GameSave.Instance.Data.StoreSave));
 				}
 				Assert.Equal(3900, Player.CoinsSpentOnPowerups);
+				Assert.Equal("16", Named("ExtraLifeCount").GetComponent<TMP_Text>().text);
 			}
 		}
 	}
