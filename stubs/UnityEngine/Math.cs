@@ -562,6 +562,8 @@ namespace UnityEngine
     {
         static System.Random s_Rng = new System.Random();
 
+        public static void InitState(int seed) => s_Rng = new System.Random(seed);
+
         // Uniform in [0, 1], both ends included (24-bit steps).
         public static float value => s_Rng.Next(0, (1 << 24) + 1) / (float)(1 << 24);
 

@@ -21,6 +21,8 @@ namespace Game.Tests
 
 		public Play()
 		{
+			// The same random draws on every run, so that a test plays the same sets and waves each time.
+			UnityEngine.Random.InitState(12345);
 			Host = new Host(DataPath, Output);
 			Host.Boot();
 			ChallengeManager.Instance.OnEndMicrogame += Results.Add;
