@@ -41,36 +41,19 @@ namespace UnityEngine
 
 		public static void Destroy(Object obj, float t) { Engine.Destroy(obj, t); }
 
-		public static void DestroyImmediate(Object obj) { Engine.DestroyNow(obj); }
-
 		public static void DontDestroyOnLoad(Object target) { Engine.KeepOnLoad(target); }
 
 		public static T Instantiate<T>(T original) where T : Object { return (T)Engine.Clone(original, null, false); }
 
 		public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Engine.Clone(original, parent, false); }
 
-		public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object { return (T)Engine.Clone(original, parent, worldPositionStays); }
-
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
-		{
-			T clone = (T)Engine.Clone(original, null, false);
-			Transform t = clone is GameObject go ? go.transform : (clone as Component)?.transform;
-			if (t != null) { t.position = position; t.rotation = rotation; }
-			return clone;
-		}
-
 		public static T FindObjectOfType<T>() where T : Object { return Engine.Find(typeof(T)).OfType<T>().FirstOrDefault(); }
 
-		public static Object FindObjectOfType(Type type) { return Engine.Find(type).FirstOrDefault(); }
-
 		public static T[] FindObjectsOfType<T>() where T : Object { return Engine.Find(typeof(T)).OfType<T>().ToArray(); }
-
-		public static Object[] FindObjectsOfType(Type type) { return Engine.Find(type).ToArray(); }
 	}
 
 	public class ScriptableObject : Object
 	{
-		public static T CreateInstance<T>() where T : ScriptableObject, new() { return new T { name = typeof(T).Name }; }
 	}
 
 	public sealed class GameObject : Object
@@ -110,8 +93,6 @@ namespace UnityEngine
 		public bool activeInHierarchy { get { return !destroyed && selfActive && (t.parent == null || t.parent.gameObject.activeInHierarchy); } }
 
 		public void SetActive(bool value) { Engine.SetActive(this, value); }
-
-		public bool CompareTag(string tag) { return this.tag == tag; }
 
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 
@@ -170,8 +151,6 @@ namespace UnityEngine
 
 		public static GameObject FindGameObjectWithTag(string tag) { return FindGameObjectsWithTag(tag).FirstOrDefault(); }
 
-		public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
-
 		public static GameObject[] FindGameObjectsWithTag(string tag) { return Engine.Live().Where(g => g.activeInHierarchy && g.tag == tag).ToArray(); }
 	}
 
@@ -222,25 +201,11 @@ namespace UnityEngine
 
 		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
 
-		public Coroutine StartCoroutine(string methodName) { return StartCoroutine((IEnumerator)Engine.Call(this, methodName)); }
-
 		public void StopCoroutine(IEnumerator routine) { Engine.StopCoroutines(this, c => c.Root == routine); }
-
-		public void StopCoroutine(Coroutine routine) { Engine.StopCoroutines(this, c => c == routine); }
-
-		public void StopCoroutine(string methodName) { Engine.StopCoroutines(this, c => c.Method == methodName); }
 
 		public void StopAllCoroutines() { Engine.StopCoroutines(this, c => true); }
 
-		public void Invoke(string methodName, float time) { Engine.Invoke(this, methodName, time, -1f); }
-
-		public void InvokeRepeating(string methodName, float time, float repeatRate) { Engine.Invoke(this, methodName, time, repeatRate); }
-
-		public void CancelInvoke() { Engine.CancelInvoke(this, null); }
-
-		public void CancelInvoke(string methodName) { Engine.CancelInvoke(this, methodName); }
-
-		public bool IsInvoking(string methodName) { return Engine.IsInvoking(this, methodName); }
+		public void Invoke(string methodName, float time) { Engine.Invoke(this, methodName, time); }
 
 		public static void print(object message) { Debug.Log(message); }
 	}
@@ -264,16 +229,10 @@ namespace UnityEngine
 	[AttributeUsage(AttributeTargets.Class)]
 	public sealed class ExecuteInEditMode : Attribute { }
 
-	[AttributeUsage(AttributeTargets.Class)]
-	public sealed class DisallowMultipleComponent : Attribute { }
-
 	public class PropertyAttribute : Attribute { }
 
 	[AttributeUsage(AttributeTargets.Field)]
 	public sealed class SerializeField : Attribute { }
-
-	[AttributeUsage(AttributeTargets.Field)]
-	public sealed class HideInInspector : Attribute { }
 
 	public sealed class HeaderAttribute : PropertyAttribute
 	{
@@ -297,15 +256,4 @@ namespace UnityEngine
 
 		public TooltipAttribute(string tooltip) { this.tooltip = tooltip; }
 	}
-
-	public sealed class RangeAttribute : PropertyAttribute
-	{
-		public readonly float min, max;
-
-		public RangeAttribute(float min, float max) { this.min = min; this.max = max; }
-	}
-
-	public sealed class TextAreaAttribute : PropertyAttribute { }
-
-	public sealed class MultilineAttribute : PropertyAttribute { }
 }

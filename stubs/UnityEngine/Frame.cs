@@ -10,18 +10,15 @@ namespace UnityEngine
 	{
 		public static float time { get; private set; }
 		public static float deltaTime { get; private set; }
-		public static float unscaledTime { get; private set; }
 		public static float unscaledDeltaTime { get; private set; }
 		public static float fixedDeltaTime { get { return Engine.FrameTime; } }
 		public static float timeScale = 1f;
 		public static float realtimeSinceStartup { get; private set; }
-		public static float timeSinceLevelLoad { get { return time - levelLoaded; } }
 		public static int frameCount { get; private set; }
-		static float levelLoaded;
 
 		internal static void Reset()
 		{
-			time = deltaTime = unscaledTime = unscaledDeltaTime = realtimeSinceStartup = levelLoaded = 0f;
+			time = deltaTime = unscaledDeltaTime = realtimeSinceStartup = 0f;
 			frameCount = 0;
 			timeScale = 1f;
 		}
@@ -30,24 +27,19 @@ namespace UnityEngine
 		{
 			frameCount++;
 			unscaledDeltaTime = Engine.FrameTime;
-			unscaledTime += unscaledDeltaTime;
 			realtimeSinceStartup += unscaledDeltaTime;
 			deltaTime = Engine.FrameTime * timeScale;
 			time += deltaTime;
 		}
-
-		internal static void LevelLoaded() { levelLoaded = time; }
 	}
 
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
 	public struct Touch
 	{
-		public int fingerId { get; set; }
 		public Vector2 position { get; set; }
 		public Vector2 deltaPosition { get; set; }
 		public TouchPhase phase { get; set; }
-		public int tapCount { get; set; }
 	}
 
 	public enum KeyCode
@@ -64,7 +56,7 @@ namespace UnityEngine
 	/// </summary>
 	public static class Input
 	{
-		static bool held, wasHeld, pressQueued, releaseQueued;
+		static bool held, pressQueued, releaseQueued;
 		static Vector2 pointer, lastPointer;
 		static readonly List<KeyCode> keysQueued = new List<KeyCode>();
 		static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>();
@@ -72,11 +64,10 @@ namespace UnityEngine
 		static bool downThisFrame, upThisFrame;
 
 		public static Vector3 acceleration;
-		public static bool multiTouchEnabled = true;
 
 		internal static void Reset()
 		{
-			held = wasHeld = pressQueued = releaseQueued = downThisFrame = upThisFrame = false;
+			held = pressQueued = releaseQueued = downThisFrame = upThisFrame = false;
 			keysQueued.Clear();
 			keysDown.Clear();
 			frameTouches = new Touch[0];
@@ -117,9 +108,8 @@ namespace UnityEngine
 			}
 			pressQueued = releaseQueued = false;
 			bool show = held || upThisFrame;
-			frameTouches = show ? new[] { new Touch { position = pointer, deltaPosition = pointer - lastPointer, phase = phase, tapCount = 1 } } : new Touch[0];
+			frameTouches = show ? new[] { new Touch { position = pointer, deltaPosition = pointer - lastPointer, phase = phase } } : new Touch[0];
 			lastPointer = pointer;
-			wasHeld = held;
 		}
 
 		public static int touchCount { get { return frameTouches.Length; } }
@@ -139,15 +129,12 @@ namespace UnityEngine
 		public static bool GetButtonDown(string buttonName) { return buttonName == "Fire1" && downThisFrame; }
 
 		public static bool GetKeyDown(KeyCode key) { return keysDown.Contains(key); }
-
-		public static bool GetKey(KeyCode key) { return keysDown.Contains(key); }
 	}
 
 	public static class Screen
 	{
 		public static int width = 750;
 		public static int height = 1334;
-		public static float dpi = 326f;
 	}
 
 	public enum TouchScreenKeyboardType { Default, ASCIICapable, NumbersAndPunctuation, URL, NumberPad, PhonePad, NamePhonePad, EmailAddress }
@@ -178,8 +165,6 @@ namespace UnityEngine
 		public static void LogError(object message) { ErrorCount++; Sink(LogType.Error, message?.ToString() ?? "Null"); }
 
 		public static void LogException(Exception exception) { ErrorCount++; Sink(LogType.Exception, exception.ToString()); }
-
-		public static void LogFormat(string format, params object[] args) { Log(string.Format(format, args)); }
 	}
 
 	public enum UserAuthorization { WebCam = 1, Microphone = 2 }
@@ -195,7 +180,6 @@ namespace UnityEngine
 		public static readonly List<string> OpenedURLs = new List<string>();
 		static UserAuthorization granted;
 
-		public static bool isMobilePlatform { get { return platform == RuntimePlatform.Android || platform == RuntimePlatform.IPhonePlayer; } }
 
 		public static void OpenURL(string url)
 		{
@@ -222,15 +206,6 @@ namespace UnityEngine
 		internal readonly float Seconds;
 
 		public WaitForSeconds(float seconds) { Seconds = seconds; }
-	}
-
-	public class WaitForSecondsRealtime : CustomYieldInstruction
-	{
-		internal readonly float Seconds;
-
-		public WaitForSecondsRealtime(float time) { Seconds = time; }
-
-		public override bool keepWaiting { get { return false; } }
 	}
 
 	public sealed class WaitForEndOfFrame : YieldInstruction { }
@@ -271,7 +246,6 @@ namespace UnityEngine
 		internal bool started;
 		public bool isDone { get; internal set; }
 		public float progress { get; internal set; }
-		public bool allowSceneActivation = true;
 	}
 
 	public static class Resources

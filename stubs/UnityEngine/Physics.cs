@@ -138,13 +138,6 @@ namespace UnityEngine
 		public Rigidbody rigidbody { get { return collider.attachedRigidbody; } }
 	}
 
-	public class Collision2D
-	{
-		public Collider2D collider { get; internal set; }
-		public GameObject gameObject { get { return collider.gameObject; } }
-		public Transform transform { get { return collider.transform; } }
-	}
-
 	public struct RaycastHit
 	{
 		public Vector3 point { get; set; }
@@ -232,15 +225,10 @@ namespace UnityEngine
 			}
 			else if (a is Collider)
 			{
+				// 2D pairs that are not triggers send nothing: no script here listens for 2D collisions.
 				string message = enter ? "OnCollisionEnter" : "OnCollisionExit";
 				Engine.Send(a.gameObject, message, new Collision { collider = (Collider)b });
 				if (b) Engine.Send(b.gameObject, message, new Collision { collider = (Collider)a });
-			}
-			else
-			{
-				string message = enter ? "OnCollisionEnter2D" : "OnCollisionExit2D";
-				Engine.Send(a.gameObject, message, new Collision2D { collider = (Collider2D)b });
-				if (b) Engine.Send(b.gameObject, message, new Collision2D { collider = (Collider2D)a });
 			}
 		}
 

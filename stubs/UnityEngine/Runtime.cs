@@ -14,7 +14,6 @@ namespace UnityEngine
 	{
 		internal MonoBehaviour Owner;
 		internal IEnumerator Root;
-		internal string Method;
 		internal readonly Stack<IEnumerator> Stack = new Stack<IEnumerator>();
 		internal object Waiting;
 		internal float WakeTime;
@@ -30,7 +29,7 @@ namespace UnityEngine
 		static readonly List<MonoBehaviour> unstarted = new List<MonoBehaviour>();
 		static readonly List<Component> physical = new List<Component>();
 		static readonly List<Coroutine> coroutines = new List<Coroutine>();
-		static readonly List<(MonoBehaviour owner, string method, float at, float repeat)> invokes = new List<(MonoBehaviour, string, float, float)>();
+		static readonly List<(MonoBehaviour owner, string method, float at)> invokes = new List<(MonoBehaviour, string, float)>();
 		static readonly List<(Object target, float at)> doomed = new List<(Object, float)>();
 		static readonly Dictionary<(Type, string), Func<object, object, object>> methods = new Dictionary<(Type, string), Func<object, object, object>>();
 		static readonly List<(string name, Action build)> scenes = new List<(string, Action)>();
@@ -343,9 +342,7 @@ namespace UnityEngine
 				Debug.LogError("Coroutine couldn't be started because the game object '" + owner.name + "' is inactive!");
 				return null;
 			}
-			var c = new Coroutine { Owner = owner, Root = routine, Method = routine.GetType().Name };
-			int open = c.Method.IndexOf('<'), close = c.Method.IndexOf('>');
-			if (open >= 0 && close > open) c.Method = c.Method.Substring(open + 1, close - open - 1);
+			var c = new Coroutine { Owner = owner, Root = routine };
 			c.Stack.Push(routine);
 			coroutines.Add(c);
 			Advance(c);
@@ -392,7 +389,6 @@ namespace UnityEngine
 				}
 				c.Waiting = y;
 				if (y is WaitForSeconds w) c.WakeTime = Time.time + w.Seconds;
-				if (y is WaitForSecondsRealtime r) c.WakeTime = Time.realtimeSinceStartup + r.Seconds;
 				return;
 			}
 			c.Done = true;
@@ -408,7 +404,6 @@ namespace UnityEngine
 				case WaitForEndOfFrame _: return phase == "EndOfFrame";
 				case WaitForFixedUpdate _: return phase == "FixedUpdate";
 				case WaitForSeconds _: return phase == "Update" && Time.time >= c.WakeTime;
-				case WaitForSecondsRealtime _: return phase == "Update" && Time.realtimeSinceStartup >= c.WakeTime;
 				case CustomYieldInstruction custom: return phase == "Update" && !custom.keepWaiting;
 				case AsyncOperation op: return phase == "Update" && op.isDone;
 				case Coroutine other: return phase == "Update" && other.Done;
@@ -424,17 +419,10 @@ namespace UnityEngine
 			}
 		}
 
-		internal static void Invoke(MonoBehaviour owner, string method, float time, float repeat)
+		internal static void Invoke(MonoBehaviour owner, string method, float time)
 		{
-			invokes.Add((owner, method, Time.time + time, repeat));
+			invokes.Add((owner, method, Time.time + time));
 		}
-
-		internal static void CancelInvoke(MonoBehaviour owner, string method)
-		{
-			invokes.RemoveAll(i => i.owner == (object)owner && (method == null || i.method == method));
-		}
-
-		internal static bool IsInvoking(MonoBehaviour owner, string method) { return invokes.Any(i => i.owner == (object)owner && i.method == method); }
 
 		static void RunInvokes()
 		{
@@ -443,7 +431,6 @@ namespace UnityEngine
 				if (Time.time < i.at || !invokes.Contains(i)) continue;
 				invokes.Remove(i);
 				if (!i.owner) continue;
-				if (i.repeat > 0f) invokes.Add((i.owner, i.method, i.at + i.repeat, i.repeat));
 				Call(i.owner, i.method);
 			}
 		}
@@ -552,7 +539,6 @@ namespace UnityEngine
 				building--;
 			}
 			if (mode == LoadSceneMode.Single) ActiveScene = scene;
-			Time.LevelLoaded();
 			Activate(objects.Skip(first).Where(g => !g.destroyed).ToList());
 		}
 
@@ -607,8 +593,6 @@ namespace UnityEngine
 			{
 				var to = (RectTransform)copy.AddComponent(typeof(RectTransform));
 				to.sizeDelta = rect.sizeDelta;
-				to.anchorMin = rect.anchorMin;
-				to.anchorMax = rect.anchorMax;
 				to.pivot = rect.pivot;
 			}
 			copy.transform.localPosition = from.localPosition;

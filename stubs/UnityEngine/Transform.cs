@@ -24,22 +24,12 @@ namespace UnityEngine
 
 		public Transform GetChild(int index) { return children[index]; }
 
-		public int GetSiblingIndex() { return parentT == null ? 0 : parentT.children.IndexOf(this); }
-
 		public void SetAsLastSibling() { if (parentT != null) { parentT.children.Remove(this); parentT.children.Add(this); } }
-
-		public void SetAsFirstSibling() { if (parentT != null) { parentT.children.Remove(this); parentT.children.Insert(0, this); } }
 
 		public Transform Find(string n)
 		{
 			foreach (Transform c in children) if (c.name == n) return c;
 			return null;
-		}
-
-		public bool IsChildOf(Transform p)
-		{
-			for (Transform t = this; t != null; t = t.parentT) if (t == p) return true;
-			return false;
 		}
 
 		public IEnumerator GetEnumerator() { return new List<Transform>(children).GetEnumerator(); }
@@ -110,11 +100,7 @@ namespace UnityEngine
 
 		public Vector3 TransformPoint(Vector3 p) { return localToWorldMatrix.MultiplyPoint3x4(p); }
 
-		public Vector3 InverseTransformPoint(Vector3 p) { return worldToLocalMatrix.MultiplyPoint3x4(p); }
-
 		public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
-
-		public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
 
 		public void Rotate(Vector3 eulers) { Rotate(eulers, Space.Self); }
 
@@ -142,17 +128,11 @@ namespace UnityEngine
 		{
 			position += relativeTo == Space.Self ? TransformDirection(translation) : translation;
 		}
-
-		public void LookAt(Vector3 worldPosition) { rotation = Quaternion.LookRotation(worldPosition - position); }
-
-		public void LookAt(Transform target) { LookAt(target.position); }
 	}
 
 	public class RectTransform : Transform
 	{
 		[NonSerialized] public Vector2 sizeDelta = new Vector2(100f, 100f);
-		[NonSerialized] public Vector2 anchorMin = new Vector2(0.5f, 0.5f);
-		[NonSerialized] public Vector2 anchorMax = new Vector2(0.5f, 0.5f);
 		[NonSerialized] public Vector2 pivot = new Vector2(0.5f, 0.5f);
 
 		public delegate void ReapplyDrivenProperties(RectTransform driven);
