@@ -1902,9 +1902,10 @@ public class ChallengeManager : MonoBehaviour
     public void HardStop()
     {
         // Debug-only abort: clears the state and reports a failed microgame but a successful set,
-        // skipping rewards and saving.
+        // skipping rewards and saving. A microgame start still waiting for the screen to hide is stopped too.
         if (IsDebugMode)
         {
+            StopAllCoroutines();
             IsChallengeSetActive = false;
             CurrentMicrogame = null;
             CurrentMicrogamePlayer = null;
@@ -2375,6 +2376,7 @@ public class ChallengeManager : MonoBehaviour
                 GameSave.Instance.Data.EndlessChallengeSave.TopScore = CurrentGameNumber;
                 isNewTopScore = true;
             }
+        }
             if(LeaderboardManager.Instance != null)
             {
                 if(isNewTopScore)
@@ -2395,7 +2397,6 @@ public class ChallengeManager : MonoBehaviour
                     LeaderboardManager.Instance.SubmitAchievement(LeaderboardManager.AchievementName.CompleteAMegaChallenge,100f);
                 }
             }
-        }
 
         GameSave.Instance.Data.PlayerSave.Coins += coinsEarned;
         GameSave.Instance.Save();

@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 using UnityEngine.UI;
 using static Example.Build;
@@ -31,26 +30,34 @@ namespace Example
 			// The scene binds the refresh button to the persistent ChallengeManager.
 			Button("RefreshButton", types, "Refresh").onClick.AddListener(() => ChallengeManager.Instance.RefreshChallengeSets());
 
-			// The power-ups of the info view: each toggle is bound to its flag on the play button.
+			// The power-ups of the info view, each toggling its flag on the play button.
 			PlayChallengeSetOnClick play = menu.playButton;
 			Transform info = menu.challengeStartMenu.transform;
 			GameObject store = Ui("IAPPowerUps", challengeTab, false);
 			Add<CloseButton>(Button("IAPPowerUpsClose", store.transform, "Close").gameObject, c => c.toBeClosed = store);
-			Button Toggle(string name, Transform parent, Action onClick)
+			void Toggle(PowerupDefinition.PowerupType type, Transform parent)
 			{
+				string name = type.ToString();
 				Button b = Button(name, parent, name);
-				b.onClick.AddListener(() => onClick());
 				Add<ToggleButtonState>(b.gameObject, t =>
 				{
 					t.objectOn = Ui(name + "On", b.transform, false);
 					t.objectOff = Ui(name + "Off", b.transform);
 				});
 				Add<ToggleButtonFrameColour>(b.gameObject);
-				return b;
+				Add<ToggleOnOrOffPowerUp>(b.gameObject, t =>
+				{
+					t.startChallenge = play;
+					t.powerUpType = type;
+					t.powerUpCount = Tmp(name + "Count", b.transform);
+					t.IAPPowerUps = store;
+					t.countBG = Ui(name + "CountBG", b.transform);
+					t.shopLabel = Ui(name + "Shop", b.transform);
+				});
 			}
-			Toggle("GameTrimmer", menu.powerUpGameTrimmerUI.transform, () => play.isPowerGameTrimmerActive = !play.isPowerGameTrimmerActive);
-			Toggle("SpeedDown", info, () => play.isPowerSpeedDownActive = !play.isPowerSpeedDownActive);
-			Toggle("CoinDoubler", info, () => play.isPowerCoinDoublerActive = !play.isPowerCoinDoublerActive);
+			Toggle(PowerupDefinition.PowerupType.GameTrimmer, menu.powerUpGameTrimmerUI.transform);
+			Toggle(PowerupDefinition.PowerupType.SpeedDown, info);
+			Toggle(PowerupDefinition.PowerupType.CoinDoubler, info);
 			Button extraLife = Button("ExtraLife", info, "ExtraLife");
 			Add<ToggleButtonState>(extraLife.gameObject);
 			Add<ToggleOnOrOffExtraLife>(extraLife.gameObject, t =>

@@ -77,10 +77,11 @@ namespace Example
 			var mega = Microgames().Where(x => x.info.Mega).Select(x => Definitions[x.info.Scene]).ToList();
 			MicrogameList = Build.Asset<MicrogameDefinitionList>("MicrogameList", l => l.Microgames = normal);
 			MegagameList = Build.Asset<MicrogameDefinitionList>("MegagameList", l => l.Microgames = mega);
-			// The first set a new player meets: three games, no events.
+			// The first set a new player meets: four games, no events, so that the game trimmer a new
+			// player holds (it starts a set at game 3) leaves one to play.
 			TutorialSet = Build.Asset<ChallengeSetDefinition>("TutorialChallengeSet", s =>
 			{
-				s.Microgames = normal.Take(3).ToList();
+				s.Microgames = normal.Take(4).ToList();
 				s.Events = s.Microgames.Select(m => ChallengeSet.ChallengeEvent.None).ToList();
 				s.StartingLives = 3;
 			});

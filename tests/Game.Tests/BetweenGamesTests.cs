@@ -54,6 +54,12 @@ namespace Game.Tests
 				play.Do("click Stop", "wait 1");
 				Assert.Equal(Scenes.DebugMicrogames, SceneManager.GetActiveScene().name);
 				Assert.False(ChallengeManager.Instance.IsChallengeSetActive);
+
+				// Stop while the next round's intro still shows: its start is dropped with the set.
+				play.Do("click 0014_Eat", "wait 2", "click Stop", "wait 6");
+				Assert.Equal(0, Debug.ErrorCount);
+				Assert.Null(ChallengeManager.Instance.CurrentMicrogame);
+				Assert.True(Engine.Objects.First(g => g.name == "DebugMenu").activeInHierarchy);
 			}
 		}
 

@@ -1,9 +1,11 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using Example;
 using TMPro;
 using UnityEngine;
 using UnityEngine.Audio;
+using UnityEngine.SceneManagement;
 using Xunit;
 
 namespace Game.Tests
@@ -45,12 +47,15 @@ namespace Game.Tests
 				// The very first set a player plays is left out of the last five results.
 				GameSave.Instance.Data.ChallengeSetSave.TotalNumberOfChallengeSetsPlayed = 1;
 				int coins = GameSave.Instance.Data.PlayerSave.Coins;
+				play.Do("click Options", "wait 0.5", "click Achievements", "click Options"); // signs in
 				play.Do("click Normal", "wait 1", "click Play", "click Let's go");
 				EatAll(play, 3);
 				play.Do("wait 8");
 				// Completion bonus floor(sqrt(3 * 4)) = 3, three level-1 wins, three lives left.
 				Assert.Equal(new[] { "3", "3", "0", "0", "3", "0" }, Coins());
 				Assert.Equal(coins + 9, GameSave.Instance.Data.PlayerSave.Coins);
+				// One set of ten towards the achievement, reported as the set ends.
+				Assert.Equal(10, Social.Achievements["ACHIEVEMENT_ID_PLACEHOLDER_4"]);
 				play.Do("click Continue", "wait 1");
 				GameSave.Instance.Load();
 				ChallengeSetData saved = GameSave.Instance.Data.ChallengeSetSave;
@@ -100,6 +105,26 @@ namespace Game.Tests
 				Assert.Equal(new[] { "2", "2", "2", "0", "4", "0" }, Coins());
 				play.Do("click Continue", "wait 1");
 				Assert.Equal(1f, Time.timeScale);
+			}
+		}
+
+		[Fact]
+		public void APowerUpNotHeldOpensTheStoreAndTheTrimmerPlaysTheFirstSetFromGame3()
+		{
+			using (var play = new Play())
+			{
+				PlayerData player = GameSave.Instance.Data.PlayerSave;
+				play.Do("click Normal", "wait 1", "click CoinDoubler");
+				Assert.True(Engine.Objects.First(g => g.name == "IAPPowerUps").activeInHierarchy);
+				play.Do("click IAPPowerUpsClose", "click GameTrimmer", "click Play", "click Let's go");
+				Assert.True(play.WaitForStart());
+				Assert.Equal("0004_Park", ChallengeManager.Instance.CurrentMicrogame.ScenePath);
+				// Park: held from 0.4 s + 0.5 s a space on, the car turns into that space.
+				GameObject spot = Engine.Objects.First(g => g.scene == SceneManager.GetActiveScene() && g.activeInHierarchy && g.name.StartsWith("Spot"));
+				play.Do(FormattableString.Invariant($"wait {0.4f + 0.5f * int.Parse(spot.name.Substring(4)):F2}"), "press 375 300", "wait 8");
+				// One game of four played: bonus floor(sqrt(1 * 4)) = 2, one win, not doubled.
+				Assert.Equal(new[] { "2", "1", "0", "0", "3", "0" }, Coins());
+				Assert.Equal(new[] { 0, 0 }, new[] { player.GameTrimmers, player.CoinDoublers });
 			}
 		}
 
