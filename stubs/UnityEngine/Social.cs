@@ -1,7 +1,8 @@
 // Stand-in for the engine's Social API (UnityEngine.Social and UnityEngine.SocialPlatforms): a plain in-memory
 // stand-in. The local user signs in at once, the leaderboard keeps the best score per id, achievements keep
-// their progress (clamped 0-100), and the Show*UI calls print a line.
+// their progress (clamped 0-100), and the Show*UI calls print a line (the achievements with their progress).
 using System;
+using System.Linq;
 using System.Collections.Generic;
 using UnityEngine.SocialPlatforms;
 
@@ -119,7 +120,7 @@ namespace UnityEngine
         public static IAchievement CreateAchievement() => new Achievement();
 
         public static void ShowLeaderboardUI() => Debug.Log("Social: showing the leaderboard" + (user.authenticated ? "" : " (not signed in)"));
-        public static void ShowAchievementsUI() => Debug.Log("Social: showing the achievements" + (user.authenticated ? "" : " (not signed in)"));
+        public static void ShowAchievementsUI() => Debug.Log("Social: showing the achievements" + (user.authenticated ? ": " + string.Join(", ", achievements.Select(a => a.Key + " " + a.Value + "%")) : " (not signed in)"));
 
         private sealed class LocalUser : ILocalUser
         {
