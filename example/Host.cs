@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -19,6 +20,7 @@ namespace Example
 			"click NAME | type NAME TEXT | pause | resume | quit | show NAME | save | help";
 
 		readonly TextWriter output;
+		bool paused;
 
 		public string DataPath { get; private set; }
 
@@ -97,16 +99,17 @@ namespace Example
 						Type(words[1], rest.Substring(words[1].Length).Trim());
 						break;
 					case "pause":
-						Engine.Broadcast("OnApplicationFocus", false);
-						Engine.Broadcast("OnApplicationPause", true);
-						Engine.Step();
+						Pause();
 						break;
 					case "resume":
 						Engine.Broadcast("OnApplicationPause", false);
 						Engine.Broadcast("OnApplicationFocus", true);
+						paused = false;
 						Engine.Step();
 						break;
 					case "quit":
+						// A phone pauses the app before it closes it.
+						if (!paused) Pause();
 						Engine.Broadcast("OnApplicationQuit");
 						HasQuit = true;
 						break;
@@ -127,6 +130,14 @@ namespace Example
 			}
 		}
 
+		void Pause()
+		{
+			Engine.Broadcast("OnApplicationFocus", false);
+			Engine.Broadcast("OnApplicationPause", true);
+			paused = true;
+			Engine.Step();
+		}
+
 		static float Number(string word) { return float.Parse(word, CultureInfo.InvariantCulture); }
 
 		static Vector2 Point(string[] words) { return new Vector2(Number(words[1]), Number(words[2])); }
@@ -141,11 +152,15 @@ namespace Example
 				.Where(t => !string.IsNullOrEmpty(t)).ToArray();
 		}
 
-		/// <summary>Presses an active, interactable Button found by its object's name or one of its labels.</summary>
+		/// <summary>
+		/// Presses an active, interactable Button that is not scaled to zero, found by its object's name or
+		/// one of its labels. The pending Starts run first, as the engine's next frame runs them before a tap lands.
+		/// </summary>
 		public bool Click(string name)
 		{
+			Engine.RunStarts();
 			Button button = UnityEngine.Object.FindObjectsOfType<Button>()
-				.Where(b => b.isActiveAndEnabled && b.interactable)
+				.Where(b => b.isActiveAndEnabled && b.interactable && !ScaledToZero(b.transform))
 				.FirstOrDefault(b => b.name == name || Texts(b.gameObject).Contains(name));
 			if (button == null)
 			{
@@ -182,9 +197,55 @@ namespace Example
 			if (found.Length == 0) output.WriteLine("no object " + name);
 			foreach (GameObject go in found)
 			{
-				string label = Label(go);
-				output.WriteLine(name + ": " + (go.activeInHierarchy ? "active" : "inactive") + (label.Length > 0 ? " " + label : ""));
+				output.WriteLine(name + ": " + string.Join(" | ", Seen(go)));
 			}
+		}
+
+		static bool ScaledToZero(Transform t) { return t.lossyScale.x == 0f || t.lossyScale.y == 0f; }
+
+		/// <summary>
+		/// What a person sees and hears of an object: whether it is active and where it is on the screen,
+		/// then the images that are not blank white (sprite, colour when not white, disabled), the sounds and the texts on it.
+		/// </summary>
+		static IEnumerable<string> Seen(GameObject go)
+		{
+			string state = !go.activeInHierarchy ? "inactive" : ScaledToZero(go.transform) ? "active, scaled to zero," : "active";
+			Vector2? at = OnScreen(go.transform);
+			yield return state + (at is Vector2 p ? " at " + Mathf.RoundToInt(p.x) + "," + Mathf.RoundToInt(p.y) : "");
+			foreach (Image image in go.GetComponentsInChildren<Image>().Where(i => i.sprite != null || i.color != Color.white))
+			{
+				yield return "image " + (image.sprite != null ? image.sprite.name : "none") +
+					(image.color != Color.white ? " colour " + image.color : "") + (image.enabled ? "" : " disabled");
+			}
+			foreach (AudioSource source in go.GetComponentsInChildren<AudioSource>())
+			{
+				yield return (source.clip != null ? source.clip.name : source.name) + (source.isPlaying ? " playing" : " silent");
+			}
+			string label = Label(go);
+			if (label.Length > 0) yield return label;
+		}
+
+		/// <summary>
+		/// The screen pixel at which an object stands, as `tap` takes it: a world object through the main
+		/// camera; a UI object from the screen's centre (where its canvas, at the world's origin, stands) in
+		/// the canvas's pixels scaled to the screen.
+		/// </summary>
+		static Vector2? OnScreen(Transform t)
+		{
+			if (!(t is RectTransform))
+			{
+				Camera camera = Camera.main;
+				return camera != null ? (Vector2)camera.WorldToScreenPoint(t.position) : (Vector2?)null;
+			}
+			CanvasScaler scaler = t.GetComponentInParent<CanvasScaler>();
+			float scale = 1f;
+			if (scaler != null && scaler.uiScaleMode == CanvasScaler.ScaleMode.ScaleWithScreenSize)
+			{
+				// As the engine's scaler: the width and height ratios blended by matchWidthOrHeight, in log space.
+				double w = Math.Log2(Screen.width / scaler.referenceResolution.x), h = Math.Log2(Screen.height / scaler.referenceResolution.y);
+				scale = (float)Math.Pow(2, w + (h - w) * scaler.matchWidthOrHeight);
+			}
+			return new Vector2(Screen.width / 2f + t.position.x * scale, Screen.height / 2f + t.position.y * scale);
 		}
 
 		/// <summary>The saved data in short.</summary>

@@ -483,7 +483,7 @@ namespace UnityEngine.Audio
         }
     }
 
-    /// <summary>Keeps the snapshot last transitioned to (the one with the highest weight).</summary>
+    /// <summary>Keeps the snapshot last transitioned to (the one with the highest weight) and logs each change.</summary>
     public class AudioMixer : Object
     {
         public AudioMixerSnapshot CurrentSnapshot { get; private set; }
@@ -496,6 +496,8 @@ namespace UnityEngine.Audio
             for (int i = 0; i < n; i++)
                 if (best < 0 || weights[i] > weights[best]) best = i;
             if (best < 0) return;
+            // A person hears the mix change: the host prints the snapshot taken.
+            if (snapshots[best] != CurrentSnapshot) Debug.Log("Audio: snapshot " + snapshots[best].name);
             CurrentSnapshot = snapshots[best];
             LastTransitionTime = timeToReach;
         }

@@ -446,7 +446,7 @@ namespace UnityEngine
 		}
 
 		/// <summary>Start for each woken behaviour that is active and enabled, in the order the behaviours were added.</summary>
-		static void RunStarts()
+		public static void RunStarts()
 		{
 			if (unstarted.Count == 0) return;
 			foreach (MonoBehaviour b in behaviours.ToArray())
