@@ -19,7 +19,7 @@ namespace Example
 			Add<SaveDataVersionManager>(managers);
 			Add<AssignStartingMicrogames>(managers, a =>
 			{
-				a.StartingMicrogameList = Scenes.MicrogameList;
+				a.StartingMicrogameList = Scenes.StartingMicrogameList;
 				a.StartingMegagameList = Scenes.MegagameList;
 				a.DebugStartingMegagameList = Scenes.MegagameList;
 			});

@@ -44,6 +44,9 @@ namespace Example
 
 		public static ChallengeSetDefinition TutorialSet { get; private set; }
 
+		/// <summary>The microgames a new player has: the tutorial set's and a few more; trunks give the rest.</summary>
+		public static MicrogameDefinitionList StartingMicrogameList { get; private set; }
+
 		public static Dictionary<string, MicrogameDefinition> Definitions { get; private set; }
 
 		static IEnumerable<(MethodInfo build, MicrogameSceneAttribute info)> Microgames()
@@ -84,6 +87,9 @@ namespace Example
 				s.Events = s.Microgames.Select(m => ChallengeSet.ChallengeEvent.None).ToList();
 				s.StartingLives = 3;
 			});
+			// Nine games: the tutorial set's, then the next by name; three in each trunk's pool.
+			StartingMicrogameList = Build.Asset<MicrogameDefinitionList>("StartingMicrogameList", l =>
+				l.Microgames = TutorialSet.Microgames.Union(normal).Take(9).ToList());
 		}
 	}
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using Example;
 using Spine.Unity;
 using TMPro;
 using UnityEngine;
@@ -36,6 +37,25 @@ namespace Game.Tests
 				Assert.True(Named("IAPcoins").activeSelf);
 				Assert.Equal(200, Player.Coins);
 				Assert.Equal(0, Player.NumOfSportsCarTrunksOpened);
+			}
+		}
+
+		[Fact]
+		public void ATrunkGivesAGameNotYetOwnedAsNewAndItsCountRises()
+		{
+			using (var play = Gacha())
+			{
+				string Count() { return Named("LowriderUnlocked").GetComponent<TMP_Text>().text; }
+				Assert.Equal("- Games Unlocked: <color=#F8D836FF>3</color> / 11 -", Count());
+				// The first trunk gives its first item, one of the starting games; the second draws from the pool.
+				play.Do("click Lowrider", "wait 6", "click GachaRevealClose", "wait 1", "click Lowrider", "wait 6");
+				string scene = play.Log.Split('\n').Single(l => l.StartsWith("NEW You Got: ")).Substring(13);
+				Assert.DoesNotContain(Scenes.StartingMicrogameList.Microgames, m => m.name == scene);
+				Assert.True(Named("Unlock").activeInHierarchy);
+				play.Do("click GachaRevealClose", "wait 1");
+				Assert.Equal("- Games Unlocked: <color=#F8D836FF>4</color> / 11 -", Count());
+				GameSave.Instance.Load();
+				Assert.Equal(1, GameSave.Instance.Data.MicrogameSave.UnlockedMicrogames.Single(m => m.ScenePath == scene).NumberOfTimesUnlocked);
 			}
 		}
 

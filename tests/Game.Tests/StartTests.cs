@@ -23,7 +23,7 @@ namespace Game.Tests
 				Assert.Equal(Scenes.TutorialSet.Microgames.Select(m => m.ScenePath), set.Microgames.Select(m => m.ScenePath));
 				Assert.Equal(Scenes.TutorialSet.StartingLives, set.PlayerStartingLives);
 				GameSave.Instance.Load(); // what the boot wrote to the data folder
-				Assert.Equal(Scenes.MicrogameList.Microgames.Select(m => m.ScenePath),
+				Assert.Equal(Scenes.StartingMicrogameList.Microgames.Select(m => m.ScenePath),
 					GameSave.Instance.Data.MicrogameSave.UnlockedMicrogames.Select(m => m.ScenePath));
 			}
 		}
