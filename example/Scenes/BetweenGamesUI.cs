@@ -89,16 +89,24 @@ namespace Example
 				c.countdownUIObject = Ui("Countdown", c.transform, false);
 				c.text = Text("CountdownText", c.countdownUIObject.transform);
 			});
+			// Along the bottom of the screen the car drives left from the right edge: to the garage door
+			// in a normal game, on past it to the left edge in an endurance game.
 			Add<CountdownUICar>(Ui("CountdownUICar", canvas), c =>
 			{
 				c.countdownUIObject = Ui("CountdownCar", c.transform, false);
-				c.garageDoor = Ui("GarageDoor", c.countdownUIObject.transform);
-				c.car = (RectTransform)Ui("Car", c.countdownUIObject.transform).transform;
+				RectTransform At(string name, float x)
+				{
+					var r = (RectTransform)Ui(name, c.countdownUIObject.transform).transform;
+					r.localPosition = new Vector3(x, -600f, 0f);
+					return r;
+				}
+				c.garageDoor = At("GarageDoor", -200f).gameObject;
+				c.car = At("Car", 300f);
 				c.carImage = Add<Image>(c.car.gameObject);
 				c.carSpr = Sprite("Car");
 				c.crashedCarSpr = Sprite("CrashedCar");
-				c.enduranceTargetPos = (RectTransform)Ui("EnduranceTarget", c.countdownUIObject.transform).transform;
-				c.normalTargetPos = (RectTransform)Ui("NormalTarget", c.countdownUIObject.transform).transform;
+				c.enduranceTargetPos = At("EnduranceTarget", -300f);
+				c.normalTargetPos = At("NormalTarget", -150f);
 				c.timerText = Tmp("CarTimerText", c.countdownUIObject.transform);
 			});
 			Add<CountdownUIFuel>(Ui("CountdownUIFuel", canvas), c =>

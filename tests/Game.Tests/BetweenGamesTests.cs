@@ -25,7 +25,13 @@ namespace Game.Tests
 				Assert.Equal("3", Text("LivesText"));
 				play.Do("click Food", "click Food", "click Food");
 				Assert.True(play.WaitForStart());
-				play.Do("wait 8");
+				// The countdown car drives from its start towards the garage door, and crashes into it as time runs out.
+				CountdownUICar car = Object.FindObjectOfType<CountdownUICar>();
+				play.Do("wait 2");
+				Assert.InRange(car.car.anchoredPosition.x, car.normalTargetPos.anchoredPosition.x + 1f, 299f);
+				Assert.Equal("Car", car.carImage.sprite.name);
+				play.Do("wait 6");
+				Assert.Equal("CrashedCar", car.carImage.sprite.name);
 				Assert.Equal(new[] { true, false }, play.Results);
 				Assert.Equal("2", Text("LivesText"));
 				play.Do("wait 4");
