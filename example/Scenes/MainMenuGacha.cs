@@ -16,7 +16,7 @@ namespace Example
 	/// </summary>
 	public static partial class MainMenuScene
 	{
-		static partial void GachaTab(Transform gachaTab)
+		static partial void GachaTab(Transform gachaTab, Camera uiCamera)
 		{
 			// The store wakes with the challenge tab, before the toggles that listen to it.
 			Transform challengeTab = gachaTab.parent.Find("ChallengeTab");
@@ -62,7 +62,6 @@ namespace Example
 			// and the background panels that cycle with them.
 			AnimatedRectTransform display = Animated(Ui("TrunkDisplay", gachaTab), true);
 			FakeScroller scroller = Add<FakeScroller>(display.gameObject);
-			Camera uiCamera = Add<Camera>(Go("UICamera", new Vector3(0f, 0f, -10f)), c => c.orthographicSize = scaler.referenceResolution.y / 2f);
 			Add<FakeScrollerBG>(Ui("ScrollerBG", display.transform), b =>
 			{
 				b.fakeScroller = scroller;

@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using static Example.Build;
@@ -12,7 +13,7 @@ namespace Example
 	public static partial class MainMenuScene
 	{
 		static partial void ChallengeTabExtras(Transform challengeTab, ChallengeMenuUI menu);
-		static partial void GachaTab(Transform gachaTab);
+		static partial void GachaTab(Transform gachaTab, Camera uiCamera);
 		static partial void PassengerTab(Transform passengerTab);
 		static partial void Popups(Transform canvas);
 		static partial void ServicePopups(Transform canvas);
@@ -32,6 +33,10 @@ namespace Example
 			{
 				GameObject go = Ui(name, parent);
 				go.transform.localPosition = new Vector3(0f, y, 0f);
+				return Animated(go, startOffScreen, from);
+			}
+			AnimatedRectTransform Animated(GameObject go, bool startOffScreen, AnimatedRectTransform.AnimationDirection from)
+			{
 				return Add<AnimatedRectTransform>(go, a =>
 				{
 					a.canvasScaler = scaler;
@@ -39,17 +44,38 @@ namespace Example
 					a.startOffScreenFrom = from;
 				});
 			}
+			Camera uiCamera = Add<Camera>(Go("UICamera", new Vector3(0f, 0f, -10f)), c => c.orthographicSize = scaler.referenceResolution.y / 2f);
 			Transform challengeTab = Ui("ChallengeTab", canvas).transform;
 			Transform gachaTab = Ui("GachaTab", canvas).transform;
 			Transform passengerTab = Ui("PassengerTab", canvas).transform;
 
-			// The challenge menu: the type picker, and the info view that a type opens.
+			// The challenge menu: the type picker, and the info view that a type opens. The types stand
+			// on a FakeScroller moved by swipes or its arrows: Normal in focus, Mega to its right and
+			// Endless to its left.
 			AnimatedRectTransform types = Slide("SelectChallengeType", challengeTab, 0f);
 			Button normal = Button("Start Challenge Set", types.transform, "Normal");
 			Button mega = Button("Start Mega Challenge Set", types.transform, "Mega");
-			GameObject megaLocked = Ui("MegaChallengeLocked", types.transform);
+			GameObject megaLocked = Ui("MegaChallengeLocked", mega.transform);
 			Button megaLockedButton = Button("MegaChallengeLockedButton", megaLocked.transform, "Locked");
 			Button endless = Button("Start Endless Challenge Set", types.transform, "Endless");
+			Button[] typeButtons = { normal, mega, endless };
+			Animated(normal.gameObject, false, AnimatedRectTransform.AnimationDirection.Left);
+			Animated(mega.gameObject, true, AnimatedRectTransform.AnimationDirection.Right);
+			Animated(endless.gameObject, true, AnimatedRectTransform.AnimationDirection.Left);
+			RectTransform Sized(GameObject go, float w, float h) { var r = (RectTransform)go.transform; r.sizeDelta = new Vector2(w, h); return r; }
+			FakeScroller typeScroller = Add<FakeScroller>(types.gameObject, f =>
+			{
+				f.objects = typeButtons.Select(b => (RectTransform)b.transform).ToArray();
+				f.scrollBoundary = Sized(Ui("TypeScrollBoundary", types.transform), 700f, 700f);
+				f.touchZone = Sized(Ui("TypeTouchZone", types.transform), 1080f, 1000f);
+				f.scrollLeftButton = Button("TypeScrollLeft", types.transform, "<");
+				f.scrollRightButton = Button("TypeScrollRight", types.transform, ">");
+				f.scrollLeftButton.transform.localPosition = new Vector3(-450f, 0f, 0f);
+				f.scrollRightButton.transform.localPosition = new Vector3(450f, 0f, 0f);
+				f.disableOnDrag = typeButtons;
+				f.disableOnAnimate = types;
+				f.uiCamera = uiCamera;
+			});
 			AnimatedRectTransform info = Slide("ChallengeStartMenu", challengeTab, 0f, true, AnimatedRectTransform.AnimationDirection.Down);
 			PlayChallengeSetOnClick play = Add<PlayChallengeSetOnClick>(Button("PlayButton", info.transform, "Play").gameObject);
 			GameObject lockedPopup = Ui("MegaChallengeLockedPopup", challengeTab);
@@ -66,6 +92,7 @@ namespace Example
 				m.popupGamesUntilUnlocked = Tmp("GamesUntilUnlocked", lockedPopup.transform);
 				m.selectChallengeTypeMenu = types;
 				m.challengeStartMenu = info;
+				m.fakeScroller = typeScroller;
 				m.megaChallengeLockedPopup = lockedPopup;
 				m.playButton = play;
 				m.powerUpGameTrimmerUI = Ui("PowerUpGameTrimmer", info.transform);
@@ -132,7 +159,7 @@ namespace Example
 			Add<ApplicationVersionNumber>(Tmp("Version", footer.transform).gameObject);
 
 			ChallengeTabExtras(challengeTab, menu);
-			GachaTab(gachaTab);
+			GachaTab(gachaTab, uiCamera);
 			PassengerTab(passengerTab);
 			Popups(canvas);
 			ServicePopups(canvas);

@@ -86,6 +86,24 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void TheWinThatUnlocksTheMegaSetStartsItsTutorialAndASwipeToItsButtonTheNext()
+		{
+			using (var play = new Play())
+			{
+				var talker = PassengerTalker.Instance;
+				GameSave.Instance.Data.MegaChallengeSetSave.ChallengeSetsUntilUnlock = 1;
+				GameSave.Instance.Data.ChallengeSetSave.CurrentChallengeSet = new ChallengeSet(3, new[] { new Microgame(Example.Scenes.Definitions["0014_Eat"]) });
+				play.Do("click Normal", "wait 1", "click Play", "click Let's go");
+				Assert.True(play.WaitForStart());
+				play.Do("click Food", "click Food", "click Food", "wait 8", "click Continue", "wait 1");
+				Assert.StartsWith("Hey look! Because you finished", talker.text.text);
+				play.Do("press 375 667", "move 300 667", "release", "wait 1");
+				Assert.StartsWith("Mega Challenges are tougher", talker.text.text);
+				Assert.Contains(5, GameSave.Instance.Data.PlayerSave.TutorialsPerformed);
+			}
+		}
+
+		[Fact]
 		public void TheAgeGateTakesOnlyAgesFrom1To129()
 		{
 			using (var play = new Play())
