@@ -8,8 +8,9 @@ namespace Example
 	/// <summary>
 	/// The debug tools: buttons that build and play debug challenge sets (all microgames, the demo set, a list
 	/// of scenes; one microgame from the debug menu), keys for the save (L, S, E, A), a normal set (C) and the
-	/// dates (9), and the smaller debug parts. The coin key A of the free-items tool and the scroll keys L/R
-	/// clash with the save keys, so each of those sits on a panel that replaces the save panel while it shows.
+	/// dates (9), a button that reloads this scene, and the smaller debug parts. The coin key A of the
+	/// free-items tool and the scroll keys L/R clash with the save keys, so each of those sits on a panel that
+	/// replaces the save panel while it shows.
 	/// </summary>
 	public static class DebugToolsScene
 	{
@@ -29,6 +30,7 @@ namespace Example
 			Set("AllMicrogamesButton", "All Microgames", d => d.allMicrogames = true);
 			Set("DemoSetButton", "Demo Set", d => d.isWebVersion = true);
 			Set("ScenePathsButton", "Eat and Swat", d => { d.scenePaths = new[] { "0014_Eat", "0035_Swat" }; d.lives = 1; });
+			Add<ReloadSelfScene>(Button("ReloadButton", canvas, "Reload").gameObject);
 			// The microgame menu turns on debug mode while this scene shows, so that PlayChallengeSet plays the
 			// set just built instead of the saved one; it is not kept, so the set then plays on as a normal one.
 			DebugMicrogamesScene.Menu(canvas);

@@ -65,7 +65,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void SceneLoaderLoadsOneSceneAtATimeAndLoadSceneAddsItsScene()
+		public void SceneLoaderLoadsOneSceneAtATimeLoadSceneAddsItsSceneAndReloadRebuildsTheActiveOne()
 		{
 			using (var play = new Play())
 			{
@@ -93,6 +93,13 @@ namespace Game.Tests
 				Assert.Equal(Scenes.Empty, SceneManager.GetActiveScene().name);
 				Assert.True(load);
 				Assert.NotNull(Object.FindObjectOfType<QuickNavUI>());
+
+				play.Do("load DebugTools");
+				GameObject tools = Named("DebugToolsCanvas");
+				play.Do("click Reload", "wait 0.1");
+				Assert.Equal("DebugTools", SceneManager.GetActiveScene().name);
+				Assert.False(tools);
+				Assert.True(Named("DebugToolsCanvas"));
 			}
 		}
 	}
