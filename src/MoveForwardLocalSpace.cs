@@ -19,7 +19,7 @@ public class MoveForwardLocalSpace : MonoBehaviour, IMicrogameDisableable
 	void Update()
 	{
 		// The local rotation turns forwardDirection into parent-local space, where localPosition is.
-		Vector3 direction = Matrix4x4.TRS(Vector3.zero, myTransform.localRotation, Vector3.one).MultiplyVector(forwardDirection);
+		Vector3 direction = myTransform.localRotation * forwardDirection;
 		myTransform.localPosition += direction * speed * Time.deltaTime;
 	}
 

@@ -99,10 +99,11 @@ public class ToggleOnOrOffPowerUp : MonoBehaviour {
 
 		// Get the count of this power-up
 		if (GameSave.Instance != null) {
-			bool held = Count () > 0;
+			int count = Count ();
+			bool held = count > 0;
 			countBG.SetActive (held);
 			shopLabel.SetActive (!held);
-			powerUpCount.text = Count ().ToString ();
+			powerUpCount.text = count.ToString ();
 
 			// With none held the toggle stops flipping, since the same click opens the shop instead.
 			colorToggle.shutOffToggle = !held;
