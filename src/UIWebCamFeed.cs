@@ -96,6 +96,12 @@ public class UIWebCamFeed : MonoBehaviour {
 		
 		if (devices.Length > 0)
 		{
+			// A texture from an earlier TurnOn is let go first, so only one holds the device.
+			if (webCamTexture)
+			{
+				webCamTexture.Stop();
+				Destroy(webCamTexture);
+			}
 			webCamTexture = new WebCamTexture(devices[frontFacingIndex].name);
 			myImage.texture = webCamTexture;
 			myImage.material.mainTexture = webCamTexture;

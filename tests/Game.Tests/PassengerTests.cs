@@ -43,6 +43,21 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void ADoubleTapOnPhotosLeavesOnlyTheNewCameraPlaying()
+		{
+			using (var play = Created(new Play()))
+			{
+				var feed = Named("CameraFeed").GetComponent<UIWebCamFeed>();
+				play.Do("click Preview", "wait 1", "click Photos", "wait 0.05");
+				WebCamTexture first = feed.webCamTexture;
+				play.Do("click Photos", "wait 2");
+				Assert.NotSame(first, feed.webCamTexture);
+				Assert.False(first.isPlaying);
+				Assert.True(feed.webCamTexture.isPlaying);
+			}
+		}
+
+		[Fact]
 		public void SwatchesTintTheSkinAndAShakeShowsTheBonusPalette()
 		{
 			using (var play = Created(new Play()))
