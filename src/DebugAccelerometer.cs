@@ -31,7 +31,8 @@ public class DebugAccelerometer:MonoBehaviour
 
 	void Calibrate()
 	{
-		center = Quaternion.Euler( Input.acceleration );
+		center = Quaternion.FromToRotation( new Vector3( 0f, 0f, -1f ), Input.acceleration );
 		center = Quaternion.Inverse( center );
+		baseMatrix = Matrix4x4.TRS( Vector3.zero, center, Vector3.one );
 	}
 }
