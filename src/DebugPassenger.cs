@@ -47,10 +47,10 @@ public class DebugPassenger : MonoBehaviour
 		if (!passenger)
 		{
 			passenger = FindObjectOfType<Passenger>();
-			if (passenger)
-			{
-				passenger.DemoMode(true);
-			}
+		}
+		if (passenger)
+		{
+			passenger.DemoMode(true);
 		}
 	}
 
