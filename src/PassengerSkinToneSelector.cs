@@ -111,12 +111,12 @@ public class PassengerSkinToneSelector : MonoBehaviour
 		if (pictureAndPreviewUI != null && pictureAndPreviewUI.isPreviewUIActive) {
 			if (Time.time - shakeStartTime > 1.5f) {
 				shakeStartTime = Time.time;
-				// isNormalPalette records which palette applied last. When it is true the hidden
-				// one is showing, so the toggle restores normal.
+				// isNormalPalette records which palette applied last. When it is true the normal
+				// one is showing, so the toggle shows the hidden one.
 				if(isNormalPalette) {
-					SetNormalPalette ();
-				} else {
 					SetHiddenPalette ();
+				} else {
+					SetNormalPalette ();
 				}
 				isNormalPalette = !isNormalPalette;
 			}

@@ -67,8 +67,8 @@ namespace Game.Tests
 				Assert.Equal(3, GameSave.Instance.Data.PassengerSave.SkinToneIndex);
 				Assert.Equal(passenger.skinTones[3], passenger.skeletonSkin.sharedMaterial.color);
 
-				// Shaking for two seconds (one toggle each 1.5 s) swaps the swatches to the bonus tones.
-				play.Do("tilt 3 0 -1", "wait 0.5", "tilt -3 0 -1", "wait 0.5", "tilt 3 0 -1", "wait 0.5", "tilt -3 0 -1", "wait 0.5", "tilt 0 0 -1");
+				// One shake of a second (one toggle each 1.5 s) swaps the swatches to the bonus tones.
+				play.Do("tilt 3 0 -1", "wait 0.5", "tilt -3 0 -1", "wait 0.5", "tilt 0 0 -1");
 				Assert.Equal(passenger.skinTones[5], Named("SkinTone").GetComponent<PassengerSkinToneButton>().mySkinImage.color);
 				play.Do("click SkinTone2");
 				Assert.Equal(7, GameSave.Instance.Data.PassengerSave.SkinToneIndex);
