@@ -114,6 +114,10 @@ public class PassengerMover : MonoBehaviour {
 			// Cleared so the next OnEnable looks the loading screen up again.
 			genericLoadUI = null;
 		}
+
+		if (ageGateUI != null) {
+			ageGateUI.OnMenuClosed -= HandleOnAgeGateClosed;
+		}
 	}
 
 	private void HandleOnChallengeSetComplete(bool wasSuccessful) {
