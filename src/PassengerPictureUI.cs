@@ -60,6 +60,13 @@ public class PassengerPictureUI : MonoBehaviour
     }
 
 
+    void OnDisable()
+    {
+        if (headerUI != null)
+            headerUI.OnPassengerDeleteButtonClicked -= ShowDeleteWarning;
+    }
+
+
     void Start()
     {
         takePictureButton.onClick.AddListener(() => { HandleOnTakePictureClicked(); });
