@@ -12,8 +12,11 @@ public static class SimpleSave {
 		if (File.Exists(destination)) {
 			bf = new BinaryFormatter();
 			file = File.Open(destination, FileMode.Open);
-			saveData = (T) bf.Deserialize(file);
-			file.Close();
+			try {
+				saveData = (T) bf.Deserialize(file);
+			} finally {
+				file.Close();
+			}
 
 			return saveData;
 		} 
@@ -26,8 +29,11 @@ public static class SimpleSave {
 
 		bf = new BinaryFormatter();
 		file = File.Create(destination);
-		bf.Serialize(file, saveData);
-		file.Close();
+		try {
+			bf.Serialize(file, saveData);
+		} finally {
+			file.Close();
+		}
 	}
 	
 	public static void Erase(string fileName) {
