@@ -43,6 +43,7 @@ public static class SimpleSave {
 			try {
 				File.Delete(destination);
 			} catch (IOException) {
+				Debug.LogWarning("Could not erase save data at: " + destination);
 			}
 		} 
 	}
