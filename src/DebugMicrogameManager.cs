@@ -166,7 +166,8 @@ public class DebugMicrogameManager : MonoBehaviour
 
     void SubtractTime()
     {
-        Time.timeScale -= 0.05f;
+        // Stops at 0, as the engine takes no negative time scale.
+        Time.timeScale = Mathf.Max(0f, Time.timeScale - 0.05f);
         timeText.text = "x " + Time.timeScale.ToString("F2");
     }
 }
