@@ -9,11 +9,12 @@ public class DebugWebCam : MonoBehaviour {
 	public UIWebCamFeed cameraFeed;
 
 	/// <summary>
-	/// cameraFeed must be assigned in the Inspector, or Start throws.
+	/// With autoStart set, cameraFeed must be assigned in the Inspector, or Start throws.
 	/// </summary>
 	void Start()
 	{
-		cameraFeed.TurnOn();
+		if (autoStart)
+			cameraFeed.TurnOn();
 	}
 
 	void Update () 
