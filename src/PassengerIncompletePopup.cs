@@ -45,8 +45,8 @@ public class PassengerIncompletePopup : MonoBehaviour
         if (isPassengerInProgress && isPictureUIActive)
         {
             popup.SetActive(true);
-            // The flag is cleared so the popup shows once per visit to the camera view.
-            isPictureUIActive = false;
         }
+        // The flag is cleared on every hide, so the popup shows once per visit to the camera view.
+        isPictureUIActive = false;
     }
 }
