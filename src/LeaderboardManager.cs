@@ -84,11 +84,12 @@ public class LeaderboardManager : MonoBehaviour {
 
     /// <summary>
     /// The higher score wins. If the platform has 60 and the save has 55, the save becomes 60. If
-    /// the platform has 40, the saved 55 is submitted. Equal scores are submitted too.
+    /// the platform has 40, the saved 55 is submitted. Equal scores are submitted too, and so is
+    /// the saved score when the platform's could not be loaded.
     /// </summary>
     void HandleOnLeaderboardLoaded(bool wasLoaded) {
         if (GameSave.Instance != null) {
-            if (leaderboard.localUserScore.value > GameSave.Instance.Data.EndlessChallengeSave.TopScore) {
+            if (wasLoaded && leaderboard.localUserScore.value > GameSave.Instance.Data.EndlessChallengeSave.TopScore) {
                 // localUserScore.value is a long, and the cast keeps only the int range.
                 GameSave.Instance.Data.EndlessChallengeSave.TopScore = (int)leaderboard.localUserScore.value;
             }
