@@ -43,6 +43,21 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void ADoubleTapOnPhotosLeavesOnlyTheNewCameraPlaying()
+		{
+			using (var play = Created(new Play()))
+			{
+				var feed = Named("CameraFeed").GetComponent<UIWebCamFeed>();
+				play.Do("click Preview", "wait 1", "click Photos", "wait 0.05");
+				WebCamTexture first = feed.webCamTexture;
+				play.Do("click Photos", "wait 2");
+				Assert.NotSame(first, feed.webCamTexture);
+				Assert.False(first.isPlaying);
+				Assert.True(feed.webCamTexture.isPlaying);
+			}
+		}
+
+		[Fact]
 		public void SwatchesTintTheSkinAndAShakeShowsTheBonusPalette()
 		{
 			using (var play = Created(new Play()))
@@ -52,8 +67,8 @@ namespace Game.Tests
 				Assert.Equal(3, GameSave.Instance.Data.PassengerSave.SkinToneIndex);
 				Assert.Equal(passenger.skinTones[3], passenger.skeletonSkin.sharedMaterial.color);
 
-				// Shaking for two seconds (one toggle each 1.5 s) swaps the swatches to the bonus tones.
-				play.Do("tilt 3 0 -1", "wait 0.5", "tilt -3 0 -1", "wait 0.5", "tilt 3 0 -1", "wait 0.5", "tilt -3 0 -1", "wait 0.5", "tilt 0 0 -1");
+				// One shake of a second (one toggle each 1.5 s) swaps the swatches to the bonus tones.
+				play.Do("tilt 3 0 -1", "wait 0.5", "tilt -3 0 -1", "wait 0.5", "tilt 0 0 -1");
 				Assert.Equal(passenger.skinTones[5], Named("SkinTone").GetComponent<PassengerSkinToneButton>().mySkinImage.color);
 				play.Do("click SkinTone2");
 				Assert.Equal(7, GameSave.Instance.Data.PassengerSave.SkinToneIndex);
