@@ -53,6 +53,8 @@ public class FakeScroller : MonoBehaviour
     private bool touchIsGood = false;
     private bool disableDrag = false;
     private bool isSwiping = false;
+    private bool isRevealShowing = false;
+    private bool isAnimating = false;
 
     private Vector3[] touchZoneWorldCorners= new Vector3[4];
     private Vector3[] touchZoneScreenCorners = new Vector3[4];
@@ -416,6 +418,7 @@ public class FakeScroller : MonoBehaviour
             // Drops any touch in progress so nothing is dragged when input resumes.
             ResetValues();
             disableDrag = true;
+            isRevealShowing = true;
 
             if(scrollLeftButton)
             {
@@ -453,6 +456,7 @@ public class FakeScroller : MonoBehaviour
         if(hideOnGachaReveal)
         {
             disableDrag = false;
+            isRevealShowing = false;
 
             if(scrollLeftButton)
             {
@@ -487,11 +491,13 @@ public class FakeScroller : MonoBehaviour
     private void HandleOnAnimationBegin()
     {
         disableDrag = true;
+        isAnimating = true;
     }
 
     private void HandleOnAnimationComplete()
     {
         disableDrag = false;
+        isAnimating = false;
     }
 
     private void HandleOnClick()
@@ -513,9 +519,8 @@ public class FakeScroller : MonoBehaviour
             yield return Yielders.Get(0.5f);
         }
 
-        // This coroutine isn't stopped elsewhere, so it turns dragging back on even if a gacha
-        // reveal or animation had turned it off meanwhile.
-        disableDrag = false;
+        // A gacha reveal or animation begun meanwhile keeps dragging off until it ends.
+        disableDrag = isRevealShowing || isAnimating;
     }
 
     public delegate void GameObjectDelegate(GameObject go);

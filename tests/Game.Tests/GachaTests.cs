@@ -24,6 +24,9 @@ namespace Game.Tests
 			{
 				play.Do("click Lowrider", "wait 6");
 				Assert.Equal(FirstItem.UnlocalizedName, Named("ItemLabel").GetComponent<TMP_Text>().text);
+				// The reveal outlasts the press's pause: a swipe under it moves no car.
+				play.Do("press 375 667", "move 300 667", "release", "wait 1");
+				Assert.Equal(Vector3.zero, Named("LowriderCar").transform.localPosition);
 				GameSave.Instance.Load();
 				Assert.Equal(200, Player.Coins);
 				Assert.Equal(100, Player.CoinsSpentOnGacha);
