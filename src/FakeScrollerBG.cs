@@ -156,12 +156,15 @@ public class FakeScrollerBG : MonoBehaviour {
 			LeanTween.move(objects[objectToMoveIndex].gameObject, newPos, cycleTime).setEase(LeanTweenType.easeOutCubic);
 		}
 
-		newPos = offscreenLeft.position;
+		// As in the clockwise case, slot 0's panel leaves only when there are surplus panels; with
+		// none it is the panel that just entered the last slot.
+		if(objects.Length > slots.Length)
+		{
+			newPos = offscreenLeft.position;
 
-		// Unlike the clockwise case this leaves unconditionally, even when objects and slots are
-		// equal in number.
-		objectToMoveIndex = indeciesOfObjInSlots[0];
-		LeanTween.move(objects[objectToMoveIndex].gameObject, newPos, exitScreenTime).setEase(LeanTweenType.easeInCubic);
+			objectToMoveIndex = indeciesOfObjInSlots[0];
+			LeanTween.move(objects[objectToMoveIndex].gameObject, newPos, exitScreenTime).setEase(LeanTweenType.easeInCubic);
+		}
 
 
 		// Index shift with wrap, e.g. {2,3,4} of 5 becomes {3,4,0}.
