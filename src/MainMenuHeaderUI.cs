@@ -41,7 +41,7 @@ public class MainMenuHeaderUI : MonoBehaviour
 
 
     // This must be set using the property for animations to work properly
-    private HeaderState state;
+    private HeaderState state = HeaderState.Disabled;
     /// <summary>
     /// Every write compares the new state with the one before it, so the bars that slide depend on
     /// the pair. Assigning the same state again still records lastState and may replay Restore
@@ -193,10 +193,6 @@ public class MainMenuHeaderUI : MonoBehaviour
     }
 
 
-    /// <summary>
-    /// Only the nav, challenge and gacha handlers are removed here. The passengerUI handlers added
-    /// in OnEnable stay attached, so each re-enable adds them again.
-    /// </summary>
     void OnDisable()
     {
         if (navUI != null)
@@ -209,6 +205,12 @@ public class MainMenuHeaderUI : MonoBehaviour
         {
             gachaUI.OnItemReveal -= HandleOnGachaItemReveal;
             gachaUI.OnReturnFromReveal -= HandleOnReturnFromGachaReveal;
+        }
+
+        if (passengerUI != null)
+        {
+            passengerUI.OnShowPictureUI -= HandleOnShowPassengerPictureUI;
+            passengerUI.OnShowPreviewUI -= HandleOnShowPassengerPreviewUI;
         }
     }
 
