@@ -50,8 +50,8 @@ public class QuickNavUI : MonoBehaviour
 		}
 		set {
 			// The previous state is saved only when entering QuietDisabled. If scroll events nest,
-			// a second QuietDisabled would record QuietDisabled as the prior state.
-			if (value == NavBarState.QuietDisabled) {
+			// the second QuietDisabled keeps the state saved by the first.
+			if (value == NavBarState.QuietDisabled && state != NavBarState.QuietDisabled) {
 				lastNonQuietDisabledState = state;
 			}
 			state = value;
