@@ -130,9 +130,9 @@ public class CountdownUICar : MonoBehaviour
     private System.Collections.IEnumerator DoTimerCountdown()
     {
         float seconds = ChallengeManager.Instance.CurrentMicrogamePlayer.beats;
-        float counter = timerStartValue;
-        // Spreads the digits over the beats, e.g. 4 beats with a start value of 5 shows a new
-        // digit every 0.8 seconds.
+        float counter = timerStartValue + 1;
+        // Spreads the digits over the beats, e.g. 6 beats with a start value of 5 shows each of
+        // the six digits for one second.
         float counterInterval = seconds / counter;
 
         // Counts down from the highest string, so the last digit shown is 0.

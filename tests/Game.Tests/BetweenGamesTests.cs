@@ -30,7 +30,10 @@ namespace Game.Tests
 				play.Do("wait 2");
 				Assert.InRange(car.car.anchoredPosition.x, car.normalTargetPos.anchoredPosition.x + 1f, 299f);
 				Assert.Equal("Car", car.carImage.sprite.name);
-				play.Do("wait 6");
+				// Six digits share the game's 5 beats, so 0 shows for the last 5/6 s.
+				play.Do("wait 2.5");
+				Assert.Equal("0", Text("CarTimerText"));
+				play.Do("wait 3.5");
 				Assert.Equal("CrashedCar", car.carImage.sprite.name);
 				Assert.Equal(new[] { true, false }, play.Results);
 				Assert.Equal("2", Text("LivesText"));
