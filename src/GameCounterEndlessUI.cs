@@ -22,7 +22,10 @@ public class GameCounterEndlessUI : MonoBehaviour {
     string[] values = new string[10];
 
     void Start() {
-        Init();
+        // An Increment before Start has already run Init; a second one would wipe its count.
+        if(counterTextLeftAnim == null || counterTextMiddleAnim == null || counterTextRightAnim == null) {
+            Init();
+        }
     }
     
     public void Increment() {

@@ -23,7 +23,11 @@ public class GameCounterUI : MonoBehaviour {
 	string[] values = new string[10];
 
 	void Start () {
-		Init();
+		// An Increment or SetMaxGameCount before Start has already run Init; a second one would
+		// wipe the count and maximum they set.
+		if(counterTextMiddleAnim == null || counterTextRightAnim == null) {
+			Init();
+		}
 	}
     
 	public void Increment() {
@@ -80,6 +84,9 @@ public class GameCounterUI : MonoBehaviour {
 	/// </summary>
 	public void SetMaxGameCount(int num)
 	{
+		if(counterTextMiddleAnim == null || counterTextRightAnim == null) {
+			Init();
+		}
 		maxGameCount = num;
 		if(maxGameCount < 10)
 		{
