@@ -76,6 +76,8 @@ public class Microgame
 			Instruction = microgame.Instruction;
 			GameDifficulty = microgame.GameDifficulty;
 			NumberOfTimesPlayed = microgame.NumberOfTimesPlayed;
+			// The field first, so that the setter only derives Level and counts no new unlock.
+			numberOfTimesUnlocked = microgame.NumberOfTimesUnlocked;
 			NumberOfTimesUnlocked = microgame.NumberOfTimesUnlocked;
 			NumberOfTimesIncludedInSet = microgame.NumberOfTimesIncludedInSet;
 		}
@@ -124,14 +126,15 @@ public class Microgame
 		}
 		set
 		{
+			bool isNewCount = numberOfTimesUnlocked != value;
 			numberOfTimesUnlocked = value;
 			// Setting the count also derives Level, so Level is never set by itself.
 			if (numberOfTimesUnlocked >= level3Threshold)
 			{
 				Level = 3;
-				// The save counter grows only when the count lands exactly on the threshold.
-				// Skipping past it, or setting it again to the same value, also bumps it.
-				if (numberOfTimesUnlocked == level3Threshold && GameSave.Instance != null)
+				// The save counter grows only when the count changes to exactly the threshold.
+				// Skipping past it, or setting the same value again, leaves it alone.
+				if (isNewCount && numberOfTimesUnlocked == level3Threshold && GameSave.Instance != null)
 				{
 					GameSave.Instance.Data.MicrogameSave.Level3GamesUnlocked++;
 				}
@@ -139,7 +142,7 @@ public class Microgame
 			else if (numberOfTimesUnlocked >= level2Threshold)
 			{
 				Level = 2;
-				if (numberOfTimesUnlocked == level2Threshold && GameSave.Instance != null)
+				if (isNewCount && numberOfTimesUnlocked == level2Threshold && GameSave.Instance != null)
 				{
 					GameSave.Instance.Data.MicrogameSave.Level2GamesUnlocked++;
 				}
