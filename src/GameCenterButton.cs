@@ -23,9 +23,10 @@ public class GameCenterButton : MonoBehaviour {
 
     private void Start()
     {
-        // The object's active state follows enableAndroid alone; enableIOS is not read here, so
-        // clearing enableAndroid hides the button on every platform.
-        gameObject.SetActive(enableAndroid);
+        // The object's active state and sprite follow the iOS settings on iOS and the Android
+        // settings elsewhere.
+        bool isIOS = Application.platform == RuntimePlatform.IPhonePlayer;
+        gameObject.SetActive(isIOS ? enableIOS : enableAndroid);
 
         // Set the button's onClick()
         myButton = GetComponent<Button>();
@@ -36,9 +37,10 @@ public class GameCenterButton : MonoBehaviour {
 
         // Set the image's sprite
         myImage = GetComponent<Image>();
-        if(myImage != null && androidSprite != null)
+        Sprite sprite = isIOS ? iOSSprite : androidSprite;
+        if(myImage != null && sprite != null)
         {
-            myImage.sprite = androidSprite;
+            myImage.sprite = sprite;
         }
     }
     
