@@ -224,6 +224,7 @@ namespace Game.Tests
 				play.Do("wait 20");
 				Assert.Equal("50", Text("MegaBonusCoinsCount"));
 				Assert.Equal(1, mega.MegaBonusesCollectedToday);
+				Assert.Equal(100f, GameSave.Instance.Data.AchievementSave.CompleteAMegaChallenge);
 				// Three bonuses a day pay 50; then 10 until the day's reset date has passed.
 				mega.MegaBonusesCollectedToday = 3;
 				play.Do("click Continue", "wait 1");
