@@ -15,7 +15,7 @@ public class ClampMoveGroup : MonoBehaviour, IMicrogameDisableable
     Ray myRay;
     RaycastHit myDownHit;
     public CollideWithObjCondition hookAttachCondition1, hookAttachCondition2, hookAttachCondition3;
-    Vector3 hookStartPos;
+    Vector3 hookStartPos1, hookStartPos2, hookStartPos3;
     Vector3 curVel;
     float smoothTime = 0.1f;
     bool isGameOver = false;
@@ -120,7 +120,7 @@ public class ClampMoveGroup : MonoBehaviour, IMicrogameDisableable
             {
                 HookCurrentNum = 1;
                 // The release returns the hook to this local position.
-                hookStartPos = hook1.transform.localPosition;
+                hookStartPos1 = hook1.transform.localPosition;
 
                 gotDown1 = true;
                 EnableMovement(1, true);
@@ -134,7 +134,7 @@ public class ClampMoveGroup : MonoBehaviour, IMicrogameDisableable
             else if (myDownHit.transform.gameObject == this.hook2.gameObject && isAttached2 == false&& gotDown2==false)
             {
                 HookCurrentNum = 2;
-                hookStartPos = hook2.transform.localPosition;
+                hookStartPos2 = hook2.transform.localPosition;
 
                 gotDown2 = true;
                 EnableMovement(2, true);
@@ -148,7 +148,7 @@ public class ClampMoveGroup : MonoBehaviour, IMicrogameDisableable
             else if (myDownHit.transform.gameObject == this.hook3.gameObject && isAttached3 == false && gotDown3==false)
             {
                 HookCurrentNum = 3;
-                hookStartPos = hook3.transform.localPosition;
+                hookStartPos3 = hook3.transform.localPosition;
 
                 gotDown3 = true;
                 EnableMovement(3, true);
@@ -199,26 +199,26 @@ public class ClampMoveGroup : MonoBehaviour, IMicrogameDisableable
     {
         // Ends when the hook reaches its start or gets attached mid-return. Vector3 inequality is
         // approximate, so SmoothDamp's tail does end the loop.
-        while (hook1.transform.localPosition != hookStartPos && isAttached1 == false)
+        while (hook1.transform.localPosition != hookStartPos1 && isAttached1 == false)
         {
             // smoothTime of 0.1 s is roughly the time taken to get back.
-            hook1.transform.localPosition = Vector3.SmoothDamp(hook1.transform.localPosition, hookStartPos, ref curVel, smoothTime);
+            hook1.transform.localPosition = Vector3.SmoothDamp(hook1.transform.localPosition, hookStartPos1, ref curVel, smoothTime);
             yield return null;
         }
     }
     IEnumerator ReturnToStartPos2()
     {
-        while (hook2.transform.localPosition != hookStartPos && isAttached2 == false)
+        while (hook2.transform.localPosition != hookStartPos2 && isAttached2 == false)
         {
-            hook2.transform.localPosition = Vector3.SmoothDamp(hook2.transform.localPosition, hookStartPos, ref curVel, smoothTime);
+            hook2.transform.localPosition = Vector3.SmoothDamp(hook2.transform.localPosition, hookStartPos2, ref curVel, smoothTime);
             yield return null;
         }
     }
     IEnumerator ReturnToStartPos3()
     {
-        while (hook3.transform.localPosition != hookStartPos && isAttached3 == false)
+        while (hook3.transform.localPosition != hookStartPos3 && isAttached3 == false)
         {
-            hook3.transform.localPosition = Vector3.SmoothDamp(hook3.transform.localPosition, hookStartPos, ref curVel, smoothTime);
+            hook3.transform.localPosition = Vector3.SmoothDamp(hook3.transform.localPosition, hookStartPos3, ref curVel, smoothTime);
             yield return null;
         }
     }

@@ -33,7 +33,7 @@ public class ManageRopePivotGroup : MonoBehaviour, IMicrogameDisableable
     private Ray myRay;
     private RaycastHit myDownHit;
 
-    private Vector3 hookStartPos;
+    private Vector3 hookStartPos1, hookStartPos2, hookStartPos3;
     private Vector3 curVel;
 
     private bool gotDown1;
@@ -121,9 +121,9 @@ public class ManageRopePivotGroup : MonoBehaviour, IMicrogameDisableable
                 // The idle animator is switched off so it does not overwrite the position while
                 // the hook is being dragged.
                 animator1.enabled = false;
-                // One start position is shared by all hooks and is overwritten on each grab, so it
-                // always holds the latest grabbed hook's position.
-                hookStartPos = hook1.transform.localPosition;
+                // Each hook keeps its own start position, so a hook still gliding back keeps its
+                // target when another hook is grabbed.
+                hookStartPos1 = hook1.transform.localPosition;
                 gotDown1 = true;
                 EnableMovement(1, true);
                 EnableMovement(2, false);
@@ -134,7 +134,7 @@ public class ManageRopePivotGroup : MonoBehaviour, IMicrogameDisableable
             else if( myDownHit.transform.gameObject == hook2.gameObject && !isAttached2 && !gotDown2 )
             {
                 animator2.enabled = false;
-                hookStartPos = hook2.transform.localPosition;
+                hookStartPos2 = hook2.transform.localPosition;
                 gotDown2 = true;
                 EnableMovement(2, true);
                 EnableMovement(1, false);
@@ -145,7 +145,7 @@ public class ManageRopePivotGroup : MonoBehaviour, IMicrogameDisableable
             else if( myDownHit.transform.gameObject == hook3.gameObject && !isAttached3 && !gotDown3)
             {
                 animator3.enabled = false;
-                hookStartPos = hook3.transform.localPosition;
+                hookStartPos3 = hook3.transform.localPosition;
                 gotDown3 = true;
                 EnableMovement(3, true);
                 EnableMovement(1, false);
@@ -192,29 +192,29 @@ public class ManageRopePivotGroup : MonoBehaviour, IMicrogameDisableable
     {
         // The isAttached check ends the glide early if the hook latches onto its target while it
         // is still returning.
-        while(hook1.transform.localPosition != hookStartPos && !isAttached1)
+        while(hook1.transform.localPosition != hookStartPos1 && !isAttached1)
         {
             // curVel is shared across all three glides; this only works because one hook returns
             // at a time.
-            hook1.transform.localPosition = Vector3.SmoothDamp(hook1.transform.localPosition, hookStartPos, ref curVel, smoothTime);
+            hook1.transform.localPosition = Vector3.SmoothDamp(hook1.transform.localPosition, hookStartPos1, ref curVel, smoothTime);
             yield return null;
         }
     }
 
     IEnumerator ReturnToStartPos2()
     {
-        while(hook2.transform.localPosition != hookStartPos && !isAttached2)
+        while(hook2.transform.localPosition != hookStartPos2 && !isAttached2)
         {
-            hook2.transform.localPosition = Vector3.SmoothDamp(hook2.transform.localPosition, hookStartPos, ref curVel, smoothTime);
+            hook2.transform.localPosition = Vector3.SmoothDamp(hook2.transform.localPosition, hookStartPos2, ref curVel, smoothTime);
             yield return null;
         }
     }
 
     IEnumerator ReturnToStartPos3()
     {
-        while(hook3.transform.localPosition != hookStartPos && !isAttached3)
+        while(hook3.transform.localPosition != hookStartPos3 && !isAttached3)
         {
-            hook3.transform.localPosition = Vector3.SmoothDamp(hook3.transform.localPosition, hookStartPos, ref curVel, smoothTime);
+            hook3.transform.localPosition = Vector3.SmoothDamp(hook3.transform.localPosition, hookStartPos3, ref curVel, smoothTime);
             yield return null;
         }
     }

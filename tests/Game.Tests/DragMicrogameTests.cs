@@ -41,6 +41,25 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void ClampLetGoSpringsBackToItsOwnStartWhileAnotherIsGrabbed()
+		{
+			using (var play = new Play())
+			{
+				// Easy won; on Medium the black clamp and one red clamp are loose.
+				play.StartMicrogame("0061_JumpStart").Do(BlackClamp.Split(';')).Do("wait 1.1");
+				Assert.True(play.WaitForStart());
+				ClampMoveGroup clamps = Object.FindObjectOfType<ClampMoveGroup>();
+				Transform red = clamps.isAttached2 ? clamps.hook3.transform : clamps.hook2.transform;
+				Vector3 redStart = red.localPosition;
+				int redY = (int)Camera.main.WorldToScreenPoint(red.position).y;
+				// Pull the black clamp halfway and let go; grab the red one as the black springs back, and let go.
+				play.Do(Drag(215, 333, 215, 550).Split(';')).Do(Drag(535, redY, 535, 700).Split(';')).Do("wait 1");
+				Assert.True((clamps.hook1.transform.localPosition - new Vector3(0f, -2.5f)).magnitude < 0.01f, clamps.hook1.transform.localPosition.ToString());
+				Assert.True((red.localPosition - redStart).magnitude < 0.01f, red.localPosition.ToString());
+			}
+		}
+
+		[Fact]
 		public void WrongDragsShortPullsAndTooFewTurnsOrSwipesLoseWhenTimeRunsOut()
 		{
 			using (var play = new Play())
