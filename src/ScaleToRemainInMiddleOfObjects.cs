@@ -24,8 +24,8 @@ public class ScaleToRemainInMiddleOfObjects : MonoBehaviour {
         myTransform.localPosition = new Vector3(0, myTransform.localPosition.y);
 
         // determine scale of this object
-        m = (distance2 - distance1) / (scale2 - scale1);
-        b = distance1 - m * scale1;
+        m = (scale2 - scale1) / (distance2 - distance1);
+        b = scale1 - m * distance1;
 
         currentDistance = (object2.position - object1.position).magnitude;
         myTransform.localScale = new Vector3(myTransform.localScale.x, m * currentDistance + b);
