@@ -85,21 +85,20 @@ public class ScrewInputBasedOnDifficulty : MonoBehaviour, IMicrogameDisableable,
 
     IEnumerator DoMove(Vector3 target, float moveTime)
     {
-        // Direction and distance are measured from the local position toward a target given in
-        // world space, so this only lines up when the parent has no offset.
-        Vector3 moveDirection  = (target - bulbPosition.localPosition).normalized;
-        float moveDistance  = (target - bulbPosition.localPosition).magnitude;
+        // Direction and distance are measured in world space, like the target.
+        Vector3 moveDirection  = (target - bulbPosition.position).normalized;
+        float moveDistance  = (target - bulbPosition.position).magnitude;
 
         float startTime = Time.time;
 
         while(Time.time - startTime < moveTime)
         {
-            bulbPosition.localPosition += moveDirection * (moveDistance/moveTime * Time.deltaTime);
+            bulbPosition.position += moveDirection * (moveDistance/moveTime * Time.deltaTime);
             yield return null;
         }
 
         // Snaps to the target to remove the overshoot from frame-time steps.
-        bulbPosition.localPosition = target;
+        bulbPosition.position = target;
 
         isMoving = false;
 

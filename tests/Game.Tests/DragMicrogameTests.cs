@@ -60,6 +60,17 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void EachSwipeTurnsTheBulbOneStepTowardItsSocket()
+		{
+			using (var play = new Play())
+			{
+				// Easy: two turns from x -1.5 to the socket at 1.5.
+				play.StartMicrogame("0064_ScrewBulb").Do(Down.Split(';')).Do("wait 0.6");
+				Assert.Equal(0f, Object.FindObjectOfType<ScrewInputBasedOnDifficulty>().bulbPosition.position.x, 3);
+			}
+		}
+
+		[Fact]
 		public void WrongDragsShortPullsAndTooFewTurnsOrSwipesLoseWhenTimeRunsOut()
 		{
 			using (var play = new Play())

@@ -15,7 +15,8 @@ namespace Example
 			GameObject game = Go("Microgame");
 			SlideDownCondition swipe = Add<SlideDownCondition>(game);
 			ChangeSlideInputNumberBasedOnDifficulty turns = Add<ChangeSlideInputNumberBasedOnDifficulty>(game, t => t.slideDown = swipe);
-			// The bulb's parent is at the origin: ScrewInputBasedOnDifficulty moves it in local space toward world targets.
+			// The bulb hangs in its lamp at the start; ScrewInputBasedOnDifficulty moves it in world space.
+			Transform lamp = Go("Lamp", new Vector3(-1.5f, 0f), game.transform).transform;
 			Add<ScrewInputBasedOnDifficulty>(game, s =>
 			{
 				s.slideDown = swipe;
@@ -23,7 +24,7 @@ namespace Example
 				s.win = turns;
 				s.startPosition = Go("Start", new Vector3(-1.5f, 0f), game.transform).transform;
 				s.endPosition = Go("Socket", new Vector3(1.5f, 0f), game.transform).transform;
-				s.bulbPosition = Go("Bulb", new Vector3(-1.5f, 0f), game.transform).transform;
+				s.bulbPosition = Go("Bulb", lamp).transform;
 			});
 			Add<ChangeUnscrewButtonSpritesOnLoseCondition>(Ui("Hint", Ui("Canvas", game.transform).transform), h =>
 			{
