@@ -93,8 +93,8 @@ public class TapToMoveLeftRight2 : MonoBehaviour, IMicrogameDisableable {
                     }
                 }
             } else if (!Input.GetMouseButton(0) && !Input.GetMouseButtonUp(0)) {
+                // Only the finger is freed here; a slide still running unlocks input when it ends.
                 gotFingerUp = true;
-                reachedTarget = true;
             }
         }
 	}
