@@ -62,7 +62,8 @@ public class TiltToMovePhysics : MonoBehaviour, IMicrogameDisableable {
     public void EnableComponent(bool state) {
         this.enabled = state;
         if (!state) {
-            myRigidbody.velocity = Vector3.zero;
+            // Fetched here, as Start may not have run yet when the microgame switches this off.
+            GetComponent<Rigidbody>().velocity = Vector3.zero;
         } else {
             // Re-enabling recalibrates so the neutral pose matches the current grip.
             Calibrate();
