@@ -17,6 +17,7 @@ public class RotationWhenConditionMet : MonoBehaviour, IMicrogameDisableable
 	void Start()
 	{
 		myTransform = transform;
+		rotVelocity = initRotVelocity;
 	}
 	
 	void OnEnable()
