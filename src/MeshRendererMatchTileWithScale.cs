@@ -21,7 +21,8 @@ public class MeshRendererMatchTileWithScale : MonoBehaviour {
 			// reach other objects.
 			myMaterial = myMeshRenderer.material;
 		}
-		lastScale = myTransform.localScale;
+		// The material is tiled for unit scale, so any other starting scale is retiled on the first frame.
+		lastScale = Vector3.one;
 	}
 
 	private void Update() {
