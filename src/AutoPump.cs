@@ -119,7 +119,7 @@ public class AutoPump : MonoBehaviour,IMicrogameDisableable,IMicrogameDifficulty
             }
         }
 
-        if (currentTireFillAmount >= 1)
+        if (currentTireFillAmount >= 1 && !isFinalMoment)
         {
             StartCoroutine(FinalTiming());
         }
