@@ -360,7 +360,8 @@ public class BombWaves : MonoBehaviour, IMicrogameDisableable
 
 	private void ZoomInOnCar(float time = 1f)
 	{
-		float catches = successfulCatches;
+		// The winning catch skips its zoom-out, so at most catchesToSucceed - 1 are undone.
+		float catches = Mathf.Min(successfulCatches, catchesToSucceed - 1);
 		// This undoes every zoom-out so far by dividing by zoomAmountEachRound^catches. After 3
 		// catches at 1.3 the size is divided by 2.197.
 		LeanTween.value(referenceCam.orthographicSize, referenceCam.orthographicSize / Mathf.Pow(zoomAmountEachRound, catches), time).setOnUpdate(delegate(float x)
