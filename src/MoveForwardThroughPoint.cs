@@ -28,7 +28,7 @@ public class MoveForwardThroughPoint : MonoBehaviour, IMicrogameDisableable
 	{
 		if (isStarted)
 		{
-			myTransform.localPosition += forwardDirection * speed * Time.deltaTime;
+			myTransform.position += forwardDirection * speed * Time.deltaTime;
 		}
 	}
 
