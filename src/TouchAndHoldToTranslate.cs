@@ -28,9 +28,8 @@ public class TouchAndHoldToTranslate : MonoBehaviour, IMicrogameDisableable {
     void Update() {
         if (Input.touchCount > 0 || Input.GetMouseButton(0)) {
             holdToTranslate();
-            velocity = initVelocity;
         } else if (Input.touchCount == 0) {
-
+            velocity = initVelocity;
         }
     }
 
