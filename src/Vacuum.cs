@@ -93,8 +93,7 @@ public class Vacuum : MonoBehaviour, IMicrogameDisableable, IMicrogameDifficulty
         //add mouseinput
         else if( Input.touchCount == 0 && Input.GetMouseButton(0)  && Time.time-lastSuckTime > suckingFrequency )
         {
-            // Once set, this is never cleared, so after any mouse use the release branch below is
-            // skipped and the beam stays shown.
+            // Set while the button is held, so the release branch below waits for the button to come up.
             isUsingMouse = true;
 
             target = suckPoint.position;
@@ -136,8 +135,12 @@ public class Vacuum : MonoBehaviour, IMicrogameDisableable, IMicrogameDifficulty
                 }
             }
         }
-        // This release handling applies to touch only: the beam is hidden and the loop is swapped
-        // for the one-shot off sound.
+        // On release of the touch or the button, the beam is hidden and the loop is swapped for
+        // the one-shot off sound.
+        if ( !Input.GetMouseButton(0) )
+        {
+            isUsingMouse = false;
+        }
         if ( Input.touchCount == 0 && !isUsingMouse )
         {
             mySprite.SetBool("Show", false);
