@@ -20,9 +20,9 @@ public class BlackRopeScale : MonoBehaviour, IMicrogameDisableable
         // The start point is captured once; only the end is re-read each frame.
         startPoint = startTransformPosition.position;
         endPoint = endTransformPosition.position;
-        float lenghtX = endPoint.x - startPoint.x;
-        float lenghtY = endPoint.y - startPoint.y;
-        startLength = Mathf.Sqrt(lenghtX * lenghtX + lenghtY * lenghtY);
+        float lengthX = endPoint.x - startPoint.x;
+        float lengthY = endPoint.y - startPoint.y;
+        startLength = Mathf.Sqrt(lengthX * lengthX + lengthY * lengthY);
 	}
 	
 	// Update is called once per frame
@@ -30,13 +30,13 @@ public class BlackRopeScale : MonoBehaviour, IMicrogameDisableable
     {
         //Get the points
         endPoint = endTransformPosition.position;
-        float lenghtX = endPoint.x - startPoint.x;
-        float lenghtY = endPoint.y - startPoint.y;
-        float length = Mathf.Sqrt(lenghtX * lenghtX + lenghtY * lenghtY);
-        float posX = startPoint.x + lenghtX / 2;
-        float posY = startPoint.y + lenghtY / 2;
+        float lengthX = endPoint.x - startPoint.x;
+        float lengthY = endPoint.y - startPoint.y;
+        float length = Mathf.Sqrt(lengthX * lengthX + lengthY * lengthY);
+        float posX = startPoint.x + lengthX / 2;
+        float posY = startPoint.y + lengthY / 2;
         // Adding 90 degrees turns the sprite's local Y axis, the one being scaled, along the rope.
-        float angle = Mathf.Atan2(lenghtY,lenghtX) * Mathf.Rad2Deg + 90f;
+        float angle = Mathf.Atan2(lengthY,lengthX) * Mathf.Rad2Deg + 90f;
 
         myTransform.position = new Vector3(posX,posY,0);
         myTransform.rotation = Quaternion.Euler(0,0,angle);

@@ -23,9 +23,9 @@ public class RedRopeScale : MonoBehaviour, IMicrogameDisableable
         // The scale and end distance at enable are the reference: Y scale equals initialScale
         // whenever the ends are startLength apart.
         initialScale = myTransform.localScale.y;
-        float lenghtX = redRope1.position.x - redRope2.position.x;
-        float lenghtY = redRope1.position.y - redRope2.position.y;
-        startLength = Mathf.Sqrt(lenghtX * lenghtX + lenghtY * lenghtY);
+        float lengthX = redRope1.position.x - redRope2.position.x;
+        float lengthY = redRope1.position.y - redRope2.position.y;
+        startLength = Mathf.Sqrt(lengthX * lengthX + lengthY * lengthY);
 
         clamp = FindObjectOfType<ClampMoveGroup>();
 	}
@@ -52,13 +52,13 @@ public class RedRopeScale : MonoBehaviour, IMicrogameDisableable
     {
         startPoint = start.position;
         endPoint = end.position;
-        float lenghtX = endPoint.x - startPoint.x;
-        float lenghtY = endPoint.y - startPoint.y;
-        float length = Mathf.Sqrt(lenghtX * lenghtX + lenghtY * lenghtY);
-        float posX = startPoint.x + lenghtX / 2;
-        float posY = startPoint.y + lenghtY / 2;
+        float lengthX = endPoint.x - startPoint.x;
+        float lengthY = endPoint.y - startPoint.y;
+        float length = Mathf.Sqrt(lengthX * lengthX + lengthY * lengthY);
+        float posX = startPoint.x + lengthX / 2;
+        float posY = startPoint.y + lengthY / 2;
         // Adding 90 degrees turns the scaled local Y axis along the rope.
-        float angle = Mathf.Atan2(lenghtY, lenghtX) * Mathf.Rad2Deg + 90f;
+        float angle = Mathf.Atan2(lengthY, lengthX) * Mathf.Rad2Deg + 90f;
 
         myTransform.position = new Vector3(posX, posY, 0);
         myTransform.rotation = Quaternion.Euler(0, 0, angle);
