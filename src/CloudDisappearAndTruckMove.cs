@@ -34,8 +34,8 @@ public class CloudDisappearAndTruckMove : MonoBehaviour, IMicrogameDisableable {
     void OnTriggerEnter(Collider other) {
         // Converts the collider's layer index to a single bit so it can be tested against the
         // mask, e.g. layer 9 gives 512.
-        int other2Mask = 1 << other.gameObject.layer;
-        if ((collisionLayers.value & other2Mask) > 0) {
+        int otherLayerMask = 1 << other.gameObject.layer;
+        if ((collisionLayers.value & otherLayerMask) > 0) {
             triangleSign.SetActive(true);
             // The falling script's own move coroutine is stopped first so it cannot keep writing
             // the car position while DoMove below takes over.

@@ -68,8 +68,8 @@ public class PlayerCarDownToGround : MonoBehaviour, IMicrogameDisableable {
     /// delay.
     /// </summary>
     void OnTriggerEnter(Collider other) {
-        int other2Mask = 1 << other.gameObject.layer;
-        if((collisionLayers.value & other2Mask) > 0) {
+        int otherLayerMask = 1 << other.gameObject.layer;
+        if((collisionLayers.value & otherLayerMask) > 0) {
             truckStopCollider1.enabled = false;
             cloudCollider.enabled = true;
             truckStopCollider2.enabled = true;
@@ -88,8 +88,8 @@ public class PlayerCarDownToGround : MonoBehaviour, IMicrogameDisableable {
     }
 
     void OnTriggerExit(Collider other) {
-        int other2Mask = 1 << other.gameObject.layer;
-        if ((collisionLayers.value & other2Mask) > 0) {
+        int otherLayerMask = 1 << other.gameObject.layer;
+        if ((collisionLayers.value & otherLayerMask) > 0) {
             // The own box collider is disabled after the first exit, so this trigger cannot fire
             // again.
             Collider col = GetComponent<BoxCollider>();

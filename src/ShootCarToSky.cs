@@ -60,8 +60,8 @@ public class ShootCarToSky : MonoBehaviour, IMicrogameDisableable {
     }
 
     void OnTriggerEnter(Collider other) {
-        int other2Mask = 1 << other.gameObject.layer;
-        if ((collisionLayers.value & other2Mask) > 0) {
+        int otherLayerMask = 1 << other.gameObject.layer;
+        if ((collisionLayers.value & otherLayerMask) > 0) {
             tapOfMyCar.enabled = false;
             truckMove.enabled = false;
             shootToSkyCollider.enabled = false;

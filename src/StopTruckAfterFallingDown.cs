@@ -19,8 +19,8 @@ public class StopTruckAfterFallingDown : MonoBehaviour, IMicrogameDisableable {
     public Transform truckSprite;
 
     void OnTriggerEnter(Collider other) {
-        int other2Mask = 1 << other.gameObject.layer;
-        if ((collisionLayers.value & other2Mask) > 0) {
+        int otherLayerMask = 1 << other.gameObject.layer;
+        if ((collisionLayers.value & otherLayerMask) > 0) {
             AIInputing.enabled = false;
             truckAnim.enabled = false;
             truckController.enabled = false;

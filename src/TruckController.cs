@@ -86,8 +86,8 @@ public class TruckController : MonoBehaviour, IMicrogameDisableable {
     }
 
     void OnTriggerEnter(Collider other) {
-        int other2Mask = 1 << other.gameObject.layer;
-        if ((collisionLayers.value & other2Mask) > 0) {
+        int otherLayerMask = 1 << other.gameObject.layer;
+        if ((collisionLayers.value & otherLayerMask) > 0) {
             stopChanging = true;
             AIInputing.enabled = false;
             truckAnim.enabled = false;
