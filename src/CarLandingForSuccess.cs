@@ -43,25 +43,25 @@ public class CarLandingForSuccess : MonoBehaviour, IMicrogameDisableable {
 	}
 
 	/// <summary>
-	/// After waiting time seconds, moves myTran in a straight line to target over movetime seconds,
+	/// After waiting time seconds, moves movedTransform straight to target over movetime seconds,
 	/// then snaps it onto target. Example: a distance of 8 with movetime 1 moves at 8 units per
 	/// second.
 	/// </summary>
-	IEnumerator DoMove(Vector3 target, Transform myTran, float movetime, float time){
+	IEnumerator DoMove(Vector3 target, Transform movedTransform, float movetime, float time){
 		yield return Yielders.Get(time);
 
-		Vector3 moveDirection = (target - myTran.localPosition).normalized;
-		float moveDistance = (target - myTran.localPosition).magnitude;
+		Vector3 moveDirection = (target - movedTransform.localPosition).normalized;
+		float moveDistance = (target - movedTransform.localPosition).magnitude;
 		float startTime = Time.time;
 
 		// When movetime is 0 the loop is skipped and the snap happens at once, so the division
 		// inside never runs.
 		while(Time.time - startTime < movetime)
 		{
-			myTran.localPosition += moveDirection * (moveDistance / movetime * Time.deltaTime);
+			movedTransform.localPosition += moveDirection * (moveDistance / movetime * Time.deltaTime);
 			yield return null;
 		}
-		myTran.localPosition = target;
+		movedTransform.localPosition = target;
 	}
 
 	public void EnableComponent(bool state){

@@ -63,15 +63,15 @@ public class CloudDisappearAndTruckMove : MonoBehaviour, IMicrogameDisableable {
     /// Moves at constant speed distance/movetime per second, then snaps to target since frame steps
     /// rarely land exactly on it.
     /// </summary>
-    IEnumerator DoMove(Vector3 target, Transform myTran, float movetime) {
-        Vector3 moveDirection = (target - myTran.localPosition).normalized;
-        float moveDistance = (target - myTran.localPosition).magnitude;
+    IEnumerator DoMove(Vector3 target, Transform movedTransform, float movetime) {
+        Vector3 moveDirection = (target - movedTransform.localPosition).normalized;
+        float moveDistance = (target - movedTransform.localPosition).magnitude;
         float startTime = Time.time;
         while (Time.time - startTime < movetime) {
-            myTran.localPosition += moveDirection * (moveDistance / movetime) * Time.deltaTime;
+            movedTransform.localPosition += moveDirection * (moveDistance / movetime) * Time.deltaTime;
             yield return null;
         }
-        myTran.localPosition = target;
+        movedTransform.localPosition = target;
     }
 
     public void EnableComponent(bool state) {

@@ -107,18 +107,18 @@ public class PlayerCarDownToGround : MonoBehaviour, IMicrogameDisableable {
         animatedRectText.Move(AnimatedRectTransform.AnimationDirection.Right, 0.1f, 0.0f, LeanTweenType.linear);
     }
 
-    IEnumerator DoMove(Vector3 target, Transform myTran, float movetime, float time) {
+    IEnumerator DoMove(Vector3 target, Transform movedTransform, float movetime, float time) {
         yield return Yielders.Get(time);
-        Vector3 moveDirection = (target - myTran.localPosition).normalized;
-        float moveDistance = (target - myTran.localPosition).magnitude;
+        Vector3 moveDirection = (target - movedTransform.localPosition).normalized;
+        float moveDistance = (target - movedTransform.localPosition).magnitude;
         float startTime = Time.time;
         while (Time.time - startTime < movetime) {
-            myTran.localPosition += moveDirection * (moveDistance / movetime) * Time.deltaTime;
+            movedTransform.localPosition += moveDirection * (moveDistance / movetime) * Time.deltaTime;
             yield return null;
         }
         // Wind stops only when the fall completes, not if the coroutine is cancelled.
         windSound.Stop();
-        myTran.localPosition = target;
+        movedTransform.localPosition = target;
     }
 
     public void EnableComponent(bool state) {

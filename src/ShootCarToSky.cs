@@ -94,16 +94,16 @@ public class ShootCarToSky : MonoBehaviour, IMicrogameDisableable {
     /// <summary>
     /// Direction is measured after the delay so it follows where earlier legs left the transform.
     /// </summary>
-    IEnumerator DoMove(Vector3 target, Transform myTran, float movetime, float time) {
+    IEnumerator DoMove(Vector3 target, Transform movedTransform, float movetime, float time) {
         yield return Yielders.Get(time);
-        Vector3 moveDirection = (target - myTran.localPosition).normalized;
-        float moveDistance = (target - myTran.localPosition).magnitude;
+        Vector3 moveDirection = (target - movedTransform.localPosition).normalized;
+        float moveDistance = (target - movedTransform.localPosition).magnitude;
         float startTime = Time.time;
         while (Time.time - startTime < movetime) {
-            myTran.localPosition += moveDirection * (moveDistance / movetime) * Time.deltaTime;
+            movedTransform.localPosition += moveDirection * (moveDistance / movetime) * Time.deltaTime;
             yield return null;
         }
-        myTran.localPosition = target;
+        movedTransform.localPosition = target;
     }
 
     IEnumerator playCarPassSound(float time) {
