@@ -18,7 +18,7 @@ public class NeedleCollisionCheck : MonoBehaviour , IMicrogameDisableable
     public float checkTime = 0.5f;
 
     // 時間閥值
-    private float timeThrehold;
+    private float timeThreshold;
 
     // 遊戲一開始時的時間
     private float initialTime;
@@ -34,13 +34,13 @@ public class NeedleCollisionCheck : MonoBehaviour , IMicrogameDisableable
         winCheck = new ArrayList();
         // The check happens checkTime seconds before the beat count ends; for example 4 beats and
         // 0.5 gives 3.5. This treats mp.beats as a value in seconds.
-        timeThrehold = mp.beats - checkTime;
+        timeThreshold = mp.beats - checkTime;
     }
 
     void Update()
     {
         // 現在時間 - 開始時間 > 閥值， 【且】游戲已經開始， 並沒有結束
-        if (Time.time - initialTime > timeThrehold && isGameStarted && !isGameOver)
+        if (Time.time - initialTime > timeThreshold && isGameStarted && !isGameOver)
         {
             if (winCheck.Count > 0)
             {
