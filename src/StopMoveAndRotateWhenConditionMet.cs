@@ -3,30 +3,30 @@ using UnityEngine;
 public class StopMoveAndRotateWhenConditionMet : MonoBehaviour {	
 	public MicrogameCondition[] conditions;	
 
-	private IMicrogameDisableable[] moveAndRotateOjects;
+	private IMicrogameDisableable[] moveAndRotateObjects;
 
     private void Start() {
         // Collected once, from this object and its active children only.
-        moveAndRotateOjects = GetComponentsInChildren<IMicrogameDisableable>();
+        moveAndRotateObjects = GetComponentsInChildren<IMicrogameDisableable>();
     }
 
     void OnEnable(){
 		for (int i = 0; i < conditions.Length; i++) {
-			conditions [i].OnConditionMet += StopCarOnCollidion;
+			conditions [i].OnConditionMet += StopCarOnCollision;
 		}
 	}
 
 	void OnDisable(){
 		for (int i = 0; i < conditions.Length; i++) {
-			conditions [i].OnConditionMet -= StopCarOnCollidion;
+			conditions [i].OnConditionMet -= StopCarOnCollision;
 		}
 	}
 
-	void StopCarOnCollidion (MicrogameCondition mc)
+	void StopCarOnCollision (MicrogameCondition mc)
 	{		
-		for (int i = 0; i < moveAndRotateOjects.Length; i++) {
+		for (int i = 0; i < moveAndRotateObjects.Length; i++) {
 			// Stops every collected component whichever condition fired.
-			moveAndRotateOjects[i].EnableComponent (false);
+			moveAndRotateObjects[i].EnableComponent (false);
 		}
 	}
 }
