@@ -14,13 +14,13 @@ public class ToggleGroupBasedOnDifficulty : MonoBehaviour, IMicrogameDifficultyA
 
 	public GameObject[] gameObjects;
 
-	private List<int> randIndecies = new List<int>();
+	private List<int> randIndices = new List<int>();
 	private int randNum;
 
 	public void AdjustForDifficulty(Microgame.Difficulty difficulty)
 	{
 		// Clearing the list lets a new difficulty replace the previous picks.
-		randIndecies.Clear ();
+		randIndices.Clear ();
 		for (int i = 0, count = gameObjects.Length; i < count; i++) {
 			gameObjects[i].SetActive(false);
 		}
@@ -54,18 +54,18 @@ public class ToggleGroupBasedOnDifficulty : MonoBehaviour, IMicrogameDifficultyA
 
 		// Draws one index per frame and skips repeats, so the picks appear together only after at
 		// least numOfObjects frames. A request for 0 activates nothing.
-		while (randIndecies.Count < numOfObjects) {
+		while (randIndices.Count < numOfObjects) {
 
 			randNum = Random.Range (0, gameObjects.Length);
 
-			if (!randIndecies.Contains (randNum)) {
-				randIndecies.Add (randNum);
+			if (!randIndices.Contains (randNum)) {
+				randIndices.Add (randNum);
 			}
 			yield return null;
 		}
 
-		for (int i = 0, count = randIndecies.Count; i < count; i++) {
-			gameObjects[randIndecies[i]].SetActive(true);
+		for (int i = 0, count = randIndices.Count; i < count; i++) {
+			gameObjects[randIndices[i]].SetActive(true);
 		}
 	}
 }
