@@ -127,8 +127,8 @@ public class TruckController : MonoBehaviour, IMicrogameDisableable {
     void generateSpawnTime() {
         // The interval is picked after each change, so with defaults the gap varies between 1 and
         // 2 s.
-        float ranomSpawnTime = Random.Range(0f, randomTimeRange);
-        spawnTime = baseTime + ranomSpawnTime;
+        float randomSpawnTime = Random.Range(0f, randomTimeRange);
+        spawnTime = baseTime + randomSpawnTime;
     }
 
     public void EnableComponent(bool state) {
