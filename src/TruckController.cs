@@ -93,7 +93,7 @@ public class TruckController : MonoBehaviour, IMicrogameDisableable {
             truckAnim.enabled = false;
             truckSprite.rotation = Quaternion.Euler(0, 0, 0);
             // Short delay lets the truck settle before checking which cars it blocks.
-            Invoke("alineCars", 0.2f);
+            Invoke("alignCars", 0.2f);
         }
     }
 
@@ -103,7 +103,7 @@ public class TruckController : MonoBehaviour, IMicrogameDisableable {
         yield return Yielders.Get(textDisplayTime);
         animatedRectText.Move(AnimatedRectTransform.AnimationDirection.Right, 0.1f, 0.0f, LeanTweenType.linear);
     }
-    void alineCars() {
+    void alignCars() {
         for (int i = 0; i < obstacleCars.Length; i++) {
             float dis = obstacleCars[i].position.x - truckSprite.position.x;
             // Cars within 2 units sideways of the truck are left inactive; only the others are
