@@ -105,10 +105,10 @@ public class TruckController : MonoBehaviour, IMicrogameDisableable {
     }
     void alignCars() {
         for (int i = 0; i < obstacleCars.Length; i++) {
-            float dis = obstacleCars[i].position.x - truckSprite.position.x;
+            float offsetX = obstacleCars[i].position.x - truckSprite.position.x;
             // Cars within 2 units sideways of the truck are left inactive; only the others are
             // released at carSpeed.
-            if (dis < 2.0f && dis > -2.0f) {//已经排好的可能
+            if (offsetX < 2.0f && offsetX > -2.0f) {//已经排好的可能
                 continue;
             }
             GameObject car = obstacleCars[i].gameObject;
