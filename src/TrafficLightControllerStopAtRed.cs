@@ -88,8 +88,8 @@ public class TrafficLightControllerStopAtRed : MonoBehaviour, IMicrogameDifficul
             closeLight.TransitionToGreen(0);
             if(difficulty == Microgame.Difficulty.Hard)
             {
-                int num = Random.Range(0, 2);
-                if (num == 0)
+                int coinFlip = Random.Range(0, 2);
+                if (coinFlip == 0)
                 {
                     middleLight.TransitionToRed(0);
                 }
@@ -113,8 +113,8 @@ public class TrafficLightControllerStopAtRed : MonoBehaviour, IMicrogameDifficul
             middleLight.TransitionToGreen(0);
             if (difficulty == Microgame.Difficulty.Hard)
             {
-                int num = Random.Range(0, 2);
-                if (num == 0)
+                int coinFlip = Random.Range(0, 2);
+                if (coinFlip == 0)
                 {
                     farLight.TransitionToRed(0);
                 }
@@ -156,8 +156,8 @@ public class TrafficLightControllerStopAtRed : MonoBehaviour, IMicrogameDifficul
             // On Hard the close light starts red, so the starting intersection must turn it green
             // again, which it does because the index is never 1 on Hard.
             closeLight.TransitionToRed(0);
-            int num = Random.Range(0,2);
-            if (num == 0)
+            int coinFlip = Random.Range(0,2);
+            if (coinFlip == 0)
             {
                 farLight.TransitionToRed(0);
             }

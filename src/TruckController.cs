@@ -72,8 +72,8 @@ public class TruckController : MonoBehaviour, IMicrogameDisableable {
         checkIfReady();
         if (isReady && !stopChanging) {
             // Random.Range with ints excludes 2, so left and right are equally likely.
-            int num = Random.Range(0, 2);
-            if (num == 0) {
+            int coinFlip = Random.Range(0, 2);
+            if (coinFlip == 0) {
                 truckAnim.SetTrigger(triggerName1);
                 AIInputing.MoveLeft();
             } else {
