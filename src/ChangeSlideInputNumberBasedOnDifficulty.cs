@@ -74,17 +74,17 @@ public class ChangeSlideInputNumberBasedOnDifficulty : MicrogameCondition, IMicr
 			totalInputCount = inputNumberMid;
 			// Each slide also gets the same limit, so a single direction can supply every required
 			// slide. Example: on Medium, three downward slides alone meet the total of 3.
-			changeInputLimition(inputNumberMid);
+			changeInputLimit(inputNumberMid);
 
 		} else if (difficulty == Microgame.Difficulty.Hard)
 		{
             totalInputCount = inputNumberHard;
-			changeInputLimition(inputNumberHard);
+			changeInputLimit(inputNumberHard);
             
 		} else
 		{
             totalInputCount = inputNumberEasy;
-			changeInputLimition(inputNumberEasy);
+			changeInputLimit(inputNumberEasy);
 	    }
     }
 
@@ -95,11 +95,11 @@ public class ChangeSlideInputNumberBasedOnDifficulty : MicrogameCondition, IMicr
         if(slideRight) slideRight.enabled = false;
     }
 
-    private void changeInputLimition(int num) {
-        if (slideUp) slideUp.numberOfInputLimition = num;
-        if (slideDown) slideDown.numberOfInputLimition = num;
-        if (slideLeft) slideLeft.numberOfInputLimition = num;
-        if (slideRight) slideRight.numberOfInputLimition = num;
+    private void changeInputLimit(int limit) {
+        if (slideUp) slideUp.numberOfInputLimition = limit;
+        if (slideDown) slideDown.numberOfInputLimition = limit;
+        if (slideLeft) slideLeft.numberOfInputLimition = limit;
+        if (slideRight) slideRight.numberOfInputLimition = limit;
     }
 
 
