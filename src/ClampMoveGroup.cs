@@ -247,24 +247,24 @@ public class ClampMoveGroup : MonoBehaviour, IMicrogameDisableable
     /// <summary>
     /// 1 to 3 targets one hook and its pivot, 0 targets all, and any other value does nothing.
     /// </summary>
-    void EnableMovement(int num, bool state)
+    void EnableMovement(int hookNumber, bool state)
     {
-        if (num == 1)
+        if (hookNumber == 1)
         {
             pivot1.enabled = state;
             hook1.enabled = state;
         }
-        else if (num == 2)
+        else if (hookNumber == 2)
         {
             pivot2.enabled = state;
             hook2.enabled = state;
         }
-        else if (num == 3)
+        else if (hookNumber == 3)
         {
             pivot3.enabled = state;
             hook3.enabled = state;
         }
-        else if (num == 0)
+        else if (hookNumber == 0)
         {
             pivot1.enabled = state;
             hook1.enabled = state;
