@@ -45,7 +45,7 @@ public class RandomShowButtonsAndChooseWinOneBasedOnDifficulty : MonoBehaviour, 
 	/// point with no rotation. Both lists are drained back into AllOfButtons and AllOfPosition, so
 	/// the next call starts from the full set.
 	/// </summary>
-	private void arrangButtonInScreen(ArrayList showButtons, ArrayList showPoss, int numOfObjects) {
+	private void arrangeButtonsInScreen(ArrayList showButtons, ArrayList showPoss, int numOfObjects) {
 
 		for (int i=0; i<buttonsShuffle.Length; ++i) {
 			buttonsShuffle [i].GetComponent<RectTransform> ().SetParent (objectPool);
@@ -100,7 +100,7 @@ public class RandomShowButtonsAndChooseWinOneBasedOnDifficulty : MonoBehaviour, 
 			ShowPosition.Add (showPosition);
 		}
 
-		arrangButtonInScreen (buttonsToBeShown, ShowPosition, numOfObjects);
+		arrangeButtonsInScreen (buttonsToBeShown, ShowPosition, numOfObjects);
 	}
 
 	/// <summary>

@@ -51,24 +51,24 @@ public class ShowButtonsBasedOnDifficulty : MonoBehaviour, IMicrogameDifficultyA
             // pool. The extra count is reduced by that amount so the pool holds exactly
             // numOfObjects sprites.
             RandomChooseButtonShowSprite(activeObjectsOnMedium - 2);
-            arrangButtonInScreen(activeObjectsOnMedium);
+            arrangeButtonsInScreen(activeObjectsOnMedium);
         }
         else if (difficulty == Microgame.Difficulty.Hard)
         {
 
             chooseWinButtonSpriteGroup(difficulty);
             RandomChooseButtonShowSprite(activeObjectsOnHard - 3);
-            arrangButtonInScreen(activeObjectsOnHard);
+            arrangeButtonsInScreen(activeObjectsOnHard);
         }
         else   // easy
         {
             chooseWinButtonSpriteGroup(difficulty);
             RandomChooseButtonShowSprite(activeObjectsOnEasy - 1);
-            arrangButtonInScreen(activeObjectsOnEasy);
+            arrangeButtonsInScreen(activeObjectsOnEasy);
         }
     }
 
-    private void arrangButtonInScreen(int numOfObjects)
+    private void arrangeButtonsInScreen(int numOfObjects)
     {
         for (int i = 0; i < this.buttonsPositionGroup.Length; i++)
         {
