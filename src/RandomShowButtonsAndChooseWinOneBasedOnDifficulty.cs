@@ -45,7 +45,7 @@ public class RandomShowButtonsAndChooseWinOneBasedOnDifficulty : MonoBehaviour, 
 	/// point with no rotation. Both lists are drained back into AllOfButtons and AllOfPosition, so
 	/// the next call starts from the full set.
 	/// </summary>
-	private void arrangeButtonsInScreen(ArrayList showButtons, ArrayList showPoss, int numOfObjects) {
+	private void arrangeButtonsInScreen(ArrayList showButtons, ArrayList showPositions, int numOfObjects) {
 
 		for (int i=0; i<buttonsShuffle.Length; ++i) {
 			buttonsShuffle [i].GetComponent<RectTransform> ().SetParent (objectPool);
@@ -56,9 +56,9 @@ public class RandomShowButtonsAndChooseWinOneBasedOnDifficulty : MonoBehaviour, 
 			
 			// One index serves both lists. Both were filled by random draws, so pairing by index
 			// still gives each button a random slot.
-			int temp = Random.Range (0, showButtons.Count);
-			GameObject showPosition = (GameObject)showPoss [temp];
-			GameObject showButton = (GameObject)showButtons [temp];
+			int pickIndex = Random.Range (0, showButtons.Count);
+			GameObject showPosition = (GameObject)showPositions [pickIndex];
+			GameObject showButton = (GameObject)showButtons [pickIndex];
 
             showButton.GetComponent<RectTransform>().SetParent(showPosition.GetComponent<RectTransform>());
             showButton.GetComponent<RectTransform>().anchoredPosition = new Vector2(0, 0);
@@ -66,14 +66,14 @@ public class RandomShowButtonsAndChooseWinOneBasedOnDifficulty : MonoBehaviour, 
             showButton.SetActive(true);
 
 			showButtons.Remove (showButton);
-			showPoss.Remove (showPosition);
+			showPositions.Remove (showPosition);
 
 			AllOfButtons.Add (showButton);
 			AllOfPosition.Add (showPosition);
 		}
 
 		showButtons.Clear ();
-		showPoss.Clear ();
+		showPositions.Clear ();
 	}
 
 	/// <summary>
@@ -90,8 +90,8 @@ public class RandomShowButtonsAndChooseWinOneBasedOnDifficulty : MonoBehaviour, 
 			
 			int indexBtn = Random.Range (0, AllOfButtons.Count);
 			GameObject showButton = (GameObject)AllOfButtons [indexBtn];
-			int indexPoss = Random.Range (0, AllOfPosition.Count);
-			GameObject showPosition = (GameObject)AllOfPosition [indexPoss];
+			int indexPos = Random.Range (0, AllOfPosition.Count);
+			GameObject showPosition = (GameObject)AllOfPosition [indexPos];
 
 			AllOfButtons.Remove (showButton);
 			AllOfPosition.Remove (showPosition);
