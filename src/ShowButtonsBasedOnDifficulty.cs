@@ -17,9 +17,9 @@ public class ShowButtonsBasedOnDifficulty : MonoBehaviour, IMicrogameDifficultyA
     private int totalPositionsNum;
     private GameObject[] buttonsPositionGroup;
 
-    private ArrayList right1;
-    private ArrayList vibration2;
-    private ArrayList vibration3;
+    private ArrayList icon1Pool;
+    private ArrayList icon2Pool;
+    private ArrayList icon3Pool;
 
     private ArrayList showButtonsSprite;
     private MicrogamePlayer mp;
@@ -34,9 +34,9 @@ public class ShowButtonsBasedOnDifficulty : MonoBehaviour, IMicrogameDifficultyA
     void OnDisable()
     {
         showButtonsSprite.Clear();
-        right1.Clear();
-        vibration2.Clear();
-        vibration3.Clear();
+        icon1Pool.Clear();
+        icon2Pool.Clear();
+        icon3Pool.Clear();
     }
 
     /* 不同難度要擺出的按鈕個數
@@ -93,31 +93,31 @@ public class ShowButtonsBasedOnDifficulty : MonoBehaviour, IMicrogameDifficultyA
         // The lists are rebuilt on every call, and AdjustForDifficulty uses mp, so Start must run
         // before it.
         initSpritesArrayList();
-        int index = Random.Range(0, right1.Count);
-        Sprite sprite1 = right1[index] as Sprite;
+        int index = Random.Range(0, icon1Pool.Count);
+        Sprite sprite1 = icon1Pool[index] as Sprite;
         mp.instructionSprite = sprite1;
         this.winButtonName = sprite1.name;
 
-        right1.Remove(sprite1);
+        icon1Pool.Remove(sprite1);
         showButtonsSprite.Add(sprite1);
 
         if (difficulty == Microgame.Difficulty.Medium)
         {
             // The same index is used, so icon2 and icon3 must list their variants in the same
             // order as icon1, and each must be at least as long as icon1.
-            Sprite sprite2 = vibration2[index] as Sprite;
+            Sprite sprite2 = icon2Pool[index] as Sprite;
             showButtonsSprite.Add(sprite2);
-            vibration2.Remove(sprite2);
+            icon2Pool.Remove(sprite2);
         }
         else if (difficulty == Microgame.Difficulty.Hard)
         {
-            Sprite sprite2 = vibration2[index] as Sprite;
-            Sprite sprite3 = vibration3[index] as Sprite;
+            Sprite sprite2 = icon2Pool[index] as Sprite;
+            Sprite sprite3 = icon3Pool[index] as Sprite;
             showButtonsSprite.Add(sprite2);
             showButtonsSprite.Add(sprite3);
 
-            vibration2.Remove(sprite2);
-            vibration3.Remove(sprite3);
+            icon2Pool.Remove(sprite2);
+            icon3Pool.Remove(sprite3);
         }
         else
         {
@@ -132,64 +132,64 @@ public class ShowButtonsBasedOnDifficulty : MonoBehaviour, IMicrogameDifficultyA
     private void RandomChooseButtonShowSprite(int numOfObjects)
     {
         // 取得剩餘沒有顯示的圖片數
-        int leftRight1 = right1.Count;
-        int leftVibration2 = vibration2.Count;
-        int leftVibration3 = vibration3.Count;
+        int leftIcon1 = icon1Pool.Count;
+        int leftIcon2 = icon2Pool.Count;
+        int leftIcon3 = icon3Pool.Count;
 
         // 當要顯示的圖片少於剩餘圖片時
-        if (numOfObjects <= leftRight1)
+        if (numOfObjects <= leftIcon1)
         {
             for (int i = 0; i < numOfObjects; i++)
             {
-                int index = Random.Range(0, right1.Count);
-                Sprite sprite1 = right1[index] as Sprite;
-                right1.Remove(sprite1);
+                int index = Random.Range(0, icon1Pool.Count);
+                Sprite sprite1 = icon1Pool[index] as Sprite;
+                icon1Pool.Remove(sprite1);
                 showButtonsSprite.Add(sprite1);
             }
         }
         // 當要顯示的圖片多於剩餘圖片，少於剩餘圖片相加時
-        else if (numOfObjects <= (leftRight1 + leftVibration2))
+        else if (numOfObjects <= (leftIcon1 + leftIcon2))
         {
-            for (int i = 0; i < leftRight1; i++)
+            for (int i = 0; i < leftIcon1; i++)
             {
-                int index = Random.Range(0, right1.Count);
-                Sprite sprite1 = right1[index] as Sprite;
-                right1.Remove(sprite1);
+                int index = Random.Range(0, icon1Pool.Count);
+                Sprite sprite1 = icon1Pool[index] as Sprite;
+                icon1Pool.Remove(sprite1);
                 showButtonsSprite.Add(sprite1);
             }
 
-            for (int i = 0; i < (numOfObjects - leftRight1); i++)
+            for (int i = 0; i < (numOfObjects - leftIcon1); i++)
             {
-                int index = Random.Range(0, vibration2.Count);
-                Sprite sprite2 = vibration2[index] as Sprite;
-                vibration2.Remove(sprite2);
+                int index = Random.Range(0, icon2Pool.Count);
+                Sprite sprite2 = icon2Pool[index] as Sprite;
+                icon2Pool.Remove(sprite2);
                 showButtonsSprite.Add(sprite2);
             }
         }
         // 當要顯示的圖片多於剩餘圖片，少於剩餘圖片相加再加上123加總的剩餘個數時
-        else if (numOfObjects <= (leftRight1 + leftVibration2 + leftVibration3))
+        else if (numOfObjects <= (leftIcon1 + leftIcon2 + leftIcon3))
         {
-            for (int i = 0; i < leftRight1; i++)
+            for (int i = 0; i < leftIcon1; i++)
             {
-                int index = Random.Range(0, right1.Count);
-                Sprite sprite1 = right1[index] as Sprite;
-                right1.Remove(sprite1);
+                int index = Random.Range(0, icon1Pool.Count);
+                Sprite sprite1 = icon1Pool[index] as Sprite;
+                icon1Pool.Remove(sprite1);
                 showButtonsSprite.Add(sprite1);
             }
 
-            for (int i = 0; i < leftVibration2; i++)
+            for (int i = 0; i < leftIcon2; i++)
             {
-                int index = Random.Range(0, vibration2.Count);
-                Sprite sprite2 = vibration2[index] as Sprite;
-                vibration2.Remove(sprite2);
+                int index = Random.Range(0, icon2Pool.Count);
+                Sprite sprite2 = icon2Pool[index] as Sprite;
+                icon2Pool.Remove(sprite2);
                 showButtonsSprite.Add(sprite2);
             }
 
-            for (int i = 0; i < (numOfObjects - leftRight1 - leftVibration2); i++)
+            for (int i = 0; i < (numOfObjects - leftIcon1 - leftIcon2); i++)
             {
-                int index = Random.Range(0, vibration3.Count);
-                Sprite sprite3 = vibration3[index] as Sprite;
-                vibration3.Remove(sprite3);
+                int index = Random.Range(0, icon3Pool.Count);
+                Sprite sprite3 = icon3Pool[index] as Sprite;
+                icon3Pool.Remove(sprite3);
                 showButtonsSprite.Add(sprite3);
             }
         }
@@ -197,12 +197,12 @@ public class ShowButtonsBasedOnDifficulty : MonoBehaviour, IMicrogameDifficultyA
 
     private void initSpritesArrayList()
     {
-        right1 = new ArrayList();
-        vibration2 = new ArrayList();
-        vibration3 = new ArrayList();
-        right1.AddRange(icon1);
-        vibration2.AddRange(icon2);
-        vibration3.AddRange(icon3);
+        icon1Pool = new ArrayList();
+        icon2Pool = new ArrayList();
+        icon3Pool = new ArrayList();
+        icon1Pool.AddRange(icon1);
+        icon2Pool.AddRange(icon2);
+        icon3Pool.AddRange(icon3);
         showButtonsSprite = new ArrayList();
     }
 
