@@ -137,14 +137,14 @@ public class MegaController : MonoBehaviour, IMicrogameDisableable {
             randomIndex = randomIndexArray(objectsPoolsGround.Length, ranNum);
 
             for (int i = 0; i < ranNum; i++) {
-                int num = randomIndex[i];
-                ArrayList enemys = chooseArrayForNum(num);
-                GameObject obj = enemys[0] as GameObject;
-                obj.transform.SetParent(usingPool);
-                obj.GetComponent<MoveForward>().speed = attackSpeedGround;
-                obj.SetActive(true);
-                enemys.RemoveAt(0);
-                StartCoroutine(restoreEnemy(enemys, objectsPoolsGround[num], obj, restoreTimeGround));
+                int poolIndex = randomIndex[i];
+                ArrayList pool = chooseArrayForNum(poolIndex);
+                GameObject enemy = pool[0] as GameObject;
+                enemy.transform.SetParent(usingPool);
+                enemy.GetComponent<MoveForward>().speed = attackSpeedGround;
+                enemy.SetActive(true);
+                pool.RemoveAt(0);
+                StartCoroutine(restoreEnemy(pool, objectsPoolsGround[poolIndex], enemy, restoreTimeGround));
             }
             // Delay lines the pass sound up with the cars' travel, e.g. 43 / 42 ≈ 1.02 s.
             float delayTime = 43f / attackSpeedGround;
@@ -172,36 +172,36 @@ public class MegaController : MonoBehaviour, IMicrogameDisableable {
 
             int ranNum = Random.Range(0, 3);
             if(ranNum == 0) {
-                GameObject obj = enemyPlane1[0] as GameObject;
-                obj.transform.SetParent(usingPool);
-                obj.transform.position = objectsPoolsSky[ranArray[0]].position;
-                obj.GetComponent<MoveForward>().speed = attackSpeedSky;
-                obj.SetActive(true);
+                GameObject enemy = enemyPlane1[0] as GameObject;
+                enemy.transform.SetParent(usingPool);
+                enemy.transform.position = objectsPoolsSky[ranArray[0]].position;
+                enemy.GetComponent<MoveForward>().speed = attackSpeedSky;
+                enemy.SetActive(true);
                 enemyPlane1.RemoveAt(0);
-                StartCoroutine(restoreEnemy(enemyPlane1, objectsPoolsSky[ranNum], obj, restoreTimeSky));
+                StartCoroutine(restoreEnemy(enemyPlane1, objectsPoolsSky[ranNum], enemy, restoreTimeSky));
                 float delayTime = 43f / attackSpeedSky;
                 StartCoroutine(playOneSound(planeFlySound, delayTime));
             } else if (ranNum == 1) {
                 // Needs two objects in enemyPlane2, but the guard only ensures one.
                 for(int i = 0; i < 2; i++) {
-                    GameObject obj = enemyPlane2[0] as GameObject;
-                    obj.transform.SetParent(usingPool);
-                    obj.transform.position = objectsPoolsSky[ranArray[i]].position;
-                    obj.GetComponent<MoveForward>().speed = attackSpeedSky;
-                    obj.SetActive(true);
+                    GameObject enemy = enemyPlane2[0] as GameObject;
+                    enemy.transform.SetParent(usingPool);
+                    enemy.transform.position = objectsPoolsSky[ranArray[i]].position;
+                    enemy.GetComponent<MoveForward>().speed = attackSpeedSky;
+                    enemy.SetActive(true);
                     enemyPlane2.RemoveAt(0);
-                    StartCoroutine(restoreEnemy(enemyPlane2, objectsPoolsSky[ranNum], obj, restoreTimeSky));
+                    StartCoroutine(restoreEnemy(enemyPlane2, objectsPoolsSky[ranNum], enemy, restoreTimeSky));
                 }
                 float delayTime = 43f / attackSpeedSky;
                 StartCoroutine(playOneOfTwoSounds(birdFlySound,birdFlySound2,delayTime));
             } else if (ranNum == 2) {
-                GameObject obj = enemyPlane3[0] as GameObject;
-                obj.transform.SetParent(usingPool);
-                obj.transform.position = objectsPoolsSky[ranArray[0]].position;
-                obj.GetComponent<MoveForward>().speed = attackSpeedSky;
-                obj.SetActive(true);
+                GameObject enemy = enemyPlane3[0] as GameObject;
+                enemy.transform.SetParent(usingPool);
+                enemy.transform.position = objectsPoolsSky[ranArray[0]].position;
+                enemy.GetComponent<MoveForward>().speed = attackSpeedSky;
+                enemy.SetActive(true);
                 enemyPlane3.RemoveAt(0);
-                StartCoroutine(restoreEnemy(enemyPlane3, objectsPoolsSky[ranNum], obj, restoreTimeSky));
+                StartCoroutine(restoreEnemy(enemyPlane3, objectsPoolsSky[ranNum], enemy, restoreTimeSky));
                 float delayTime = 43f / attackSpeedSky;
                 StartCoroutine(playOneSound(parachuteFlappingSound, delayTime));
             }
@@ -214,15 +214,15 @@ public class MegaController : MonoBehaviour, IMicrogameDisableable {
 
 
     /// <summary>
-    /// Returns obj to its pool after time seconds: hidden, reparented and reset to the pool origin
+    /// Returns enemy to its pool after time seconds: hidden, reparented and reset to the pool origin
     /// before it can be reused.
     /// </summary>
-    IEnumerator restoreEnemy(ArrayList array, Transform tran, GameObject obj, float time) {
+    IEnumerator restoreEnemy(ArrayList pool, Transform poolParent, GameObject enemy, float time) {
         yield return Yielders.Get(time);
-        obj.SetActive(false);
-        obj.transform.SetParent(tran);
-        obj.transform.localPosition = Vector3.zero;
-        array.Add(obj);
+        enemy.SetActive(false);
+        enemy.transform.SetParent(poolParent);
+        enemy.transform.localPosition = Vector3.zero;
+        pool.Add(enemy);
     }
 
     IEnumerator playOneSound(AudioSource audio, float time) {
@@ -286,12 +286,12 @@ public class MegaController : MonoBehaviour, IMicrogameDisableable {
     /// <summary>
     /// Any number other than 0-2 falls through to the fourth pool.
     /// </summary>
-    ArrayList chooseArrayForNum(int num) {
-        if (num == 0) {
+    ArrayList chooseArrayForNum(int poolIndex) {
+        if (poolIndex == 0) {
             return enemyCars1;
-        } else if (num == 1) {
+        } else if (poolIndex == 1) {
             return enemyCars2;
-        } else if (num == 2) {
+        } else if (poolIndex == 2) {
             return enemyCars3;
         }
         return enemyCars4;
@@ -313,13 +313,13 @@ public class MegaController : MonoBehaviour, IMicrogameDisableable {
     /// Every child of the pool starts hidden and queued in child order.
     /// </summary>
     ArrayList initEnemyCars(Transform transform) {
-        ArrayList enemys = new ArrayList();
+        ArrayList enemies = new ArrayList();
         for (int i = 0; i < transform.childCount; i++) {
-            GameObject tran = transform.GetChild(i).gameObject;
-            tran.SetActive(false);
-            enemys.Add(tran);
+            GameObject enemy = transform.GetChild(i).gameObject;
+            enemy.SetActive(false);
+            enemies.Add(enemy);
         }
-        return enemys;
+        return enemies;
     }
 
     void setGameStart() {
