@@ -258,21 +258,21 @@ public class MegaController : MonoBehaviour, IMicrogameDisableable {
     /// indices in 0..total-1; count must not exceed total.
     /// </summary>
     private int[] randomIndexArray(int total, int count) {
-        int[] middleIndex = new int[total];
+        int[] shuffled = new int[total];
         for (int i = 0; i < total; i++) {
-            middleIndex[i] = i;
+            shuffled[i] = i;
         }
         for (int i = 0; i < total; i++) {
             int randomIndex = Random.Range(0, total);
-            int middle = middleIndex[i];
-            middleIndex[i] = middleIndex[randomIndex];
-            middleIndex[randomIndex] = middle;
+            int swapped = shuffled[i];
+            shuffled[i] = shuffled[randomIndex];
+            shuffled[randomIndex] = swapped;
         }
-        int[] randomIndex2 = new int[count];
+        int[] picked = new int[count];
         for (int j = 0; j < count; j++) {
-            randomIndex2[j] = middleIndex[j];
+            picked[j] = shuffled[j];
         }
-        return randomIndex2;
+        return picked;
     }
 
     private int[] initIndexArray(int total) {
