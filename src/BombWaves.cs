@@ -196,10 +196,10 @@ public class BombWaves : MonoBehaviour, IMicrogameDisableable
 		// bombs that are still falling.
 		for (int i = 0; i < 20; i++)
 		{
-			GameObject obj = Object.Instantiate(bombTemplate.gameObject, base.transform);
-			WaveItem component = obj.GetComponent<WaveItem>();
-			bombs.Add(component);
-			component.OnCaught += HandleOnBombCaught;
+			GameObject bombObject = Object.Instantiate(bombTemplate.gameObject, base.transform);
+			WaveItem bomb = bombObject.GetComponent<WaveItem>();
+			bombs.Add(bomb);
+			bomb.OnCaught += HandleOnBombCaught;
 		}
 	}
 
