@@ -60,11 +60,11 @@ public class GenerateObstaclesBasedOnDifficulty : MonoBehaviour, IMicrogameDisab
     /// <summary>
     /// Resets the car to its parent's origin and stops it before queueing it again.
     /// </summary>
-    private IEnumerator restoreEnemy(GameObject obj, float time) {
+    private IEnumerator restoreEnemy(GameObject car, float time) {
         yield return Yielders.Get(time);
-        obj.GetComponent<MoveForward>().speed = 0;
-        obj.transform.localPosition = Vector3.zero;
-        enemyCars.Add(obj);
+        car.GetComponent<MoveForward>().speed = 0;
+        car.transform.localPosition = Vector3.zero;
+        enemyCars.Add(car);
     }
     private void checkIfEnemyReady() {
         // A new random spawn time is drawn as each interval expires; spawns are skipped while no
