@@ -13,7 +13,7 @@ public class BuyTimeButton : MonoBehaviour, IMicrogameDifficultyAdjustable
     string[] instructions;
     int start;
 
-    int result;
+    int finalTime;
     Button myButton;
     // Use this for initialization
     void Start ()
@@ -36,24 +36,24 @@ public class BuyTimeButton : MonoBehaviour, IMicrogameDifficultyAdjustable
         if (difficulty == Microgame.Difficulty.Medium)
         {
             instr = instructions[1];
-            result = start + 60;
+            finalTime = start + 60;
         }
         else if (difficulty == Microgame.Difficulty.Hard)
         {
             instr = instructions[2];
-            result = start + 45;
+            finalTime = start + 45;
         }
         else
         {
             instr = instructions[0];
             // Zero marks "max time". The final press then shows MAX instead of a clock.
-            result = 0;
+            finalTime = 0;
         }
         mp.instruction = instr;
     }
 
     /// <summary>
-    /// Presses before total add minutes. The press that reaches total snaps to result, so
+    /// Presses before total add minutes. The press that reaches total snaps to finalTime, so
     /// integer-division remainders never show. Extra presses keep adding on timed levels, but on
     /// Easy count is held at total.
     /// </summary>
@@ -67,9 +67,9 @@ public class BuyTimeButton : MonoBehaviour, IMicrogameDifficultyAdjustable
         }
         else if (count == buyTicket.total)
         {
-            if (result != 0)
+            if (finalTime != 0)
             {
-                start = result;
+                start = finalTime;
                 boughtTime.text = timeFormat(start);
             }
             else
@@ -79,7 +79,7 @@ public class BuyTimeButton : MonoBehaviour, IMicrogameDifficultyAdjustable
         }
         else if (count > buyTicket.total)
         {
-            if (result != 0)
+            if (finalTime != 0)
             {
                 start = start + minutes;
                 boughtTime.text = timeFormat(start);
