@@ -13,7 +13,7 @@ public class ShowMarkBasedOnDifficulty : MonoBehaviour, IMicrogameDisableable, I
 
 
     /* 顯示時針(hand)的藍色折線
-   * Param:   int num - 從1~12stage中， 顯示該整個玩法的總個數
+   * Param:   int markCount - 從1~12stage中， 顯示該整個玩法的總個數
    *          
    * 隨機選一個標記， 從此標記往後顯示總共幾個藍色線
    * 1) hand pivot 需指向亮的標記
@@ -22,7 +22,7 @@ public class ShowMarkBasedOnDifficulty : MonoBehaviour, IMicrogameDisableable, I
    *      RANDOM.INDEX = THIS MARK
    *      HAND PIVOT.Z  = THIS MARK.Z - 90 + 12 * AN INTERGER
    */
-    private void showBlueMarks(int num)
+    private void showBlueMarks(int markCount)
     {
         for (int i = 0; i < this.MarksGroup.Length; i++)
         {
@@ -30,18 +30,18 @@ public class ShowMarkBasedOnDifficulty : MonoBehaviour, IMicrogameDisableable, I
         }
 
         // Integer Random.Range excludes the upper bound, so the start index leaves room for up to
-        // 3 more marks after it. num must be 3 or less or the index runs past the array.
+        // 3 more marks after it. markCount must be 3 or less or the index runs past the array.
         int randomIndex = Random.Range(0, (this.MarksGroup.Length - 3)); // 1) 隨機挑選在時鐘從1 ~ 9 mark上
 
-        for (int i = 0; i < num; i++) // 2) 控制要從挑選的標記開始 + i個數量 都顯示出來
+        for (int i = 0; i < markCount; i++) // 2) 控制要從挑選的標記開始 + i個數量 都顯示出來
         {
             MarksGroup[randomIndex + i].SetActive(true);
         }
 
         float rotateMark = MarksGroup[randomIndex].transform.rotation.eulerAngles.z; // 3) 紀錄該標記的方向(z軸) --> 可省略
-        // Each mark left unshown turns the hand 12 degrees. For example, with num 1 the hand is
+        // Each unshown mark turns the hand 12 degrees. For example, with markCount 1 the hand is
         // set to the mark angle minus 90 plus 24.
-        handPivot.rotation = Quaternion.Euler(0, 0, rotateMark - 90 + 12 * (3 - num)); // 4) 保證要指向標記
+        handPivot.rotation = Quaternion.Euler(0, 0, rotateMark - 90 + 12 * (3 - markCount)); // 4) 保證要指向標記
     }
     private void initialMarks()
     {
