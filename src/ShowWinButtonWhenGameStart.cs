@@ -45,20 +45,20 @@ public class ShowWinButtonWhenGameStart : MonoBehaviour,IMicrogameDisableable
     /// </summary>
     void ConditionEvent(MicrogameCondition mc)
     {
-        foreach (GameObject a in buttonsGroup.buttonsGroup)
+        foreach (GameObject button in buttonsGroup.buttonsGroup)
         {
-            if (a.transform.childCount > 0)
+            if (button.transform.childCount > 0)
             {
-                if (a.transform.GetChild(0).gameObject.activeSelf)
+                if (button.transform.GetChild(0).gameObject.activeSelf)
                 {
-                    if (a.transform.GetChild(0).tag != winButtonTag)
+                    if (button.transform.GetChild(0).tag != winButtonTag)
                     {
-                        a.transform.GetChild(0).transform.GetChild(0).GetComponent<Image>().color = Color.gray;
+                        button.transform.GetChild(0).transform.GetChild(0).GetComponent<Image>().color = Color.gray;
                     }
                     else
                     {
                         winLightEffect.gameObj =
-                            a.transform.GetChild(0).transform.GetChild(0).transform.GetChild(0).gameObject;
+                            button.transform.GetChild(0).transform.GetChild(0).transform.GetChild(0).gameObject;
                         winLightEffect.enabled = true;
                     }
 
