@@ -16,17 +16,17 @@ public class RandomActiveChildObjectWhenStart : MonoBehaviour {
 			objectsPool [i] = transform.GetChild (i).gameObject;
 		}
 
-		ArrayList alreadyChoose = new ArrayList ();
+		ArrayList remainingIndices = new ArrayList ();
 		for (int i = 0; i < objectsPool.Length; i++) {
-			alreadyChoose.Add (i);
+			remainingIndices.Add (i);
 			objectsPool [i].SetActive (false);
 		}
 
 		for (int j = 0; j < countOfSelection; j++) {
 			// The picked index is removed afterwards, so no child can be shown twice.
-			int choose = UnityEngine.Random.Range (0,alreadyChoose.Count);
-			objectsPool [(int)alreadyChoose[choose]].SetActive (true);
-			alreadyChoose.RemoveAt (choose);
+			int pick = UnityEngine.Random.Range (0,remainingIndices.Count);
+			objectsPool [(int)remainingIndices[pick]].SetActive (true);
+			remainingIndices.RemoveAt (pick);
 		}
 	}
 }

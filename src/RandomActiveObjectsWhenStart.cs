@@ -15,16 +15,16 @@ public class RandomActiveObjectsWhenStart : MonoBehaviour {
 			return;
 		}	
 
-		ArrayList alreadyChoose = new ArrayList ();
+		ArrayList remainingIndices = new ArrayList ();
 		for (int i = 0; i < objectsPool.Length; i++) {
-			alreadyChoose.Add (i);
+			remainingIndices.Add (i);
 			objectsPool [i].SetActive (false);
 		}
 		for (int j = 0; j < countOfSelection; j++) {
-			int choose = UnityEngine.Random.Range (0,alreadyChoose.Count);
-			objectsPool [(int)alreadyChoose[choose]].SetActive (true);
+			int pick = UnityEngine.Random.Range (0,remainingIndices.Count);
+			objectsPool [(int)remainingIndices[pick]].SetActive (true);
 			// Removing the used index keeps the picks distinct.
-			alreadyChoose.RemoveAt (choose);
+			remainingIndices.RemoveAt (pick);
 		}
 	}
 }
