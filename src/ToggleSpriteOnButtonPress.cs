@@ -29,27 +29,27 @@ public class ToggleSpriteOnButtonPress : MonoBehaviour {
 
         // With duplicates, the last matching index is used. A sprite in both lists is treated as a
         // sprites1 entry. A sprite in neither list is left unchanged.
-        int tempIndex1 = -1;
+        int sprites1Index = -1;
 
         for (int i = 0, l = sprites1.Length; i < l; ++i) {
             if (myImage.sprite == sprites1[i]) {
-                tempIndex1 = i;
+                sprites1Index = i;
             }
         }
 
-        int tempIndex2 = -1;
+        int sprites2Index = -1;
 
         for (int i = 0, l = sprites2.Length; i < l; ++i) {
             if (myImage.sprite == sprites2[i]) {
-                tempIndex2 = i;
+                sprites2Index = i;
             }
         }
 
-        if (tempIndex1 >= 0) {
-            myImage.sprite = sprites2[tempIndex1];
+        if (sprites1Index >= 0) {
+            myImage.sprite = sprites2[sprites1Index];
         }
-        else if (tempIndex2 >= 0) {
-            myImage.sprite = sprites1[tempIndex2];
+        else if (sprites2Index >= 0) {
+            myImage.sprite = sprites1[sprites2Index];
         }
     }
 }
