@@ -26,11 +26,11 @@ public class TiltToMoveLeftRight : MonoBehaviour, IMicrogameDisableable
     
     private void moveBetweenLeftRight()
     {
-        Vector3 tempPos = myTransform.localPosition + new Vector3(Input.acceleration.x, 0, 0);
+        Vector3 targetPos = myTransform.localPosition + new Vector3(Input.acceleration.x, 0, 0);
         // Moves only when the target lies strictly between the limits; otherwise it stays put this
         // frame.
-        if (tempPos.x > xAxisBoundsLeft && tempPos.x < xAxisBoundsRight)
-            myTransform.localPosition = Vector3.SmoothDamp(myTransform.localPosition, tempPos, ref curVel, smoothTime);
+        if (targetPos.x > xAxisBoundsLeft && targetPos.x < xAxisBoundsRight)
+            myTransform.localPosition = Vector3.SmoothDamp(myTransform.localPosition, targetPos, ref curVel, smoothTime);
 
     }
 
