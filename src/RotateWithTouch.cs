@@ -54,8 +54,8 @@ public class RotateWithTouch : MonoBehaviour, IMicrogameDisableable {
 		float mX = touchPos.x - myTransform.position.x;
 		float mY = touchPos.y - myTransform.position.y;
 		// Degrees, offset by 90. A point straight above gives Atan2 90, so the angle is 180.
-		float tangent = Mathf.Atan2 (mY, mX) / Mathf.PI * 180 + 90;
-		rotateWrench (tangent);
+		float angle = Mathf.Atan2 (mY, mX) / Mathf.PI * 180 + 90;
+		rotateWrench (angle);
 	}
 
 	void rotateWrench (float angle) {
