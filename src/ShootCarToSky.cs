@@ -69,18 +69,18 @@ public class ShootCarToSky : MonoBehaviour, IMicrogameDisableable {
             triangleSign.SetActive(false);
             carAnim.SetActive(true);
             // First leg centres the camera 50 units back from the car sprite in moveToCenterTime.
-            Vector3 targetPos = carSpriteTransform.localPosition + new Vector3(0, 0, -50.0f);
-            StartCoroutine(DoMove(targetPos, mainCameraTransform, moveToCenterTime, 0f));
+            Vector3 centerPos = carSpriteTransform.localPosition + new Vector3(0, 0, -50.0f);
+            StartCoroutine(DoMove(centerPos, mainCameraTransform, moveToCenterTime, 0f));
             StartCoroutine(playCarPassSound(moveToCenterTime));
-            Vector3 targetPos2 = playerCarTransform.localPosition + new Vector3(0, 0, -250.0f);
+            Vector3 skyPos = playerCarTransform.localPosition + new Vector3(0, 0, -250.0f);
             // Rise and zoom-in start together after centring; with defaults both run 1 s to 4 s,
             // both writing the camera during that window.
-            StartCoroutine(DoMove(targetPos2, playerCarTransform, upToSkyTime, moveToCenterTime));
-            Vector3 targetPos3 = carSpriteTransform.localPosition + new Vector3(0, 0, -8.0f);
-            StartCoroutine(DoMove(targetPos3, mainCameraTransform, carScaleLargerTime, moveToCenterTime));           
-            Vector3 targetPos4 = new Vector3(0, 0, -60.0f);
+            StartCoroutine(DoMove(skyPos, playerCarTransform, upToSkyTime, moveToCenterTime));
+            Vector3 zoomInPos = carSpriteTransform.localPosition + new Vector3(0, 0, -8.0f);
+            StartCoroutine(DoMove(zoomInPos, mainCameraTransform, carScaleLargerTime, moveToCenterTime));           
+            Vector3 zoomOutPos = new Vector3(0, 0, -60.0f);
             // Zoom-out starts after the rise ends, at 4 s by default.
-            StartCoroutine(DoMove(targetPos4, mainCameraTransform, carScaleSmallerTime, moveToCenterTime + upToSkyTime));
+            StartCoroutine(DoMove(zoomOutPos, mainCameraTransform, carScaleSmallerTime, moveToCenterTime + upToSkyTime));
             // Control returns 0.2 s after the last camera move, 5.2 s with defaults.
             StartCoroutine(enableTapOfMyCar(moveToCenterTime + upToSkyTime + carScaleSmallerTime + 0.2f));
         }
