@@ -14,8 +14,7 @@ public class ObjectAjustPositionBasedOnScreenSize : MonoBehaviour
 	void Start ()
 	{
 		chooseScreenPosition();
-		Vector3 wordPos = Camera.main.ScreenToWorldPoint(screenPosition);
-		transform.position = wordPos;
+		transform.position = Camera.main.ScreenToWorldPoint(screenPosition);
 	}
 
 	void chooseScreenPosition()
