@@ -92,8 +92,7 @@ public class PlayerCarDownToGround : MonoBehaviour, IMicrogameDisableable {
         if ((collisionLayers.value & otherLayerMask) > 0) {
             // The own box collider is disabled after the first exit, so this trigger cannot fire
             // again.
-            Collider col = GetComponent<BoxCollider>();
-            col.enabled = false;
+            GetComponent<BoxCollider>().enabled = false;
         }
     }
 
