@@ -69,8 +69,7 @@ public class ShowWinButtonWhenGameStart : MonoBehaviour,IMicrogameDisableable
     System.Collections.IEnumerator showWinCar(float time)
     {
         yield return Yielders.Get(time);
-        RandomShowButtonsAndChooseWinOneBasedOnDifficulty scriptObj = FindObjectOfType<RandomShowButtonsAndChooseWinOneBasedOnDifficulty>();
-        winButtonTag = scriptObj.winButtonTag;
+        winButtonTag = FindObjectOfType<RandomShowButtonsAndChooseWinOneBasedOnDifficulty>().winButtonTag;
         GameObject winButton = GameObject.FindGameObjectWithTag(winButtonTag);
         mp.instructionSprite = winButton.transform.GetChild(0).GetComponent<Image>().sprite;
         mp.instructionSpriteColour = winButton.transform.GetChild(0).GetComponent<Image>().color;
