@@ -37,10 +37,8 @@ public class RandomRepeatActiveChildObject : MonoBehaviour {
     }
 
 	private float chooseSpawnTime() {
-		float timeResult = 0;
 		float randomTime = UnityEngine.Random.Range (0,randomTimeRange);		
-		timeResult = baseTime + randomTime;
-		return timeResult;
+		return baseTime + randomTime;
 	}
 
 	IEnumerator setChildActive(float time) {
