@@ -92,7 +92,7 @@ public class BombWaves : MonoBehaviour, IMicrogameDisableable
 		// Pre-enlarges the background by the total zoom of every catch but the last, so it still
 		// fills the view at the widest zoom. With 1.3 and 5 catches the factor is 1.3^4, about
 		// 2.86.
-		background.localScale *= Mathf.Pow(zoomAmountEachRound, (float)(catchesToSucceed - 1));
+		background.localScale *= Mathf.Pow(zoomAmountEachRound, catchesToSucceed - 1);
 	}
 
 	private void Update()
@@ -117,7 +117,7 @@ public class BombWaves : MonoBehaviour, IMicrogameDisableable
 		}
 		// The count grows with catches. At 0 catches the float range is 2.5 to 2.99, which
 		// truncates to 2. At 2 catches it is 3.5 to 4.99, giving 3 or 4.
-		int objectsToLaunch = (int)Random.Range(2.5f + 0.5f * (float)successfulCatches, 2f + (float)successfulCatches + 0.99f);
+		int objectsToLaunch = (int)Random.Range(2.5f + 0.5f * successfulCatches, 2f + successfulCatches + 0.99f);
 		if (objectsToLaunch > maxObjectsPerWave)
 		{
 			objectsToLaunch = maxObjectsPerWave;
@@ -242,10 +242,10 @@ public class BombWaves : MonoBehaviour, IMicrogameDisableable
 		Vector3[] positions = new Vector3[numOfObjects];
 		// Objects are spread evenly, with numOfObjects+1 gaps. For 4 objects on a 1000px screen
 		// they sit at x = 200, 400, 600 and 800.
-		float xSpacing = (float)Screen.width / ((float)numOfObjects + 1f);
+		float xSpacing = Screen.width / (numOfObjects + 1f);
 		for (int j = 0; j < numOfObjects; j++)
 		{
-			float x = xSpacing * ((float)j + 1f);
+			float x = xSpacing * (j + 1f);
 			positions[j] = referenceCam.ScreenToWorldPoint(new Vector3(x, Screen.height, (zPosition.position - referenceCam.transform.position).z));
 			// ScreenToWorldPoint may not land exactly on the play plane, so z is forced to the
 			// spawn plane.
