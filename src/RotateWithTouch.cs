@@ -26,7 +26,7 @@ public class RotateWithTouch : MonoBehaviour, IMicrogameDisableable {
 			// frame.
 			if (touch.phase == TouchPhase.Began) {
 				myRay = Camera.main.ScreenPointToRay (touch.position);
-				if (Physics.Raycast (myRay, out myHit, raycastLength, (int)layerMask)) {
+				if (Physics.Raycast (myRay, out myHit, raycastLength, layerMask)) {
 					// Only react when the first hit within the mask and length is this object.
 					if (myHit.transform.gameObject == gameObject) {
 						calculateRotateAngle (myHit.point);
@@ -38,7 +38,7 @@ public class RotateWithTouch : MonoBehaviour, IMicrogameDisableable {
 				//do nothing
 			} else if (Input.GetMouseButton (0)) {
 				myRay = Camera.main.ScreenPointToRay (Input.mousePosition);
-				if (Physics.Raycast (myRay, out myHit, raycastLength, (int)layerMask)) {
+				if (Physics.Raycast (myRay, out myHit, raycastLength, layerMask)) {
 					if (myHit.transform.gameObject == gameObject) {
 						calculateRotateAngle (myHit.point);
 					}
