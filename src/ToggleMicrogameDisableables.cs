@@ -33,7 +33,7 @@ public class ToggleMicrogameDisableables : MonoBehaviour
 
 	private void OnEnable()
 	{
-		if ((bool)ChallengeManager.Instance)
+		if (ChallengeManager.Instance)
 		{
 			ChallengeManager.Instance.OnStartMicrogame += HandleOnStartMicrogame;
 		}
@@ -51,7 +51,7 @@ public class ToggleMicrogameDisableables : MonoBehaviour
 
 	private void OnDisable()
 	{
-		if ((bool)ChallengeManager.Instance)
+		if (ChallengeManager.Instance)
 		{
 			ChallengeManager.Instance.OnStartMicrogame -= HandleOnStartMicrogame;
 		}
