@@ -42,7 +42,7 @@ public class PlayerCarDownToGround : MonoBehaviour, IMicrogameDisableable {
 
     public bool isFallingDown = false;
 
-    private bool oneUpdateFinished = false;
+    private bool hasStartedFalling = false;
 
     Transform[] obstacleCars;
 
@@ -55,8 +55,8 @@ public class PlayerCarDownToGround : MonoBehaviour, IMicrogameDisableable {
 
     void Update () {
         // The flag makes the fall start only once even though isFallingDown stays true.
-        if(!oneUpdateFinished && isFallingDown) {
-            oneUpdateFinished = true;
+        if(!hasStartedFalling && isFallingDown) {
+            hasStartedFalling = true;
             fallingSound.Play();
             StartCoroutine(DoMove(target, playerCarTransform, moveTime, moveDelayTime));
         }
