@@ -16,7 +16,7 @@ public class CheckIfStopInWinCheckCollider : MonoBehaviour, IMicrogameDisableabl
     public float friendOKTimeHard = 1.0f;
     private float showTime;
 
-    private bool oneTimeUpdate;
+    private bool hasTapped;
     private bool isReadyForCheck = false;
     private bool isGameOver;
     private ArrayList winCheck;
@@ -34,9 +34,9 @@ public class CheckIfStopInWinCheckCollider : MonoBehaviour, IMicrogameDisableabl
         }
 
         // Only the first tap counts; it stops the car and decides the result once.
-        if (!oneTimeUpdate) {
+        if (!hasTapped) {
             if (Input.touchCount > 0 || Input.GetMouseButtonDown(0)) {
-                oneTimeUpdate = true;
+                hasTapped = true;
                 car.enabled = false;
                 // Wins if the friend's OK is showing and fewer than two trigger entries were
                 // recorded.
