@@ -6,10 +6,10 @@ public class PressButtonCheck : MonoBehaviour
     public ManuallyTriggeredCondition winCondition;
     public ManuallyTriggeredCondition loseCondition;
 
-    private ShowButtonsBasedOnDifficulty button;
+    private ShowButtonsBasedOnDifficulty buttonBoard;
     void Start()
     {
-        button = FindObjectOfType<ShowButtonsBasedOnDifficulty>();
+        buttonBoard = FindObjectOfType<ShowButtonsBasedOnDifficulty>();
     }
 
     // 按鈕監聽事件
@@ -17,7 +17,7 @@ public class PressButtonCheck : MonoBehaviour
     {
         // The answer is checked by sprite name, so every sprite needs a unique name that matches
         // winButtonName.
-        if (this.transform.GetChild(0).GetComponent<Image>().sprite.name == button.winButtonName)
+        if (this.transform.GetChild(0).GetComponent<Image>().sprite.name == buttonBoard.winButtonName)
         {
             winCondition.ConditionMet();
             this.transform.GetChild(0).GetComponent<Image>().color = Color.green;
