@@ -34,8 +34,8 @@ public class CloudDisappearAndTruckMove : MonoBehaviour, IMicrogameDisableable {
     void OnTriggerEnter(Collider other) {
         // Converts the collider's layer index to a single bit so it can be tested against the
         // mask, e.g. layer 9 gives 512.
-        int other2Mask = 1 << other.gameObject.layer;
-        if ((collisionLayers.value & other2Mask) > 0) {
+        int otherLayerMask = 1 << other.gameObject.layer;
+        if ((collisionLayers.value & otherLayerMask) > 0) {
             triangleSign.SetActive(true);
             // The falling script's own move coroutine is stopped first so it cannot keep writing
             // the car position while DoMove below takes over.
@@ -63,15 +63,15 @@ public class CloudDisappearAndTruckMove : MonoBehaviour, IMicrogameDisableable {
     /// Moves at constant speed distance/movetime per second, then snaps to target since frame steps
     /// rarely land exactly on it.
     /// </summary>
-    IEnumerator DoMove(Vector3 target, Transform myTran, float movetime) {
-        Vector3 moveDirection = (target - myTran.localPosition).normalized;
-        float moveDistance = (target - myTran.localPosition).magnitude;
+    IEnumerator DoMove(Vector3 target, Transform movedTransform, float movetime) {
+        Vector3 moveDirection = (target - movedTransform.localPosition).normalized;
+        float moveDistance = (target - movedTransform.localPosition).magnitude;
         float startTime = Time.time;
         while (Time.time - startTime < movetime) {
-            myTran.localPosition += moveDirection * (moveDistance / movetime) * Time.deltaTime;
+            movedTransform.localPosition += moveDirection * (moveDistance / movetime) * Time.deltaTime;
             yield return null;
         }
-        myTran.localPosition = target;
+        movedTransform.localPosition = target;
     }
 
     public void EnableComponent(bool state) {

@@ -42,7 +42,7 @@ public class PlayerCarDownToGround : MonoBehaviour, IMicrogameDisableable {
 
     public bool isFallingDown = false;
 
-    private bool oneUpdateFinished = false;
+    private bool hasStartedFalling = false;
 
     Transform[] obstacleCars;
 
@@ -55,8 +55,8 @@ public class PlayerCarDownToGround : MonoBehaviour, IMicrogameDisableable {
 
     void Update () {
         // The flag makes the fall start only once even though isFallingDown stays true.
-        if(!oneUpdateFinished && isFallingDown) {
-            oneUpdateFinished = true;
+        if(!hasStartedFalling && isFallingDown) {
+            hasStartedFalling = true;
             fallingSound.Play();
             StartCoroutine(DoMove(target, playerCarTransform, moveTime, moveDelayTime));
         }
@@ -68,8 +68,8 @@ public class PlayerCarDownToGround : MonoBehaviour, IMicrogameDisableable {
     /// delay.
     /// </summary>
     void OnTriggerEnter(Collider other) {
-        int other2Mask = 1 << other.gameObject.layer;
-        if((collisionLayers.value & other2Mask) > 0) {
+        int otherLayerMask = 1 << other.gameObject.layer;
+        if((collisionLayers.value & otherLayerMask) > 0) {
             truckStopCollider1.enabled = false;
             cloudCollider.enabled = true;
             truckStopCollider2.enabled = true;
@@ -88,12 +88,11 @@ public class PlayerCarDownToGround : MonoBehaviour, IMicrogameDisableable {
     }
 
     void OnTriggerExit(Collider other) {
-        int other2Mask = 1 << other.gameObject.layer;
-        if ((collisionLayers.value & other2Mask) > 0) {
+        int otherLayerMask = 1 << other.gameObject.layer;
+        if ((collisionLayers.value & otherLayerMask) > 0) {
             // The own box collider is disabled after the first exit, so this trigger cannot fire
             // again.
-            Collider col = GetComponent<BoxCollider>();
-            col.enabled = false;
+            GetComponent<BoxCollider>().enabled = false;
         }
     }
 
@@ -107,18 +106,18 @@ public class PlayerCarDownToGround : MonoBehaviour, IMicrogameDisableable {
         animatedRectText.Move(AnimatedRectTransform.AnimationDirection.Right, 0.1f, 0.0f, LeanTweenType.linear);
     }
 
-    IEnumerator DoMove(Vector3 target, Transform myTran, float movetime, float time) {
+    IEnumerator DoMove(Vector3 target, Transform movedTransform, float movetime, float time) {
         yield return Yielders.Get(time);
-        Vector3 moveDirection = (target - myTran.localPosition).normalized;
-        float moveDistance = (target - myTran.localPosition).magnitude;
+        Vector3 moveDirection = (target - movedTransform.localPosition).normalized;
+        float moveDistance = (target - movedTransform.localPosition).magnitude;
         float startTime = Time.time;
         while (Time.time - startTime < movetime) {
-            myTran.localPosition += moveDirection * (moveDistance / movetime) * Time.deltaTime;
+            movedTransform.localPosition += moveDirection * (moveDistance / movetime) * Time.deltaTime;
             yield return null;
         }
         // Wind stops only when the fall completes, not if the coroutine is cancelled.
         windSound.Stop();
-        myTran.localPosition = target;
+        movedTransform.localPosition = target;
     }
 
     public void EnableComponent(bool state) {

@@ -45,20 +45,20 @@ public class ShowWinButtonWhenGameStart : MonoBehaviour,IMicrogameDisableable
     /// </summary>
     void ConditionEvent(MicrogameCondition mc)
     {
-        foreach (GameObject a in buttonsGroup.buttonsGroup)
+        foreach (GameObject button in buttonsGroup.buttonsGroup)
         {
-            if (a.transform.childCount > 0)
+            if (button.transform.childCount > 0)
             {
-                if (a.transform.GetChild(0).gameObject.activeSelf)
+                if (button.transform.GetChild(0).gameObject.activeSelf)
                 {
-                    if (a.transform.GetChild(0).tag != winButtonTag)
+                    if (button.transform.GetChild(0).tag != winButtonTag)
                     {
-                        a.transform.GetChild(0).transform.GetChild(0).GetComponent<Image>().color = Color.gray;
+                        button.transform.GetChild(0).transform.GetChild(0).GetComponent<Image>().color = Color.gray;
                     }
                     else
                     {
                         winLightEffect.gameObj =
-                            a.transform.GetChild(0).transform.GetChild(0).transform.GetChild(0).gameObject;
+                            button.transform.GetChild(0).transform.GetChild(0).transform.GetChild(0).gameObject;
                         winLightEffect.enabled = true;
                     }
 
@@ -69,8 +69,7 @@ public class ShowWinButtonWhenGameStart : MonoBehaviour,IMicrogameDisableable
     System.Collections.IEnumerator showWinCar(float time)
     {
         yield return Yielders.Get(time);
-        RandomShowButtonsAndChooseWinOneBasedOnDifficulty scriptObj = FindObjectOfType<RandomShowButtonsAndChooseWinOneBasedOnDifficulty>();
-        winButtonTag = scriptObj.winButtonTag;
+        winButtonTag = FindObjectOfType<RandomShowButtonsAndChooseWinOneBasedOnDifficulty>().winButtonTag;
         GameObject winButton = GameObject.FindGameObjectWithTag(winButtonTag);
         mp.instructionSprite = winButton.transform.GetChild(0).GetComponent<Image>().sprite;
         mp.instructionSpriteColour = winButton.transform.GetChild(0).GetComponent<Image>().color;

@@ -72,8 +72,8 @@ public class TruckController : MonoBehaviour, IMicrogameDisableable {
         checkIfReady();
         if (isReady && !stopChanging) {
             // Random.Range with ints excludes 2, so left and right are equally likely.
-            int num = Random.Range(0, 2);
-            if (num == 0) {
+            int coinFlip = Random.Range(0, 2);
+            if (coinFlip == 0) {
                 truckAnim.SetTrigger(triggerName1);
                 AIInputing.MoveLeft();
             } else {
@@ -86,14 +86,14 @@ public class TruckController : MonoBehaviour, IMicrogameDisableable {
     }
 
     void OnTriggerEnter(Collider other) {
-        int other2Mask = 1 << other.gameObject.layer;
-        if ((collisionLayers.value & other2Mask) > 0) {
+        int otherLayerMask = 1 << other.gameObject.layer;
+        if ((collisionLayers.value & otherLayerMask) > 0) {
             stopChanging = true;
             AIInputing.enabled = false;
             truckAnim.enabled = false;
             truckSprite.rotation = Quaternion.Euler(0, 0, 0);
             // Short delay lets the truck settle before checking which cars it blocks.
-            Invoke("alineCars", 0.2f);
+            Invoke("alignCars", 0.2f);
         }
     }
 
@@ -103,12 +103,12 @@ public class TruckController : MonoBehaviour, IMicrogameDisableable {
         yield return Yielders.Get(textDisplayTime);
         animatedRectText.Move(AnimatedRectTransform.AnimationDirection.Right, 0.1f, 0.0f, LeanTweenType.linear);
     }
-    void alineCars() {
+    void alignCars() {
         for (int i = 0; i < obstacleCars.Length; i++) {
-            float dis = obstacleCars[i].position.x - truckSprite.position.x;
+            float offsetX = obstacleCars[i].position.x - truckSprite.position.x;
             // Cars within 2 units sideways of the truck are left inactive; only the others are
             // released at carSpeed.
-            if (dis < 2.0f && dis > -2.0f) {//已经排好的可能
+            if (offsetX < 2.0f && offsetX > -2.0f) {//已经排好的可能
                 continue;
             }
             GameObject car = obstacleCars[i].gameObject;
@@ -127,8 +127,8 @@ public class TruckController : MonoBehaviour, IMicrogameDisableable {
     void generateSpawnTime() {
         // The interval is picked after each change, so with defaults the gap varies between 1 and
         // 2 s.
-        float ranomSpawnTime = Random.Range(0f, randomTimeRange);
-        spawnTime = baseTime + ranomSpawnTime;
+        float randomSpawnTime = Random.Range(0f, randomTimeRange);
+        spawnTime = baseTime + randomSpawnTime;
     }
 
     public void EnableComponent(bool state) {
