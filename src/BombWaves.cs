@@ -189,14 +189,14 @@ public class BombWaves : MonoBehaviour, IMicrogameDisableable
 	private void CreateObjectPools()
 	{
 		bombs = new List<WaveItem>();
-		ballTemplate.gameObject.SetActive(value: false);
-		bombTemplate.gameObject.SetActive(value: false);
+		ballTemplate.gameObject.SetActive(false);
+		bombTemplate.gameObject.SetActive(false);
 		// Bombs are recycled round-robin from these 20 instances. A mega wave launches
 		// numOfObjects*3 bombs, so up to 15 at the default cap, and a larger wave would reuse
 		// bombs that are still falling.
 		for (int i = 0; i < 20; i++)
 		{
-			GameObject bombObject = Object.Instantiate(bombTemplate.gameObject, base.transform);
+			GameObject bombObject = Object.Instantiate(bombTemplate.gameObject, transform);
 			WaveItem bomb = bombObject.GetComponent<WaveItem>();
 			bombs.Add(bomb);
 			bomb.OnCaught += HandleOnBombCaught;
@@ -418,7 +418,7 @@ public class BombWaves : MonoBehaviour, IMicrogameDisableable
 
 	public void EnableComponent(bool state)
 	{
-		base.enabled = state;
+		enabled = state;
 		if (state)
 		{
 			// Setting startTime starts the wave loop in Update.

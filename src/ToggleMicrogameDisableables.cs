@@ -23,11 +23,11 @@ public class ToggleMicrogameDisableables : MonoBehaviour
 		{
 			// Under a ChallengeManager the objects wait for OnStartMicrogame. Played alone, they
 			// start at once.
-			EnableObjects(isEnabled: false);
+			EnableObjects(false);
 		}
 		else
 		{
-			EnableObjects(isEnabled: true);
+			EnableObjects(true);
 		}
 	}
 
@@ -64,14 +64,14 @@ public class ToggleMicrogameDisableables : MonoBehaviour
 
 	private void HandleOnStartMicrogame()
 	{
-		EnableObjects(isEnabled: true);
+		EnableObjects(true);
 	}
 
 	private void HandleOnMicrogameFail()
 	{
 		if (disableAllOnMicrogameFail)
 		{
-			EnableObjects(isEnabled: false);
+			EnableObjects(false);
 		}
 	}
 
@@ -79,7 +79,7 @@ public class ToggleMicrogameDisableables : MonoBehaviour
 	{
 		if (disableAllOnMicrogamePass)
 		{
-			EnableObjects(isEnabled: false);
+			EnableObjects(false);
 		}
 	}
 

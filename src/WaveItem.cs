@@ -39,7 +39,7 @@ public class WaveItem : MonoBehaviour
 	{
 		// The object is activated first, because coroutines cannot start on an inactive
 		// GameObject.
-		base.gameObject.SetActive(value: true);
+		gameObject.SetActive(true);
 		if (myTransform == null)
 		{
 			myTransform = GetComponent<Transform>();
@@ -68,7 +68,7 @@ public class WaveItem : MonoBehaviour
 	public void Stop()
 	{
 		StopAllCoroutines();
-		base.gameObject.SetActive(value: false);
+		gameObject.SetActive(false);
 	}
 
 	private void OnTriggerEnter2D(Collider2D other)
@@ -81,7 +81,7 @@ public class WaveItem : MonoBehaviour
 			StopAllCoroutines();
 			if (type == Type.Ball)
 			{
-				base.gameObject.SetActive(value: false);
+				gameObject.SetActive(false);
 			}
 			else if (type == Type.Bomb)
 			{
@@ -102,7 +102,7 @@ public class WaveItem : MonoBehaviour
 			StopAllCoroutines();
 			if (type == Type.Ball)
 			{
-				base.gameObject.SetActive(value: false);
+				gameObject.SetActive(false);
 			}
 			else if (type == Type.Bomb)
 			{
