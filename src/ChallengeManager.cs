@@ -987,17 +987,17 @@ public class ChallengeManager : MonoBehaviour
         int numGamesPerBlock = Mathf.CeilToInt(numMicrogames / (numSpeedEvents + 1));
 
         List<Microgame> allMicrogamesCopy = microgameDefinitions;
-        List<Microgame> difficulty2BlerrList = microgameDefinitions;
-        List<Microgame> difficulty3BlerrList = microgameDefinitions;
+        List<Microgame> difficulty2Pool = microgameDefinitions;
+        List<Microgame> difficulty3Pool = microgameDefinitions;
 
         // Level ups: one per ten games after the first, capped at 2. For example 21 games give 2.
         // The final count is drawn at random from {count - 1, count}, floored at 0.
         int numDifficultyEvents = Mathf.FloorToInt((numMicrogames - 1) / 10);
-        if (difficulty2BlerrList.Count == 0)
+        if (difficulty2Pool.Count == 0)
         {
             numDifficultyEvents = 0;
         }
-        else if (difficulty3BlerrList.Count == 0 || difficulty2BlerrList.Count < 2)
+        else if (difficulty3Pool.Count == 0 || difficulty2Pool.Count < 2)
         {
             if (numDifficultyEvents == 2)
             {
@@ -1017,11 +1017,11 @@ public class ChallengeManager : MonoBehaviour
         int chosenDifficultyAmt = UnityEngine.Random.Range(randDifficultyAmt, numDifficultyEvents + 1);
 
         int numDifficultyControlEvents = 1;
-        if (chosenDifficultyAmt == 2 && difficulty3BlerrList.Count > 0)
+        if (chosenDifficultyAmt == 2 && difficulty3Pool.Count > 0)
         {
             numDifficultyControlEvents = 3;
         }
-        else if (chosenDifficultyAmt == 1 && difficulty2BlerrList.Count > 0)
+        else if (chosenDifficultyAmt == 1 && difficulty2Pool.Count > 0)
         {
             numDifficultyControlEvents = 2;
         }
@@ -1030,14 +1030,14 @@ public class ChallengeManager : MonoBehaviour
         // is what remains, and it becomes the index of the first level up.
         int numMegaSteeringCommands = Mathf.FloorToInt(numMicrogames/numDifficultyControlEvents);
 
-        int numMegaMediumCommands = Mathf.FloorToInt(difficulty3BlerrList.Count * 3 / 4);
+        int numMegaMediumCommands = Mathf.FloorToInt(difficulty3Pool.Count * 3 / 4);
 
         if (numDifficultyControlEvents < 3)
         {
             numMegaMediumCommands = 0;
         }
 
-        int numMegaHardCommands = Mathf.FloorToInt((difficulty2BlerrList.Count - numMegaMediumCommands)*3/4);
+        int numMegaHardCommands = Mathf.FloorToInt((difficulty2Pool.Count - numMegaMediumCommands)*3/4);
         
         if (numDifficultyControlEvents < 2)
         {
@@ -1165,18 +1165,18 @@ public class ChallengeManager : MonoBehaviour
         {
             for (int mhard = 0; mhard < numMegaMediumCommands; mhard++)
             {
-                int randIndex = UnityEngine.Random.Range(0, difficulty3BlerrList.Count);
-                if (!microgamesInSet.Contains(difficulty3BlerrList[randIndex]))
+                int randIndex = UnityEngine.Random.Range(0, difficulty3Pool.Count);
+                if (!microgamesInSet.Contains(difficulty3Pool[randIndex]))
                 {
-                    microgamesInSet.Add(difficulty3BlerrList[randIndex]);
+                    microgamesInSet.Add(difficulty3Pool[randIndex]);
                     microgamesInSet[microgamesInSet.Count - 1].NumberOfTimesIncludedInSet += 1;
-                    lastCopy = difficulty3BlerrList[randIndex];
+                    lastCopy = difficulty3Pool[randIndex];
                 }
-                else if (microgamesInSet.Count >= difficulty3BlerrList.Count && lastCopy != difficulty3BlerrList[randIndex])
+                else if (microgamesInSet.Count >= difficulty3Pool.Count && lastCopy != difficulty3Pool[randIndex])
                 {
-                    microgamesInSet.Add(difficulty3BlerrList[randIndex]);
+                    microgamesInSet.Add(difficulty3Pool[randIndex]);
                     microgamesInSet[microgamesInSet.Count - 1].NumberOfTimesIncludedInSet += 1;
-                    lastCopy = difficulty3BlerrList[randIndex];
+                    lastCopy = difficulty3Pool[randIndex];
                 }
                 else
                 {
@@ -1188,18 +1188,18 @@ public class ChallengeManager : MonoBehaviour
         {
             for (int mmed = 0; mmed < numMegaHardCommands; mmed++)
             {
-                int randIndex = UnityEngine.Random.Range(0, difficulty2BlerrList.Count);
-                if (!microgamesInSet.Contains(difficulty2BlerrList[randIndex]))
+                int randIndex = UnityEngine.Random.Range(0, difficulty2Pool.Count);
+                if (!microgamesInSet.Contains(difficulty2Pool[randIndex]))
                 {
-                    microgamesInSet.Add(difficulty2BlerrList[randIndex]);
+                    microgamesInSet.Add(difficulty2Pool[randIndex]);
                     microgamesInSet[microgamesInSet.Count - 1].NumberOfTimesIncludedInSet += 1;
-                    lastCopy = difficulty2BlerrList[randIndex];
+                    lastCopy = difficulty2Pool[randIndex];
                 }
-                else if (microgamesInSet.Count >= difficulty2BlerrList.Count && lastCopy != difficulty2BlerrList[randIndex])
+                else if (microgamesInSet.Count >= difficulty2Pool.Count && lastCopy != difficulty2Pool[randIndex])
                 {
-                    microgamesInSet.Add(difficulty2BlerrList[randIndex]);
+                    microgamesInSet.Add(difficulty2Pool[randIndex]);
                     microgamesInSet[microgamesInSet.Count - 1].NumberOfTimesIncludedInSet += 1;
-                    lastCopy = difficulty2BlerrList[randIndex];
+                    lastCopy = difficulty2Pool[randIndex];
                 }
                 else
                 {
@@ -1288,8 +1288,8 @@ public class ChallengeManager : MonoBehaviour
         }
 
         List<Microgame> allMicrogamesCopy = microgameDefinitions;
-        List<Microgame> difficulty2BlerrList = microgameDefinitions;
-        List<Microgame> difficulty3BlerrList = microgameDefinitions;
+        List<Microgame> difficulty2Pool = microgameDefinitions;
+        List<Microgame> difficulty3Pool = microgameDefinitions;
 
         // Parse the number of steering difficulty events. This will have been determined when the set was created.
         int numLevelEvents = 0;
@@ -1320,18 +1320,18 @@ public class ChallengeManager : MonoBehaviour
         {
             for (int mhard = 0; mhard < numSteeringEvents3; mhard++)
             {
-                int randIndex = UnityEngine.Random.Range(0, difficulty3BlerrList.Count);
-                if (!microgamesInSet.Contains(difficulty3BlerrList[randIndex]))
+                int randIndex = UnityEngine.Random.Range(0, difficulty3Pool.Count);
+                if (!microgamesInSet.Contains(difficulty3Pool[randIndex]))
                 {
-                    microgamesInSet.Add(difficulty3BlerrList[randIndex]);
+                    microgamesInSet.Add(difficulty3Pool[randIndex]);
                     microgamesInSet[microgamesInSet.Count - 1].NumberOfTimesIncludedInSet += 1;
-                    lastCopy = difficulty3BlerrList[randIndex];
+                    lastCopy = difficulty3Pool[randIndex];
                 }
-                else if (microgamesInSet.Count >= difficulty3BlerrList.Count && lastCopy != difficulty3BlerrList[randIndex])
+                else if (microgamesInSet.Count >= difficulty3Pool.Count && lastCopy != difficulty3Pool[randIndex])
                 {
-                    microgamesInSet.Add(difficulty3BlerrList[randIndex]);
+                    microgamesInSet.Add(difficulty3Pool[randIndex]);
                     microgamesInSet[microgamesInSet.Count - 1].NumberOfTimesIncludedInSet += 1;
-                    lastCopy = difficulty3BlerrList[randIndex];
+                    lastCopy = difficulty3Pool[randIndex];
                 }
                 else
                 {
@@ -1343,18 +1343,18 @@ public class ChallengeManager : MonoBehaviour
         {
             for (int mmed = 0; mmed < numSteeringEvents2; mmed++)
             {
-                int randIndex = UnityEngine.Random.Range(0, difficulty2BlerrList.Count);
-                if (!microgamesInSet.Contains(difficulty2BlerrList[randIndex]))
+                int randIndex = UnityEngine.Random.Range(0, difficulty2Pool.Count);
+                if (!microgamesInSet.Contains(difficulty2Pool[randIndex]))
                 {
-                    microgamesInSet.Add(difficulty2BlerrList[randIndex]);
+                    microgamesInSet.Add(difficulty2Pool[randIndex]);
                     microgamesInSet[microgamesInSet.Count - 1].NumberOfTimesIncludedInSet += 1;
-                    lastCopy = difficulty2BlerrList[randIndex];
+                    lastCopy = difficulty2Pool[randIndex];
                 }
-                else if (microgamesInSet.Count >= difficulty2BlerrList.Count && lastCopy != difficulty2BlerrList[randIndex])
+                else if (microgamesInSet.Count >= difficulty2Pool.Count && lastCopy != difficulty2Pool[randIndex])
                 {
-                    microgamesInSet.Add(difficulty2BlerrList[randIndex]);
+                    microgamesInSet.Add(difficulty2Pool[randIndex]);
                     microgamesInSet[microgamesInSet.Count - 1].NumberOfTimesIncludedInSet += 1;
-                    lastCopy = difficulty2BlerrList[randIndex];
+                    lastCopy = difficulty2Pool[randIndex];
                 }
                 else
                 {
@@ -1487,15 +1487,15 @@ public class ChallengeManager : MonoBehaviour
         int numGamesPerBlock = Mathf.CeilToInt(numMicrogames / (numSpeedEvents + 1));
 
         List<Microgame> allMicrogamesCopy = microgameDefinitions;
-        List<Microgame> difficulty2BlerrList = microgameDefinitions;
-        List<Microgame> difficulty3BlerrList = microgameDefinitions;
+        List<Microgame> difficulty2Pool = microgameDefinitions;
+        List<Microgame> difficulty3Pool = microgameDefinitions;
 
         int numDifficultyEvents = Mathf.FloorToInt((numMicrogames - 1) / 10);
-        if (difficulty2BlerrList.Count == 0)
+        if (difficulty2Pool.Count == 0)
         {
             numDifficultyEvents = 0;
         }
-        else if (difficulty3BlerrList.Count == 0 || difficulty2BlerrList.Count < 2)
+        else if (difficulty3Pool.Count == 0 || difficulty2Pool.Count < 2)
         {
             if (numDifficultyEvents == 2)
             {
@@ -1515,25 +1515,25 @@ public class ChallengeManager : MonoBehaviour
         int chosenDifficultyAmt = UnityEngine.Random.Range(randDifficultyAmt, numDifficultyEvents + 1);
 
         int numDifficultyControlEvents = 1;
-        if (chosenDifficultyAmt == 2 && difficulty3BlerrList.Count > 0)
+        if (chosenDifficultyAmt == 2 && difficulty3Pool.Count > 0)
         {
             numDifficultyControlEvents = 3;
         }
-        else if (chosenDifficultyAmt == 1 && difficulty2BlerrList.Count > 0)
+        else if (chosenDifficultyAmt == 1 && difficulty2Pool.Count > 0)
         {
             numDifficultyControlEvents = 2;
         }
 
         int numMegaSteeringCommands = Mathf.FloorToInt(numMicrogames / numDifficultyControlEvents);
 
-        int numMegaMediumCommands = Mathf.FloorToInt(difficulty3BlerrList.Count * 3 / 4);
+        int numMegaMediumCommands = Mathf.FloorToInt(difficulty3Pool.Count * 3 / 4);
 
         if (numDifficultyControlEvents < 3)
         {
             numMegaMediumCommands = 0;
         }
 
-        int numMegaHardCommands = Mathf.FloorToInt((difficulty2BlerrList.Count - numMegaMediumCommands) * 3 / 4);
+        int numMegaHardCommands = Mathf.FloorToInt((difficulty2Pool.Count - numMegaMediumCommands) * 3 / 4);
 
         if (numDifficultyControlEvents < 2)
         {
@@ -1648,18 +1648,18 @@ public class ChallengeManager : MonoBehaviour
         {
             for (int mhard = 0; mhard < numMegaMediumCommands; mhard++)
             {
-                int randIndex = UnityEngine.Random.Range(0, difficulty3BlerrList.Count);
-                if (!microgamesInSet.Contains(difficulty3BlerrList[randIndex]))
+                int randIndex = UnityEngine.Random.Range(0, difficulty3Pool.Count);
+                if (!microgamesInSet.Contains(difficulty3Pool[randIndex]))
                 {
-                    microgamesInSet.Add(difficulty3BlerrList[randIndex]);
+                    microgamesInSet.Add(difficulty3Pool[randIndex]);
                     microgamesInSet[microgamesInSet.Count - 1].NumberOfTimesIncludedInSet += 1;
-                    lastCopy = difficulty3BlerrList[randIndex];
+                    lastCopy = difficulty3Pool[randIndex];
                 }
-                else if (microgamesInSet.Count >= difficulty3BlerrList.Count && lastCopy != difficulty3BlerrList[randIndex])
+                else if (microgamesInSet.Count >= difficulty3Pool.Count && lastCopy != difficulty3Pool[randIndex])
                 {
-                    microgamesInSet.Add(difficulty3BlerrList[randIndex]);
+                    microgamesInSet.Add(difficulty3Pool[randIndex]);
                     microgamesInSet[microgamesInSet.Count - 1].NumberOfTimesIncludedInSet += 1;
-                    lastCopy = difficulty3BlerrList[randIndex];
+                    lastCopy = difficulty3Pool[randIndex];
                 }
                 else
                 {
@@ -1671,18 +1671,18 @@ public class ChallengeManager : MonoBehaviour
         {
             for (int mmed = 0; mmed < numMegaHardCommands; mmed++)
             {
-                int randIndex = UnityEngine.Random.Range(0, difficulty2BlerrList.Count);
-                if (!microgamesInSet.Contains(difficulty2BlerrList[randIndex]))
+                int randIndex = UnityEngine.Random.Range(0, difficulty2Pool.Count);
+                if (!microgamesInSet.Contains(difficulty2Pool[randIndex]))
                 {
-                    microgamesInSet.Add(difficulty2BlerrList[randIndex]);
+                    microgamesInSet.Add(difficulty2Pool[randIndex]);
                     microgamesInSet[microgamesInSet.Count - 1].NumberOfTimesIncludedInSet += 1;
-                    lastCopy = difficulty2BlerrList[randIndex];
+                    lastCopy = difficulty2Pool[randIndex];
                 }
-                else if (microgamesInSet.Count >= difficulty2BlerrList.Count && lastCopy != difficulty2BlerrList[randIndex])
+                else if (microgamesInSet.Count >= difficulty2Pool.Count && lastCopy != difficulty2Pool[randIndex])
                 {
-                    microgamesInSet.Add(difficulty2BlerrList[randIndex]);
+                    microgamesInSet.Add(difficulty2Pool[randIndex]);
                     microgamesInSet[microgamesInSet.Count - 1].NumberOfTimesIncludedInSet += 1;
-                    lastCopy = difficulty2BlerrList[randIndex];
+                    lastCopy = difficulty2Pool[randIndex];
                 }
                 else
                 {
@@ -1755,8 +1755,8 @@ public class ChallengeManager : MonoBehaviour
         }
 
         List<Microgame> allMicrogamesCopy = microgameDefinitions;
-        List<Microgame> difficulty2BlerrList = microgameDefinitions;
-        List<Microgame> difficulty3BlerrList = microgameDefinitions;
+        List<Microgame> difficulty2Pool = microgameDefinitions;
+        List<Microgame> difficulty3Pool = microgameDefinitions;
 
         // Parse the number of steering difficulty events. This will have been determined when the set was created.
         int numLevelEvents = 0;
@@ -1784,18 +1784,18 @@ public class ChallengeManager : MonoBehaviour
         {
             for (int mhard = 0; mhard < numSteeringEvents3; mhard++)
             {
-                int randIndex = UnityEngine.Random.Range(0, difficulty3BlerrList.Count);
-                if (!microgamesInSet.Contains(difficulty3BlerrList[randIndex]))
+                int randIndex = UnityEngine.Random.Range(0, difficulty3Pool.Count);
+                if (!microgamesInSet.Contains(difficulty3Pool[randIndex]))
                 {
-                    microgamesInSet.Add(difficulty3BlerrList[randIndex]);
+                    microgamesInSet.Add(difficulty3Pool[randIndex]);
                     microgamesInSet[microgamesInSet.Count - 1].NumberOfTimesIncludedInSet += 1;
-                    lastCopy = difficulty3BlerrList[randIndex];
+                    lastCopy = difficulty3Pool[randIndex];
                 }
-                else if (microgamesInSet.Count >= difficulty3BlerrList.Count && lastCopy != difficulty3BlerrList[randIndex])
+                else if (microgamesInSet.Count >= difficulty3Pool.Count && lastCopy != difficulty3Pool[randIndex])
                 {
-                    microgamesInSet.Add(difficulty3BlerrList[randIndex]);
+                    microgamesInSet.Add(difficulty3Pool[randIndex]);
                     microgamesInSet[microgamesInSet.Count - 1].NumberOfTimesIncludedInSet += 1;
-                    lastCopy = difficulty3BlerrList[randIndex];
+                    lastCopy = difficulty3Pool[randIndex];
                 }
                 else
                 {
@@ -1807,18 +1807,18 @@ public class ChallengeManager : MonoBehaviour
         {
             for (int mmed = 0; mmed < numSteeringEvents2; mmed++)
             {
-                int randIndex = UnityEngine.Random.Range(0, difficulty2BlerrList.Count);
-                if (!microgamesInSet.Contains(difficulty2BlerrList[randIndex]))
+                int randIndex = UnityEngine.Random.Range(0, difficulty2Pool.Count);
+                if (!microgamesInSet.Contains(difficulty2Pool[randIndex]))
                 {
-                    microgamesInSet.Add(difficulty2BlerrList[randIndex]);
+                    microgamesInSet.Add(difficulty2Pool[randIndex]);
                     microgamesInSet[microgamesInSet.Count - 1].NumberOfTimesIncludedInSet += 1;
-                    lastCopy = difficulty2BlerrList[randIndex];
+                    lastCopy = difficulty2Pool[randIndex];
                 }
-                else if (microgamesInSet.Count >= difficulty2BlerrList.Count && lastCopy != difficulty2BlerrList[randIndex])
+                else if (microgamesInSet.Count >= difficulty2Pool.Count && lastCopy != difficulty2Pool[randIndex])
                 {
-                    microgamesInSet.Add(difficulty2BlerrList[randIndex]);
+                    microgamesInSet.Add(difficulty2Pool[randIndex]);
                     microgamesInSet[microgamesInSet.Count - 1].NumberOfTimesIncludedInSet += 1;
-                    lastCopy = difficulty2BlerrList[randIndex];
+                    lastCopy = difficulty2Pool[randIndex];
                 }
                 else
                 {
