@@ -734,21 +734,21 @@ public class ChallengeManager : MonoBehaviour
         // The reward tier matches the finish handler: 3 if the finished game's unlock count
         // reaches Level3Threshold, 2 if it reaches Level2Threshold, otherwise 1. It is 0 on a
         // failure or on the first call.
-        int rewardCaterory = 0;
+        int rewardCategory = 0;
 
         if(wasLastMicrogameSuccessful && !wasFirstTime)
         {
             if(CurrentMicrogame.NumberOfTimesUnlocked >= CurrentMicrogame.Level3Threshold)
             {
-                rewardCaterory = 3;
+                rewardCategory = 3;
             }
             else if(CurrentMicrogame.NumberOfTimesUnlocked >= CurrentMicrogame.Level2Threshold)
             {
-                rewardCaterory = 2;
+                rewardCategory = 2;
             }
             else
             {
-                rewardCaterory = 1;
+                rewardCategory = 1;
             }
         }
 
@@ -837,7 +837,7 @@ public class ChallengeManager : MonoBehaviour
         {
             // Endless reports the reward tier of the game just finished alongside the next game's
             // event. Here isFirstMicrogame is true only on the run's first call.
-            OnShowPrePostUI(wasFirstTime, false, wasLastMicrogameSuccessful, challengeEvent, rewardCaterory);
+            OnShowPrePostUI(wasFirstTime, false, wasLastMicrogameSuccessful, challengeEvent, rewardCategory);
         }
         SceneLoader.Instance.LoadSceneAsync(CurrentMicrogame.ScenePath);
     }
@@ -1087,9 +1087,9 @@ public class ChallengeManager : MonoBehaviour
             }            
         }
 
-        for (int sparamter = 0; sparamter < numSpeedEvents; sparamter++)
+        for (int speedIndex = 0; speedIndex < numSpeedEvents; speedIndex++)
         {
-            speedEvents[sparamter] = numGamesPerBlock * (sparamter + 1);
+            speedEvents[speedIndex] = numGamesPerBlock * (speedIndex + 1);
         }
 
         // A speed up that lands on a level-up index is moved by -1, then -1 again, then in ±3
@@ -1098,20 +1098,20 @@ public class ChallengeManager : MonoBehaviour
         for (int sevent = 0; sevent < numSpeedEvents; sevent++)
         {
             int counter = 0;
-            int counter2 = -1;
+            int shiftDirection = -1;
             for (int dblocks = 0; dblocks < chosenDifficultyAmt; dblocks++)
             {
                 if (speedEvents[sevent] == difficultyBlocks[dblocks])
                 {
                     if (counter >= 2)
                     {
-                        counter2 = counter2 * -1;
-                        speedEvents[sevent] = speedEvents[sevent] + counter2 * 3;
+                        shiftDirection = shiftDirection * -1;
+                        speedEvents[sevent] = speedEvents[sevent] + shiftDirection * 3;
                         counter = 1;
                     }
                     else
                     {
-                        speedEvents[sevent] = speedEvents[sevent] + counter2;
+                        speedEvents[sevent] = speedEvents[sevent] + shiftDirection;
                         counter++;
                     }
                     dblocks = 0;
@@ -1578,28 +1578,28 @@ public class ChallengeManager : MonoBehaviour
             }
         }
 
-        for (int sparamter = 0; sparamter < numSpeedEvents; sparamter++)
+        for (int speedIndex = 0; speedIndex < numSpeedEvents; speedIndex++)
         {
-            speedEvents[sparamter] = numGamesPerBlock * (sparamter + 1);
+            speedEvents[speedIndex] = numGamesPerBlock * (speedIndex + 1);
         }
 
         for (int sevent = 0; sevent < numSpeedEvents; sevent++)
         {
             int counter = 0;
-            int counter2 = -1;
+            int shiftDirection = -1;
             for (int dblocks = 0; dblocks < chosenDifficultyAmt; dblocks++)
             {
                 if (speedEvents[sevent] == difficultyBlocks[dblocks])
                 {
                     if (counter >= 2)
                     {
-                        counter2 = counter2 * -1;
-                        speedEvents[sevent] = speedEvents[sevent] + counter2 * 3;
+                        shiftDirection = shiftDirection * -1;
+                        speedEvents[sevent] = speedEvents[sevent] + shiftDirection * 3;
                         counter = 1;
                     }
                     else
                     {
-                        speedEvents[sevent] = speedEvents[sevent] + counter2;
+                        speedEvents[sevent] = speedEvents[sevent] + shiftDirection;
                         counter++;
                     }
                     dblocks = 0;
