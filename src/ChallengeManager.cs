@@ -1030,48 +1030,48 @@ public class ChallengeManager : MonoBehaviour
         // is what remains, and it becomes the index of the first level up.
         int numMegaSteeringCommands = Mathf.FloorToInt(numMicrogames/numDifficultyControlEvents);
 
-        int numMegaMediumCommands = Mathf.FloorToInt(difficulty3Pool.Count * 3 / 4);
+        int numMegaHardCommands = Mathf.FloorToInt(difficulty3Pool.Count * 3 / 4);
 
         if (numDifficultyControlEvents < 3)
-        {
-            numMegaMediumCommands = 0;
-        }
-
-        int numMegaHardCommands = Mathf.FloorToInt((difficulty2Pool.Count - numMegaMediumCommands)*3/4);
-        
-        if (numDifficultyControlEvents < 2)
         {
             numMegaHardCommands = 0;
         }
 
-        // If the first block would be larger than the second, the two are evened out with the
-        // extra game going to the second. For example 6 and 3 become 4 (second) and 5 (first) from
-        // 4.5.
-        if (numMegaMediumCommands > numMegaHardCommands)
+        int numMegaMediumCommands = Mathf.FloorToInt((difficulty2Pool.Count - numMegaHardCommands)*3/4);
+        
+        if (numDifficultyControlEvents < 2)
         {
-            float temp = (numMegaHardCommands + numMegaMediumCommands)/2f;
-            numMegaHardCommands = Mathf.CeilToInt(temp);
-            numMegaMediumCommands = Mathf.FloorToInt(temp);
+            numMegaMediumCommands = 0;
         }
 
-        if (numMegaHardCommands > numMegaSteeringCommands)
+        // If the hard block would be larger than the medium block, the two are evened out with the
+        // extra game going to the medium block. For example 6 (hard) and 3 (medium) become 4 (hard)
+        // and 5 (medium) from 4.5.
+        if (numMegaHardCommands > numMegaMediumCommands)
         {
-            if (numMicrogames%numDifficultyControlEvents == 2)
-            {
-                numMegaHardCommands = numMegaSteeringCommands+1;
-            }
-            else
-            {
-                numMegaHardCommands = numMegaSteeringCommands;
-            }
+            float temp = (numMegaMediumCommands + numMegaHardCommands)/2f;
+            numMegaMediumCommands = Mathf.CeilToInt(temp);
+            numMegaHardCommands = Mathf.FloorToInt(temp);
         }
 
         if (numMegaMediumCommands > numMegaSteeringCommands)
         {
-            numMegaMediumCommands = numMegaSteeringCommands;
+            if (numMicrogames%numDifficultyControlEvents == 2)
+            {
+                numMegaMediumCommands = numMegaSteeringCommands+1;
+            }
+            else
+            {
+                numMegaMediumCommands = numMegaSteeringCommands;
+            }
         }
 
-        int numMegaEasyCommands = numMicrogames - numMegaHardCommands - numMegaMediumCommands;
+        if (numMegaHardCommands > numMegaSteeringCommands)
+        {
+            numMegaHardCommands = numMegaSteeringCommands;
+        }
+
+        int numMegaEasyCommands = numMicrogames - numMegaMediumCommands - numMegaHardCommands;
 
         // difficultyBlocks holds the indices where LevelUp happens: the first at the easy count,
         // the second after the easy and middle blocks.
@@ -1083,7 +1083,7 @@ public class ChallengeManager : MonoBehaviour
             difficultyBlocks[0] = numMegaEasyCommands;
             if (chosenDifficultyAmt == 2)
             {
-                difficultyBlocks[1] = numMegaEasyCommands+numMegaHardCommands;
+                difficultyBlocks[1] = numMegaEasyCommands+numMegaMediumCommands;
             }            
         }
 
@@ -1163,7 +1163,7 @@ public class ChallengeManager : MonoBehaviour
         // decremented and the pick is retried.
         if (chosenDifficultyAmt > 1)
         {
-            for (int mhard = 0; mhard < numMegaMediumCommands; mhard++)
+            for (int mhard = 0; mhard < numMegaHardCommands; mhard++)
             {
                 int randIndex = UnityEngine.Random.Range(0, difficulty3Pool.Count);
                 if (!microgamesInSet.Contains(difficulty3Pool[randIndex]))
@@ -1186,7 +1186,7 @@ public class ChallengeManager : MonoBehaviour
         }
         if (chosenDifficultyAmt > 0)
         {
-            for (int mmed = 0; mmed < numMegaHardCommands; mmed++)
+            for (int mmed = 0; mmed < numMegaMediumCommands; mmed++)
             {
                 int randIndex = UnityEngine.Random.Range(0, difficulty2Pool.Count);
                 if (!microgamesInSet.Contains(difficulty2Pool[randIndex]))
@@ -1526,45 +1526,45 @@ public class ChallengeManager : MonoBehaviour
 
         int numMegaSteeringCommands = Mathf.FloorToInt(numMicrogames / numDifficultyControlEvents);
 
-        int numMegaMediumCommands = Mathf.FloorToInt(difficulty3Pool.Count * 3 / 4);
+        int numMegaHardCommands = Mathf.FloorToInt(difficulty3Pool.Count * 3 / 4);
 
         if (numDifficultyControlEvents < 3)
-        {
-            numMegaMediumCommands = 0;
-        }
-
-        int numMegaHardCommands = Mathf.FloorToInt((difficulty2Pool.Count - numMegaMediumCommands) * 3 / 4);
-
-        if (numDifficultyControlEvents < 2)
         {
             numMegaHardCommands = 0;
         }
 
-        if (numMegaMediumCommands > numMegaHardCommands)
+        int numMegaMediumCommands = Mathf.FloorToInt((difficulty2Pool.Count - numMegaHardCommands) * 3 / 4);
+
+        if (numDifficultyControlEvents < 2)
         {
-            float temp = (numMegaHardCommands + numMegaMediumCommands) / 2f;
-            numMegaHardCommands = Mathf.CeilToInt(temp);
-            numMegaMediumCommands = Mathf.FloorToInt(temp);
+            numMegaMediumCommands = 0;
         }
 
-        if (numMegaHardCommands > numMegaSteeringCommands)
+        if (numMegaHardCommands > numMegaMediumCommands)
         {
-            if (numMicrogames % numDifficultyControlEvents == 2)
-            {
-                numMegaHardCommands = numMegaSteeringCommands + 1;
-            }
-            else
-            {
-                numMegaHardCommands = numMegaSteeringCommands;
-            }
+            float temp = (numMegaMediumCommands + numMegaHardCommands) / 2f;
+            numMegaMediumCommands = Mathf.CeilToInt(temp);
+            numMegaHardCommands = Mathf.FloorToInt(temp);
         }
 
         if (numMegaMediumCommands > numMegaSteeringCommands)
         {
-            numMegaMediumCommands = numMegaSteeringCommands;
+            if (numMicrogames % numDifficultyControlEvents == 2)
+            {
+                numMegaMediumCommands = numMegaSteeringCommands + 1;
+            }
+            else
+            {
+                numMegaMediumCommands = numMegaSteeringCommands;
+            }
         }
 
-        int numMegaEasyCommands = numMicrogames - numMegaHardCommands - numMegaMediumCommands;
+        if (numMegaHardCommands > numMegaSteeringCommands)
+        {
+            numMegaHardCommands = numMegaSteeringCommands;
+        }
+
+        int numMegaEasyCommands = numMicrogames - numMegaMediumCommands - numMegaHardCommands;
 
         int[] difficultyBlocks = new int[chosenDifficultyAmt];
         int[] speedEvents = new int[numSpeedEvents];
@@ -1574,7 +1574,7 @@ public class ChallengeManager : MonoBehaviour
             difficultyBlocks[0] = numMegaEasyCommands;
             if (chosenDifficultyAmt == 2)
             {
-                difficultyBlocks[1] = numMegaEasyCommands + numMegaHardCommands;
+                difficultyBlocks[1] = numMegaEasyCommands + numMegaMediumCommands;
             }
         }
 
@@ -1646,7 +1646,7 @@ public class ChallengeManager : MonoBehaviour
         Microgame lastCopy = null;
         if (chosenDifficultyAmt > 1)
         {
-            for (int mhard = 0; mhard < numMegaMediumCommands; mhard++)
+            for (int mhard = 0; mhard < numMegaHardCommands; mhard++)
             {
                 int randIndex = UnityEngine.Random.Range(0, difficulty3Pool.Count);
                 if (!microgamesInSet.Contains(difficulty3Pool[randIndex]))
@@ -1669,7 +1669,7 @@ public class ChallengeManager : MonoBehaviour
         }
         if (chosenDifficultyAmt > 0)
         {
-            for (int mmed = 0; mmed < numMegaHardCommands; mmed++)
+            for (int mmed = 0; mmed < numMegaMediumCommands; mmed++)
             {
                 int randIndex = UnityEngine.Random.Range(0, difficulty2Pool.Count);
                 if (!microgamesInSet.Contains(difficulty2Pool[randIndex]))
