@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Slides a row of background panels between fixed slots, one step per scroller rotation;
-/// indeciesOfObjInSlots[i] is the index in objects of the panel sitting in slot i.
+/// indicesOfObjInSlots[i] is the index in objects of the panel sitting in slot i.
 /// </summary>
 public class FakeScrollerBG : MonoBehaviour {
 
@@ -14,7 +14,7 @@ public class FakeScrollerBG : MonoBehaviour {
 
 	public AnimatedRectTransform animatedRect;
 
-	private int[] indeciesOfObjInSlots;
+	private int[] indicesOfObjInSlots;
 
 	public float cycleTime = 0.3f;
 	public float exitScreenTime = 0.15f;
@@ -26,12 +26,12 @@ public class FakeScrollerBG : MonoBehaviour {
 
 		// Requires objects.Length >= slots.Length, since Start indexes objects by slot; panels
 		// beyond the slot count start off screen.
-		indeciesOfObjInSlots = new int[slots.Length];
+		indicesOfObjInSlots = new int[slots.Length];
 
 		for(int i = 0; i < slots.Length; i++)
 		{
 			objects[i].position = slots[i].position;
-			indeciesOfObjInSlots[i] = i;
+			indicesOfObjInSlots[i] = i;
 		}
 
 		// Extra panels tween to the left edge rather than snapping, so they glide off on the first
@@ -76,9 +76,9 @@ public class FakeScrollerBG : MonoBehaviour {
 
 		// The panel entering slot 0 is the one before slot 0's current panel, wrapping; with 5
 		// objects and slot 0 holding 0, panel 4 enters.
-		if(indeciesOfObjInSlots[0] > 0)
+		if(indicesOfObjInSlots[0] > 0)
 		{
-			objectToMoveIndex = indeciesOfObjInSlots[0] - 1;
+			objectToMoveIndex = indicesOfObjInSlots[0] - 1;
 		}
 		else
 		{
@@ -98,7 +98,7 @@ public class FakeScrollerBG : MonoBehaviour {
 		{
 			newPos = slots[i+1].position;
 
-			objectToMoveIndex = indeciesOfObjInSlots[i];
+			objectToMoveIndex = indicesOfObjInSlots[i];
 			LeanTween.move(objects[objectToMoveIndex].gameObject, newPos, cycleTime).setEase(LeanTweenType.easeOutCubic);
 		}
 
@@ -109,7 +109,7 @@ public class FakeScrollerBG : MonoBehaviour {
 		{
 			newPos = offscreenRight.position;
 
-			objectToMoveIndex = indeciesOfObjInSlots[indeciesOfObjInSlots.Length - 1];
+			objectToMoveIndex = indicesOfObjInSlots[indicesOfObjInSlots.Length - 1];
 			LeanTween.move(objects[objectToMoveIndex].gameObject, newPos, exitScreenTime).setEase(LeanTweenType.easeInCubic);
 		}
 
@@ -117,11 +117,11 @@ public class FakeScrollerBG : MonoBehaviour {
 		// above; e.g. {0,1,2} of 5 becomes {4,0,1}.
 		for(int i = 0; i < slots.Length; i++)
 		{
-			indeciesOfObjInSlots[i]--;
+			indicesOfObjInSlots[i]--;
 
-			if(indeciesOfObjInSlots[i] < 0)
+			if(indicesOfObjInSlots[i] < 0)
 			{
-				indeciesOfObjInSlots[i] = objects.Length - 1;
+				indicesOfObjInSlots[i] = objects.Length - 1;
 			}
 		}
 
@@ -133,9 +133,9 @@ public class FakeScrollerBG : MonoBehaviour {
 
 		// Mirror of RotateClockwise: the panel after the last slot's one enters from the right,
 		// wrapping to 0.
-		if(indeciesOfObjInSlots[indeciesOfObjInSlots.Length - 1] < objects.Length - 1)
+		if(indicesOfObjInSlots[indicesOfObjInSlots.Length - 1] < objects.Length - 1)
 		{
-			objectToMoveIndex = indeciesOfObjInSlots[indeciesOfObjInSlots.Length - 1] + 1;
+			objectToMoveIndex = indicesOfObjInSlots[indicesOfObjInSlots.Length - 1] + 1;
 		}
 		else
 		{
@@ -152,7 +152,7 @@ public class FakeScrollerBG : MonoBehaviour {
 		{
 			newPos = slots[i - 1].position;
 
-			objectToMoveIndex = indeciesOfObjInSlots[i];
+			objectToMoveIndex = indicesOfObjInSlots[i];
 			LeanTween.move(objects[objectToMoveIndex].gameObject, newPos, cycleTime).setEase(LeanTweenType.easeOutCubic);
 		}
 
@@ -162,7 +162,7 @@ public class FakeScrollerBG : MonoBehaviour {
 		{
 			newPos = offscreenLeft.position;
 
-			objectToMoveIndex = indeciesOfObjInSlots[0];
+			objectToMoveIndex = indicesOfObjInSlots[0];
 			LeanTween.move(objects[objectToMoveIndex].gameObject, newPos, exitScreenTime).setEase(LeanTweenType.easeInCubic);
 		}
 
@@ -170,11 +170,11 @@ public class FakeScrollerBG : MonoBehaviour {
 		// Index shift with wrap, e.g. {2,3,4} of 5 becomes {3,4,0}.
 		for(int i = 0; i < slots.Length; i++)
 		{
-			indeciesOfObjInSlots[i]++;
+			indicesOfObjInSlots[i]++;
 
-			if(indeciesOfObjInSlots[i] > objects.Length - 1)
+			if(indicesOfObjInSlots[i] > objects.Length - 1)
 			{
-				indeciesOfObjInSlots[i] = 0;
+				indicesOfObjInSlots[i] = 0;
 			}
 		}
 

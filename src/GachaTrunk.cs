@@ -7,8 +7,8 @@ using System.Collections.Generic;
 /// </summary>
 public class GachaTrunk : MonoBehaviour
 {
-	private List<int> weightedPoolOfIndecies = new List<int>();
-	private List<int> weightedPowersPoolOfIndecies = new List<int>();
+	private List<int> weightedPoolOfIndices = new List<int>();
+	private List<int> weightedPowersPoolOfIndices = new List<int>();
 	public GachaPool itemPool;
 	public GachaPool powerupPool;
 	public GachaItem firstItem;
@@ -26,7 +26,7 @@ public class GachaTrunk : MonoBehaviour
 			// chance for the first item.
 			for (int j = 0; j < itemPool.Items[i].Entries; j++)
 			{
-				weightedPoolOfIndecies.Add(i);
+				weightedPoolOfIndices.Add(i);
 			}
 		}
 		
@@ -34,7 +34,7 @@ public class GachaTrunk : MonoBehaviour
 		{
 			for (int j = 0; j < powerupPool.Items[i].Entries; j++)
 			{
-				weightedPowersPoolOfIndecies.Add(i);
+				weightedPowersPoolOfIndices.Add(i);
 			}
 		}
 
@@ -92,7 +92,7 @@ public class GachaTrunk : MonoBehaviour
 				do
 				{
 					// Weight chance of getting a power up versus a microgame.
-					int randomIndex = weightedPoolOfIndecies[UnityEngine.Random.Range(0, weightedPoolOfIndecies.Count)];
+					int randomIndex = weightedPoolOfIndices[UnityEngine.Random.Range(0, weightedPoolOfIndices.Count)];
 					gachaItem = itemPool.Items[randomIndex];
 				}
 				while (gachaItem == lastGI && itemPool.Items.Count != 1);
@@ -115,7 +115,7 @@ public class GachaTrunk : MonoBehaviour
 						// power-up, leaving level and count at 0.
 						if(GameSave.Instance.Data.MicrogameSave.UnlockedMicrogames[indexOfMatch].NumberOfTimesUnlocked>GameSave.Instance.Data.MicrogameSave.UnlockedMicrogames[indexOfMatch].Level3Threshold)
 						{
-							int powerItemrandomIndex = weightedPowersPoolOfIndecies[UnityEngine.Random.Range(0, weightedPowersPoolOfIndecies.Count)];
+							int powerItemrandomIndex = weightedPowersPoolOfIndices[UnityEngine.Random.Range(0, weightedPowersPoolOfIndices.Count)];
 							gachaItem = powerupPool.Items[powerItemrandomIndex];
 						}
 						else
