@@ -65,20 +65,20 @@ public class GameCounterEndlessUI : MonoBehaviour {
         }
         else if(gameCount < 100)
         {
-            int cnt1 = gameCount % 10;
-            int cnt2 = gameCount / 10;
-            counterTextRight.text = values[cnt1];
-            counterTextMiddle.text = values[cnt2];
+            int onesDigit = gameCount % 10;
+            int tensDigit = gameCount / 10;
+            counterTextRight.text = values[onesDigit];
+            counterTextMiddle.text = values[tensDigit];
             counterTextLeft.text = values[0];
         }
         else if(gameCount < 1000)
         {
-            int cnt1 = gameCount % 10;
-            int cnt2 = (gameCount / 10) % 10;
-            int cnt3 = gameCount / 100;
-            counterTextRight.text = values[cnt1];
-            counterTextMiddle.text = values[cnt2];
-            counterTextLeft.text = values[cnt3];
+            int onesDigit = gameCount % 10;
+            int tensDigit = (gameCount / 10) % 10;
+            int hundredsDigit = gameCount / 100;
+            counterTextRight.text = values[onesDigit];
+            counterTextMiddle.text = values[tensDigit];
+            counterTextLeft.text = values[hundredsDigit];
         }
 
         yield return null;

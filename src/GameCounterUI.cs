@@ -62,17 +62,17 @@ public class GameCounterUI : MonoBehaviour {
 		}
 		else if(gameCount < 100)
 		{
-			int cnt1 = gameCount % 10;
-			int cnt2 = gameCount / 10;
-			counterTextRight.text = values[cnt1];
-			counterTextMiddle.text = values[cnt2];
+			int onesDigit = gameCount % 10;
+			int tensDigit = gameCount / 10;
+			counterTextRight.text = values[onesDigit];
+			counterTextMiddle.text = values[tensDigit];
 		}
 		else if(gameCount < 1000)
 		{
-			int cnt1 = gameCount % 10;
-			int cnt2 = (gameCount / 10) % 10;
-			counterTextRight.text = values[cnt1];
-			counterTextMiddle.text = values[cnt2];
+			int onesDigit = gameCount % 10;
+			int tensDigit = (gameCount / 10) % 10;
+			counterTextRight.text = values[onesDigit];
+			counterTextMiddle.text = values[tensDigit];
 		}
 		
 		yield return null;
@@ -95,17 +95,17 @@ public class GameCounterUI : MonoBehaviour {
 		}
 		else if(maxGameCount < 100)
 		{
-			int cnt1 = maxGameCount % 10;
-			int cnt2 = maxGameCount / 10;
-			maxGameCountRight.text = values[cnt1];
-			maxGameCountMiddle.text = values[cnt2];
+			int onesDigit = maxGameCount % 10;
+			int tensDigit = maxGameCount / 10;
+			maxGameCountRight.text = values[onesDigit];
+			maxGameCountMiddle.text = values[tensDigit];
 		}
 		else if(maxGameCount < 1000)
 		{
-			int cnt1 = maxGameCount % 10;
-			int cnt2 = (maxGameCount / 10) % 10;
-			maxGameCountRight.text = values[cnt1];
-			maxGameCountMiddle.text = values[cnt2];
+			int onesDigit = maxGameCount % 10;
+			int tensDigit = (maxGameCount / 10) % 10;
+			maxGameCountRight.text = values[onesDigit];
+			maxGameCountMiddle.text = values[tensDigit];
 		}
 	}
 	
