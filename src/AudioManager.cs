@@ -16,7 +16,7 @@ public class AudioManager : MonoBehaviour {
     public AudioMixerSnapshot LowMixedMusicSnapshot;
 
     private AudioMixerSnapshot[] allSnapshots;
-    private AudioMixerSnapshot[] audioMuted;
+    private AudioMixerSnapshot[] mutedSnapshots;
 
     void Awake() {
         if (Instance == null) {
@@ -47,7 +47,7 @@ public class AudioManager : MonoBehaviour {
             LowMixedMusicSnapshot,
         };
 
-        audioMuted = new AudioMixerSnapshot[] {
+        mutedSnapshots = new AudioMixerSnapshot[] {
             MuteAllSnapshot,
         };
 
@@ -69,7 +69,7 @@ public class AudioManager : MonoBehaviour {
     /// These handlers do nothing when SoundOff is set or no GameSave exists, so they never unmute a
     /// player who turned sound off.
     /// </summary>
-    void HandleOnShowPrePostUI(bool a, bool b, bool c, ChallengeSet.ChallengeEvent e, int f) {
+    void HandleOnShowPrePostUI(bool isFirstMicrogame, bool wasLastGame, bool wasMicrogameSuccessful, ChallengeSet.ChallengeEvent challengeEvent, int coinsEarned) {
         if (GameSave.Instance != null && !GameSave.Instance.Data.PlayerSave.SoundOff) {
             Mixer.TransitionToSnapshots(allSnapshots, new float[] { 1.0f, 0.0f, 0.0f }, 0.0f);
         }
@@ -101,7 +101,7 @@ public class AudioManager : MonoBehaviour {
             Mixer.TransitionToSnapshots(allSnapshots, new float[] { 1.0f, 0.0f, 0.0f }, 0.0f);
         }
         else {
-            Mixer.TransitionToSnapshots(audioMuted, new float[] { 1.0f }, 0.0f);
+            Mixer.TransitionToSnapshots(mutedSnapshots, new float[] { 1.0f }, 0.0f);
         }
     }
 
