@@ -42,7 +42,7 @@ public class CountdownUI : MonoBehaviour
 	IEnumerator DoCountdown ( )
 	{
 		float seconds = ChallengeManager.Instance.CurrentMicrogamePlayer.beats;
-		float counter = (float)( timerStartValue + 1 );
+		float counter = timerStartValue + 1;
 		// The labels share beats evenly: 6 beats with a start value of 5 gives 1 per label, for
 		// six labels from 5 to 0.
 		float counterInterval = seconds / counter;

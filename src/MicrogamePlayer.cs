@@ -76,7 +76,7 @@ public class MicrogamePlayer : MonoBehaviour
 		loseConditionsMet = new List<MicrogameCondition>();
 		// Without a ChallengeManager, for example when a scene runs alone, difficulty defaults to
 		// Easy.
-		if ((bool)ChallengeManager.Instance)
+		if (ChallengeManager.Instance)
 		{
 			GameDifficulty = ChallengeManager.Instance.CurrentMicrogame.GameDifficulty;
 		}
@@ -89,7 +89,7 @@ public class MicrogamePlayer : MonoBehaviour
 	private void OnEnable()
 	{
 		// Mega challenges are not started by OnStartMicrogame, so they never get the beat timer.
-		if ((bool)ChallengeManager.Instance && !isMegaChallenge)
+		if (ChallengeManager.Instance && !isMegaChallenge)
 		{
 			ChallengeManager.Instance.OnStartMicrogame += HandleStart;
 		}
@@ -106,7 +106,7 @@ public class MicrogamePlayer : MonoBehaviour
 
 	private void OnDisable()
 	{
-		if ((bool)ChallengeManager.Instance && !isMegaChallenge)
+		if (ChallengeManager.Instance && !isMegaChallenge)
 		{
 			ChallengeManager.Instance.OnStartMicrogame -= HandleStart;
 		}
