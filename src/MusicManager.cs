@@ -100,11 +100,11 @@ public class MusicManager : MonoBehaviour {
         nextPiece.Play();
     }
 
-    private IEnumerator WaitUntilAllFinishedToPlay(AudioSource s) {
+    private IEnumerator WaitUntilAllFinishedToPlay(AudioSource nextPiece) {
         yield return new WaitUntil(() => { return !gameFailed.isPlaying && !gamePassed.isPlaying && !gameStartBoss.isPlaying && !gameStartLevelUp.isPlaying && !gameStartSpeedUp.isPlaying; });
 
         StopAll();
-        s.Play();
+        nextPiece.Play();
     }
 
     void HandleOnChallengeSetComplete(bool wasSuccessful) {
