@@ -14,7 +14,7 @@ public class AssignStartingMicrogames : MonoBehaviour {
     /// <summary>
     /// Either unlock pass may set this, so one Save covers both.
     /// </summary>
-    private bool save;
+    private bool needsSave;
 
     private void Awake() {
         if (GameSave.Instance == null) { return;}
@@ -22,7 +22,7 @@ public class AssignStartingMicrogames : MonoBehaviour {
         UnlockMicrogames();
         UnlockMegagames();
 
-        if (save) {
+        if (needsSave) {
             GameSave.Instance.Save();
         }
     }
@@ -46,7 +46,7 @@ public class AssignStartingMicrogames : MonoBehaviour {
                 // New entries count as unlocked once.
                 newMg.NumberOfTimesUnlocked = 1;
                 savedUnlockedMicrogames.Add(newMg);
-                save = true;
+                needsSave = true;
             }
 
             // Reset for the next starting entry; without it, one match would stop every later
@@ -72,7 +72,7 @@ public class AssignStartingMicrogames : MonoBehaviour {
                 Microgame newMg = new Microgame(StartingMegagameList.Microgames[i]);
                 newMg.NumberOfTimesUnlocked = 1;
                 savedUnlockedMegagames.Add(newMg);
-                save = true;
+                needsSave = true;
             }
 
             hasMegagame = false;
