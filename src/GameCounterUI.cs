@@ -79,15 +79,15 @@ public class GameCounterUI : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// The value is shown, not checked: a negative num indexes values out of range, and 1000 or
+	/// The value is shown, not checked: a negative count indexes values out of range, and 1000 or
 	/// more leaves the old text.
 	/// </summary>
-	public void SetMaxGameCount(int num)
+	public void SetMaxGameCount(int count)
 	{
 		if(counterTextMiddleAnim == null || counterTextRightAnim == null) {
 			Init();
 		}
-		maxGameCount = num;
+		maxGameCount = count;
 		if(maxGameCount < 10)
 		{
 			maxGameCountRight.text = values[maxGameCount];
