@@ -734,21 +734,21 @@ public class ChallengeManager : MonoBehaviour
         // The reward tier matches the finish handler: 3 if the finished game's unlock count
         // reaches Level3Threshold, 2 if it reaches Level2Threshold, otherwise 1. It is 0 on a
         // failure or on the first call.
-        int rewardCaterory = 0;
+        int rewardCategory = 0;
 
         if(wasLastMicrogameSuccessful && !wasFirstTime)
         {
             if(CurrentMicrogame.NumberOfTimesUnlocked >= CurrentMicrogame.Level3Threshold)
             {
-                rewardCaterory = 3;
+                rewardCategory = 3;
             }
             else if(CurrentMicrogame.NumberOfTimesUnlocked >= CurrentMicrogame.Level2Threshold)
             {
-                rewardCaterory = 2;
+                rewardCategory = 2;
             }
             else
             {
-                rewardCaterory = 1;
+                rewardCategory = 1;
             }
         }
 
@@ -837,7 +837,7 @@ public class ChallengeManager : MonoBehaviour
         {
             // Endless reports the reward tier of the game just finished alongside the next game's
             // event. Here isFirstMicrogame is true only on the run's first call.
-            OnShowPrePostUI(wasFirstTime, false, wasLastMicrogameSuccessful, challengeEvent, rewardCaterory);
+            OnShowPrePostUI(wasFirstTime, false, wasLastMicrogameSuccessful, challengeEvent, rewardCategory);
         }
         SceneLoader.Instance.LoadSceneAsync(CurrentMicrogame.ScenePath);
     }
@@ -987,17 +987,17 @@ public class ChallengeManager : MonoBehaviour
         int numGamesPerBlock = Mathf.CeilToInt(numMicrogames / (numSpeedEvents + 1));
 
         List<Microgame> allMicrogamesCopy = microgameDefinitions;
-        List<Microgame> difficulty2BlerrList = microgameDefinitions;
-        List<Microgame> difficulty3BlerrList = microgameDefinitions;
+        List<Microgame> difficulty2Pool = microgameDefinitions;
+        List<Microgame> difficulty3Pool = microgameDefinitions;
 
         // Level ups: one per ten games after the first, capped at 2. For example 21 games give 2.
         // The final count is drawn at random from {count - 1, count}, floored at 0.
         int numDifficultyEvents = Mathf.FloorToInt((numMicrogames - 1) / 10);
-        if (difficulty2BlerrList.Count == 0)
+        if (difficulty2Pool.Count == 0)
         {
             numDifficultyEvents = 0;
         }
-        else if (difficulty3BlerrList.Count == 0 || difficulty2BlerrList.Count < 2)
+        else if (difficulty3Pool.Count == 0 || difficulty2Pool.Count < 2)
         {
             if (numDifficultyEvents == 2)
             {
@@ -1017,11 +1017,11 @@ public class ChallengeManager : MonoBehaviour
         int chosenDifficultyAmt = UnityEngine.Random.Range(randDifficultyAmt, numDifficultyEvents + 1);
 
         int numDifficultyControlEvents = 1;
-        if (chosenDifficultyAmt == 2 && difficulty3BlerrList.Count > 0)
+        if (chosenDifficultyAmt == 2 && difficulty3Pool.Count > 0)
         {
             numDifficultyControlEvents = 3;
         }
-        else if (chosenDifficultyAmt == 1 && difficulty2BlerrList.Count > 0)
+        else if (chosenDifficultyAmt == 1 && difficulty2Pool.Count > 0)
         {
             numDifficultyControlEvents = 2;
         }
@@ -1030,48 +1030,48 @@ public class ChallengeManager : MonoBehaviour
         // is what remains, and it becomes the index of the first level up.
         int numMegaSteeringCommands = Mathf.FloorToInt(numMicrogames/numDifficultyControlEvents);
 
-        int numMegaMediumCommands = Mathf.FloorToInt(difficulty3BlerrList.Count * 3 / 4);
+        int numMegaHardCommands = Mathf.FloorToInt(difficulty3Pool.Count * 3 / 4);
 
         if (numDifficultyControlEvents < 3)
-        {
-            numMegaMediumCommands = 0;
-        }
-
-        int numMegaHardCommands = Mathf.FloorToInt((difficulty2BlerrList.Count - numMegaMediumCommands)*3/4);
-        
-        if (numDifficultyControlEvents < 2)
         {
             numMegaHardCommands = 0;
         }
 
-        // If the first block would be larger than the second, the two are evened out with the
-        // extra game going to the second. For example 6 and 3 become 4 (second) and 5 (first) from
-        // 4.5.
-        if (numMegaMediumCommands > numMegaHardCommands)
+        int numMegaMediumCommands = Mathf.FloorToInt((difficulty2Pool.Count - numMegaHardCommands)*3/4);
+        
+        if (numDifficultyControlEvents < 2)
         {
-            float temp = (numMegaHardCommands + numMegaMediumCommands)/2f;
-            numMegaHardCommands = Mathf.CeilToInt(temp);
-            numMegaMediumCommands = Mathf.FloorToInt(temp);
+            numMegaMediumCommands = 0;
         }
 
-        if (numMegaHardCommands > numMegaSteeringCommands)
+        // If the hard block would be larger than the medium block, the two are evened out with the
+        // extra game going to the medium block. For example 6 (hard) and 3 (medium) become 4 (hard)
+        // and 5 (medium) from 4.5.
+        if (numMegaHardCommands > numMegaMediumCommands)
         {
-            if (numMicrogames%numDifficultyControlEvents == 2)
-            {
-                numMegaHardCommands = numMegaSteeringCommands+1;
-            }
-            else
-            {
-                numMegaHardCommands = numMegaSteeringCommands;
-            }
+            float temp = (numMegaMediumCommands + numMegaHardCommands)/2f;
+            numMegaMediumCommands = Mathf.CeilToInt(temp);
+            numMegaHardCommands = Mathf.FloorToInt(temp);
         }
 
         if (numMegaMediumCommands > numMegaSteeringCommands)
         {
-            numMegaMediumCommands = numMegaSteeringCommands;
+            if (numMicrogames%numDifficultyControlEvents == 2)
+            {
+                numMegaMediumCommands = numMegaSteeringCommands+1;
+            }
+            else
+            {
+                numMegaMediumCommands = numMegaSteeringCommands;
+            }
         }
 
-        int numMegaEasyCommands = numMicrogames - numMegaHardCommands - numMegaMediumCommands;
+        if (numMegaHardCommands > numMegaSteeringCommands)
+        {
+            numMegaHardCommands = numMegaSteeringCommands;
+        }
+
+        int numMegaEasyCommands = numMicrogames - numMegaMediumCommands - numMegaHardCommands;
 
         // difficultyBlocks holds the indices where LevelUp happens: the first at the easy count,
         // the second after the easy and middle blocks.
@@ -1083,13 +1083,13 @@ public class ChallengeManager : MonoBehaviour
             difficultyBlocks[0] = numMegaEasyCommands;
             if (chosenDifficultyAmt == 2)
             {
-                difficultyBlocks[1] = numMegaEasyCommands+numMegaHardCommands;
+                difficultyBlocks[1] = numMegaEasyCommands+numMegaMediumCommands;
             }            
         }
 
-        for (int sparamter = 0; sparamter < numSpeedEvents; sparamter++)
+        for (int speedIndex = 0; speedIndex < numSpeedEvents; speedIndex++)
         {
-            speedEvents[sparamter] = numGamesPerBlock * (sparamter + 1);
+            speedEvents[speedIndex] = numGamesPerBlock * (speedIndex + 1);
         }
 
         // A speed up that lands on a level-up index is moved by -1, then -1 again, then in ±3
@@ -1098,20 +1098,20 @@ public class ChallengeManager : MonoBehaviour
         for (int sevent = 0; sevent < numSpeedEvents; sevent++)
         {
             int counter = 0;
-            int counter2 = -1;
+            int shiftDirection = -1;
             for (int dblocks = 0; dblocks < chosenDifficultyAmt; dblocks++)
             {
                 if (speedEvents[sevent] == difficultyBlocks[dblocks])
                 {
                     if (counter >= 2)
                     {
-                        counter2 = counter2 * -1;
-                        speedEvents[sevent] = speedEvents[sevent] + counter2 * 3;
+                        shiftDirection = shiftDirection * -1;
+                        speedEvents[sevent] = speedEvents[sevent] + shiftDirection * 3;
                         counter = 1;
                     }
                     else
                     {
-                        speedEvents[sevent] = speedEvents[sevent] + counter2;
+                        speedEvents[sevent] = speedEvents[sevent] + shiftDirection;
                         counter++;
                     }
                     dblocks = 0;
@@ -1163,20 +1163,20 @@ public class ChallengeManager : MonoBehaviour
         // decremented and the pick is retried.
         if (chosenDifficultyAmt > 1)
         {
-            for (int mhard = 0; mhard < numMegaMediumCommands; mhard++)
+            for (int mhard = 0; mhard < numMegaHardCommands; mhard++)
             {
-                int randIndex = UnityEngine.Random.Range(0, difficulty3BlerrList.Count);
-                if (!microgamesInSet.Contains(difficulty3BlerrList[randIndex]))
+                int randIndex = UnityEngine.Random.Range(0, difficulty3Pool.Count);
+                if (!microgamesInSet.Contains(difficulty3Pool[randIndex]))
                 {
-                    microgamesInSet.Add(difficulty3BlerrList[randIndex]);
+                    microgamesInSet.Add(difficulty3Pool[randIndex]);
                     microgamesInSet[microgamesInSet.Count - 1].NumberOfTimesIncludedInSet += 1;
-                    lastCopy = difficulty3BlerrList[randIndex];
+                    lastCopy = difficulty3Pool[randIndex];
                 }
-                else if (microgamesInSet.Count >= difficulty3BlerrList.Count && lastCopy != difficulty3BlerrList[randIndex])
+                else if (microgamesInSet.Count >= difficulty3Pool.Count && lastCopy != difficulty3Pool[randIndex])
                 {
-                    microgamesInSet.Add(difficulty3BlerrList[randIndex]);
+                    microgamesInSet.Add(difficulty3Pool[randIndex]);
                     microgamesInSet[microgamesInSet.Count - 1].NumberOfTimesIncludedInSet += 1;
-                    lastCopy = difficulty3BlerrList[randIndex];
+                    lastCopy = difficulty3Pool[randIndex];
                 }
                 else
                 {
@@ -1186,20 +1186,20 @@ public class ChallengeManager : MonoBehaviour
         }
         if (chosenDifficultyAmt > 0)
         {
-            for (int mmed = 0; mmed < numMegaHardCommands; mmed++)
+            for (int mmed = 0; mmed < numMegaMediumCommands; mmed++)
             {
-                int randIndex = UnityEngine.Random.Range(0, difficulty2BlerrList.Count);
-                if (!microgamesInSet.Contains(difficulty2BlerrList[randIndex]))
+                int randIndex = UnityEngine.Random.Range(0, difficulty2Pool.Count);
+                if (!microgamesInSet.Contains(difficulty2Pool[randIndex]))
                 {
-                    microgamesInSet.Add(difficulty2BlerrList[randIndex]);
+                    microgamesInSet.Add(difficulty2Pool[randIndex]);
                     microgamesInSet[microgamesInSet.Count - 1].NumberOfTimesIncludedInSet += 1;
-                    lastCopy = difficulty2BlerrList[randIndex];
+                    lastCopy = difficulty2Pool[randIndex];
                 }
-                else if (microgamesInSet.Count >= difficulty2BlerrList.Count && lastCopy != difficulty2BlerrList[randIndex])
+                else if (microgamesInSet.Count >= difficulty2Pool.Count && lastCopy != difficulty2Pool[randIndex])
                 {
-                    microgamesInSet.Add(difficulty2BlerrList[randIndex]);
+                    microgamesInSet.Add(difficulty2Pool[randIndex]);
                     microgamesInSet[microgamesInSet.Count - 1].NumberOfTimesIncludedInSet += 1;
-                    lastCopy = difficulty2BlerrList[randIndex];
+                    lastCopy = difficulty2Pool[randIndex];
                 }
                 else
                 {
@@ -1288,8 +1288,8 @@ public class ChallengeManager : MonoBehaviour
         }
 
         List<Microgame> allMicrogamesCopy = microgameDefinitions;
-        List<Microgame> difficulty2BlerrList = microgameDefinitions;
-        List<Microgame> difficulty3BlerrList = microgameDefinitions;
+        List<Microgame> difficulty2Pool = microgameDefinitions;
+        List<Microgame> difficulty3Pool = microgameDefinitions;
 
         // Parse the number of steering difficulty events. This will have been determined when the set was created.
         int numLevelEvents = 0;
@@ -1320,18 +1320,18 @@ public class ChallengeManager : MonoBehaviour
         {
             for (int mhard = 0; mhard < numSteeringEvents3; mhard++)
             {
-                int randIndex = UnityEngine.Random.Range(0, difficulty3BlerrList.Count);
-                if (!microgamesInSet.Contains(difficulty3BlerrList[randIndex]))
+                int randIndex = UnityEngine.Random.Range(0, difficulty3Pool.Count);
+                if (!microgamesInSet.Contains(difficulty3Pool[randIndex]))
                 {
-                    microgamesInSet.Add(difficulty3BlerrList[randIndex]);
+                    microgamesInSet.Add(difficulty3Pool[randIndex]);
                     microgamesInSet[microgamesInSet.Count - 1].NumberOfTimesIncludedInSet += 1;
-                    lastCopy = difficulty3BlerrList[randIndex];
+                    lastCopy = difficulty3Pool[randIndex];
                 }
-                else if (microgamesInSet.Count >= difficulty3BlerrList.Count && lastCopy != difficulty3BlerrList[randIndex])
+                else if (microgamesInSet.Count >= difficulty3Pool.Count && lastCopy != difficulty3Pool[randIndex])
                 {
-                    microgamesInSet.Add(difficulty3BlerrList[randIndex]);
+                    microgamesInSet.Add(difficulty3Pool[randIndex]);
                     microgamesInSet[microgamesInSet.Count - 1].NumberOfTimesIncludedInSet += 1;
-                    lastCopy = difficulty3BlerrList[randIndex];
+                    lastCopy = difficulty3Pool[randIndex];
                 }
                 else
                 {
@@ -1343,18 +1343,18 @@ public class ChallengeManager : MonoBehaviour
         {
             for (int mmed = 0; mmed < numSteeringEvents2; mmed++)
             {
-                int randIndex = UnityEngine.Random.Range(0, difficulty2BlerrList.Count);
-                if (!microgamesInSet.Contains(difficulty2BlerrList[randIndex]))
+                int randIndex = UnityEngine.Random.Range(0, difficulty2Pool.Count);
+                if (!microgamesInSet.Contains(difficulty2Pool[randIndex]))
                 {
-                    microgamesInSet.Add(difficulty2BlerrList[randIndex]);
+                    microgamesInSet.Add(difficulty2Pool[randIndex]);
                     microgamesInSet[microgamesInSet.Count - 1].NumberOfTimesIncludedInSet += 1;
-                    lastCopy = difficulty2BlerrList[randIndex];
+                    lastCopy = difficulty2Pool[randIndex];
                 }
-                else if (microgamesInSet.Count >= difficulty2BlerrList.Count && lastCopy != difficulty2BlerrList[randIndex])
+                else if (microgamesInSet.Count >= difficulty2Pool.Count && lastCopy != difficulty2Pool[randIndex])
                 {
-                    microgamesInSet.Add(difficulty2BlerrList[randIndex]);
+                    microgamesInSet.Add(difficulty2Pool[randIndex]);
                     microgamesInSet[microgamesInSet.Count - 1].NumberOfTimesIncludedInSet += 1;
-                    lastCopy = difficulty2BlerrList[randIndex];
+                    lastCopy = difficulty2Pool[randIndex];
                 }
                 else
                 {
@@ -1487,15 +1487,15 @@ public class ChallengeManager : MonoBehaviour
         int numGamesPerBlock = Mathf.CeilToInt(numMicrogames / (numSpeedEvents + 1));
 
         List<Microgame> allMicrogamesCopy = microgameDefinitions;
-        List<Microgame> difficulty2BlerrList = microgameDefinitions;
-        List<Microgame> difficulty3BlerrList = microgameDefinitions;
+        List<Microgame> difficulty2Pool = microgameDefinitions;
+        List<Microgame> difficulty3Pool = microgameDefinitions;
 
         int numDifficultyEvents = Mathf.FloorToInt((numMicrogames - 1) / 10);
-        if (difficulty2BlerrList.Count == 0)
+        if (difficulty2Pool.Count == 0)
         {
             numDifficultyEvents = 0;
         }
-        else if (difficulty3BlerrList.Count == 0 || difficulty2BlerrList.Count < 2)
+        else if (difficulty3Pool.Count == 0 || difficulty2Pool.Count < 2)
         {
             if (numDifficultyEvents == 2)
             {
@@ -1515,56 +1515,56 @@ public class ChallengeManager : MonoBehaviour
         int chosenDifficultyAmt = UnityEngine.Random.Range(randDifficultyAmt, numDifficultyEvents + 1);
 
         int numDifficultyControlEvents = 1;
-        if (chosenDifficultyAmt == 2 && difficulty3BlerrList.Count > 0)
+        if (chosenDifficultyAmt == 2 && difficulty3Pool.Count > 0)
         {
             numDifficultyControlEvents = 3;
         }
-        else if (chosenDifficultyAmt == 1 && difficulty2BlerrList.Count > 0)
+        else if (chosenDifficultyAmt == 1 && difficulty2Pool.Count > 0)
         {
             numDifficultyControlEvents = 2;
         }
 
         int numMegaSteeringCommands = Mathf.FloorToInt(numMicrogames / numDifficultyControlEvents);
 
-        int numMegaMediumCommands = Mathf.FloorToInt(difficulty3BlerrList.Count * 3 / 4);
+        int numMegaHardCommands = Mathf.FloorToInt(difficulty3Pool.Count * 3 / 4);
 
         if (numDifficultyControlEvents < 3)
-        {
-            numMegaMediumCommands = 0;
-        }
-
-        int numMegaHardCommands = Mathf.FloorToInt((difficulty2BlerrList.Count - numMegaMediumCommands) * 3 / 4);
-
-        if (numDifficultyControlEvents < 2)
         {
             numMegaHardCommands = 0;
         }
 
-        if (numMegaMediumCommands > numMegaHardCommands)
+        int numMegaMediumCommands = Mathf.FloorToInt((difficulty2Pool.Count - numMegaHardCommands) * 3 / 4);
+
+        if (numDifficultyControlEvents < 2)
         {
-            float temp = (numMegaHardCommands + numMegaMediumCommands) / 2f;
-            numMegaHardCommands = Mathf.CeilToInt(temp);
-            numMegaMediumCommands = Mathf.FloorToInt(temp);
+            numMegaMediumCommands = 0;
         }
 
-        if (numMegaHardCommands > numMegaSteeringCommands)
+        if (numMegaHardCommands > numMegaMediumCommands)
         {
-            if (numMicrogames % numDifficultyControlEvents == 2)
-            {
-                numMegaHardCommands = numMegaSteeringCommands + 1;
-            }
-            else
-            {
-                numMegaHardCommands = numMegaSteeringCommands;
-            }
+            float temp = (numMegaMediumCommands + numMegaHardCommands) / 2f;
+            numMegaMediumCommands = Mathf.CeilToInt(temp);
+            numMegaHardCommands = Mathf.FloorToInt(temp);
         }
 
         if (numMegaMediumCommands > numMegaSteeringCommands)
         {
-            numMegaMediumCommands = numMegaSteeringCommands;
+            if (numMicrogames % numDifficultyControlEvents == 2)
+            {
+                numMegaMediumCommands = numMegaSteeringCommands + 1;
+            }
+            else
+            {
+                numMegaMediumCommands = numMegaSteeringCommands;
+            }
         }
 
-        int numMegaEasyCommands = numMicrogames - numMegaHardCommands - numMegaMediumCommands;
+        if (numMegaHardCommands > numMegaSteeringCommands)
+        {
+            numMegaHardCommands = numMegaSteeringCommands;
+        }
+
+        int numMegaEasyCommands = numMicrogames - numMegaMediumCommands - numMegaHardCommands;
 
         int[] difficultyBlocks = new int[chosenDifficultyAmt];
         int[] speedEvents = new int[numSpeedEvents];
@@ -1574,32 +1574,32 @@ public class ChallengeManager : MonoBehaviour
             difficultyBlocks[0] = numMegaEasyCommands;
             if (chosenDifficultyAmt == 2)
             {
-                difficultyBlocks[1] = numMegaEasyCommands + numMegaHardCommands;
+                difficultyBlocks[1] = numMegaEasyCommands + numMegaMediumCommands;
             }
         }
 
-        for (int sparamter = 0; sparamter < numSpeedEvents; sparamter++)
+        for (int speedIndex = 0; speedIndex < numSpeedEvents; speedIndex++)
         {
-            speedEvents[sparamter] = numGamesPerBlock * (sparamter + 1);
+            speedEvents[speedIndex] = numGamesPerBlock * (speedIndex + 1);
         }
 
         for (int sevent = 0; sevent < numSpeedEvents; sevent++)
         {
             int counter = 0;
-            int counter2 = -1;
+            int shiftDirection = -1;
             for (int dblocks = 0; dblocks < chosenDifficultyAmt; dblocks++)
             {
                 if (speedEvents[sevent] == difficultyBlocks[dblocks])
                 {
                     if (counter >= 2)
                     {
-                        counter2 = counter2 * -1;
-                        speedEvents[sevent] = speedEvents[sevent] + counter2 * 3;
+                        shiftDirection = shiftDirection * -1;
+                        speedEvents[sevent] = speedEvents[sevent] + shiftDirection * 3;
                         counter = 1;
                     }
                     else
                     {
-                        speedEvents[sevent] = speedEvents[sevent] + counter2;
+                        speedEvents[sevent] = speedEvents[sevent] + shiftDirection;
                         counter++;
                     }
                     dblocks = 0;
@@ -1646,20 +1646,20 @@ public class ChallengeManager : MonoBehaviour
         Microgame lastCopy = null;
         if (chosenDifficultyAmt > 1)
         {
-            for (int mhard = 0; mhard < numMegaMediumCommands; mhard++)
+            for (int mhard = 0; mhard < numMegaHardCommands; mhard++)
             {
-                int randIndex = UnityEngine.Random.Range(0, difficulty3BlerrList.Count);
-                if (!microgamesInSet.Contains(difficulty3BlerrList[randIndex]))
+                int randIndex = UnityEngine.Random.Range(0, difficulty3Pool.Count);
+                if (!microgamesInSet.Contains(difficulty3Pool[randIndex]))
                 {
-                    microgamesInSet.Add(difficulty3BlerrList[randIndex]);
+                    microgamesInSet.Add(difficulty3Pool[randIndex]);
                     microgamesInSet[microgamesInSet.Count - 1].NumberOfTimesIncludedInSet += 1;
-                    lastCopy = difficulty3BlerrList[randIndex];
+                    lastCopy = difficulty3Pool[randIndex];
                 }
-                else if (microgamesInSet.Count >= difficulty3BlerrList.Count && lastCopy != difficulty3BlerrList[randIndex])
+                else if (microgamesInSet.Count >= difficulty3Pool.Count && lastCopy != difficulty3Pool[randIndex])
                 {
-                    microgamesInSet.Add(difficulty3BlerrList[randIndex]);
+                    microgamesInSet.Add(difficulty3Pool[randIndex]);
                     microgamesInSet[microgamesInSet.Count - 1].NumberOfTimesIncludedInSet += 1;
-                    lastCopy = difficulty3BlerrList[randIndex];
+                    lastCopy = difficulty3Pool[randIndex];
                 }
                 else
                 {
@@ -1669,20 +1669,20 @@ public class ChallengeManager : MonoBehaviour
         }
         if (chosenDifficultyAmt > 0)
         {
-            for (int mmed = 0; mmed < numMegaHardCommands; mmed++)
+            for (int mmed = 0; mmed < numMegaMediumCommands; mmed++)
             {
-                int randIndex = UnityEngine.Random.Range(0, difficulty2BlerrList.Count);
-                if (!microgamesInSet.Contains(difficulty2BlerrList[randIndex]))
+                int randIndex = UnityEngine.Random.Range(0, difficulty2Pool.Count);
+                if (!microgamesInSet.Contains(difficulty2Pool[randIndex]))
                 {
-                    microgamesInSet.Add(difficulty2BlerrList[randIndex]);
+                    microgamesInSet.Add(difficulty2Pool[randIndex]);
                     microgamesInSet[microgamesInSet.Count - 1].NumberOfTimesIncludedInSet += 1;
-                    lastCopy = difficulty2BlerrList[randIndex];
+                    lastCopy = difficulty2Pool[randIndex];
                 }
-                else if (microgamesInSet.Count >= difficulty2BlerrList.Count && lastCopy != difficulty2BlerrList[randIndex])
+                else if (microgamesInSet.Count >= difficulty2Pool.Count && lastCopy != difficulty2Pool[randIndex])
                 {
-                    microgamesInSet.Add(difficulty2BlerrList[randIndex]);
+                    microgamesInSet.Add(difficulty2Pool[randIndex]);
                     microgamesInSet[microgamesInSet.Count - 1].NumberOfTimesIncludedInSet += 1;
-                    lastCopy = difficulty2BlerrList[randIndex];
+                    lastCopy = difficulty2Pool[randIndex];
                 }
                 else
                 {
@@ -1755,8 +1755,8 @@ public class ChallengeManager : MonoBehaviour
         }
 
         List<Microgame> allMicrogamesCopy = microgameDefinitions;
-        List<Microgame> difficulty2BlerrList = microgameDefinitions;
-        List<Microgame> difficulty3BlerrList = microgameDefinitions;
+        List<Microgame> difficulty2Pool = microgameDefinitions;
+        List<Microgame> difficulty3Pool = microgameDefinitions;
 
         // Parse the number of steering difficulty events. This will have been determined when the set was created.
         int numLevelEvents = 0;
@@ -1784,18 +1784,18 @@ public class ChallengeManager : MonoBehaviour
         {
             for (int mhard = 0; mhard < numSteeringEvents3; mhard++)
             {
-                int randIndex = UnityEngine.Random.Range(0, difficulty3BlerrList.Count);
-                if (!microgamesInSet.Contains(difficulty3BlerrList[randIndex]))
+                int randIndex = UnityEngine.Random.Range(0, difficulty3Pool.Count);
+                if (!microgamesInSet.Contains(difficulty3Pool[randIndex]))
                 {
-                    microgamesInSet.Add(difficulty3BlerrList[randIndex]);
+                    microgamesInSet.Add(difficulty3Pool[randIndex]);
                     microgamesInSet[microgamesInSet.Count - 1].NumberOfTimesIncludedInSet += 1;
-                    lastCopy = difficulty3BlerrList[randIndex];
+                    lastCopy = difficulty3Pool[randIndex];
                 }
-                else if (microgamesInSet.Count >= difficulty3BlerrList.Count && lastCopy != difficulty3BlerrList[randIndex])
+                else if (microgamesInSet.Count >= difficulty3Pool.Count && lastCopy != difficulty3Pool[randIndex])
                 {
-                    microgamesInSet.Add(difficulty3BlerrList[randIndex]);
+                    microgamesInSet.Add(difficulty3Pool[randIndex]);
                     microgamesInSet[microgamesInSet.Count - 1].NumberOfTimesIncludedInSet += 1;
-                    lastCopy = difficulty3BlerrList[randIndex];
+                    lastCopy = difficulty3Pool[randIndex];
                 }
                 else
                 {
@@ -1807,18 +1807,18 @@ public class ChallengeManager : MonoBehaviour
         {
             for (int mmed = 0; mmed < numSteeringEvents2; mmed++)
             {
-                int randIndex = UnityEngine.Random.Range(0, difficulty2BlerrList.Count);
-                if (!microgamesInSet.Contains(difficulty2BlerrList[randIndex]))
+                int randIndex = UnityEngine.Random.Range(0, difficulty2Pool.Count);
+                if (!microgamesInSet.Contains(difficulty2Pool[randIndex]))
                 {
-                    microgamesInSet.Add(difficulty2BlerrList[randIndex]);
+                    microgamesInSet.Add(difficulty2Pool[randIndex]);
                     microgamesInSet[microgamesInSet.Count - 1].NumberOfTimesIncludedInSet += 1;
-                    lastCopy = difficulty2BlerrList[randIndex];
+                    lastCopy = difficulty2Pool[randIndex];
                 }
-                else if (microgamesInSet.Count >= difficulty2BlerrList.Count && lastCopy != difficulty2BlerrList[randIndex])
+                else if (microgamesInSet.Count >= difficulty2Pool.Count && lastCopy != difficulty2Pool[randIndex])
                 {
-                    microgamesInSet.Add(difficulty2BlerrList[randIndex]);
+                    microgamesInSet.Add(difficulty2Pool[randIndex]);
                     microgamesInSet[microgamesInSet.Count - 1].NumberOfTimesIncludedInSet += 1;
-                    lastCopy = difficulty2BlerrList[randIndex];
+                    lastCopy = difficulty2Pool[randIndex];
                 }
                 else
                 {

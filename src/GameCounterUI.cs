@@ -62,32 +62,32 @@ public class GameCounterUI : MonoBehaviour {
 		}
 		else if(gameCount < 100)
 		{
-			int cnt1 = gameCount % 10;
-			int cnt2 = gameCount / 10;
-			counterTextRight.text = values[cnt1];
-			counterTextMiddle.text = values[cnt2];
+			int onesDigit = gameCount % 10;
+			int tensDigit = gameCount / 10;
+			counterTextRight.text = values[onesDigit];
+			counterTextMiddle.text = values[tensDigit];
 		}
 		else if(gameCount < 1000)
 		{
-			int cnt1 = gameCount % 10;
-			int cnt2 = (gameCount / 10) % 10;
-			counterTextRight.text = values[cnt1];
-			counterTextMiddle.text = values[cnt2];
+			int onesDigit = gameCount % 10;
+			int tensDigit = (gameCount / 10) % 10;
+			counterTextRight.text = values[onesDigit];
+			counterTextMiddle.text = values[tensDigit];
 		}
 		
 		yield return null;
 	}
 	
 	/// <summary>
-	/// The value is shown, not checked: a negative num indexes values out of range, and 1000 or
+	/// The value is shown, not checked: a negative count indexes values out of range, and 1000 or
 	/// more leaves the old text.
 	/// </summary>
-	public void SetMaxGameCount(int num)
+	public void SetMaxGameCount(int count)
 	{
 		if(counterTextMiddleAnim == null || counterTextRightAnim == null) {
 			Init();
 		}
-		maxGameCount = num;
+		maxGameCount = count;
 		if(maxGameCount < 10)
 		{
 			maxGameCountRight.text = values[maxGameCount];
@@ -95,17 +95,17 @@ public class GameCounterUI : MonoBehaviour {
 		}
 		else if(maxGameCount < 100)
 		{
-			int cnt1 = maxGameCount % 10;
-			int cnt2 = maxGameCount / 10;
-			maxGameCountRight.text = values[cnt1];
-			maxGameCountMiddle.text = values[cnt2];
+			int onesDigit = maxGameCount % 10;
+			int tensDigit = maxGameCount / 10;
+			maxGameCountRight.text = values[onesDigit];
+			maxGameCountMiddle.text = values[tensDigit];
 		}
 		else if(maxGameCount < 1000)
 		{
-			int cnt1 = maxGameCount % 10;
-			int cnt2 = (maxGameCount / 10) % 10;
-			maxGameCountRight.text = values[cnt1];
-			maxGameCountMiddle.text = values[cnt2];
+			int onesDigit = maxGameCount % 10;
+			int tensDigit = (maxGameCount / 10) % 10;
+			maxGameCountRight.text = values[onesDigit];
+			maxGameCountMiddle.text = values[tensDigit];
 		}
 	}
 	
