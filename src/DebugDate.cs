@@ -11,7 +11,7 @@ public class DebugDate : MonoBehaviour
         // fires once until all fingers lift.
         if (Input.GetKeyDown(KeyCode.Alpha9) || Input.touchCount > 2 && !isTouching)
         {
-            Stuff();
+            LogBonusDates();
             isTouching = true;
         }
         if (Input.touchCount == 0)
@@ -20,7 +20,7 @@ public class DebugDate : MonoBehaviour
         }
     }
 
-    void Stuff()
+    void LogBonusDates()
     {
         Debug.Log("Reset bonus on: " + GameSave.Instance.Data.MegaChallengeSetSave.MegaBonusResetDateUTC);
         Debug.Log("Bonuses collected today: " + GameSave.Instance.Data.MegaChallengeSetSave.MegaBonusesCollectedToday);
