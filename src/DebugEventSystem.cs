@@ -16,8 +16,8 @@ public class DebugEventSystem : MonoBehaviour
 
         // The count includes this EventSystem, so more than one means another active one exists
         // and this object turns itself off.
-        EventSystem[] count = FindObjectsOfType<EventSystem>();
-        if (count.Length > 1)
+        EventSystem[] eventSystems = FindObjectsOfType<EventSystem>();
+        if (eventSystems.Length > 1)
         {
             eventSystem.gameObject.SetActive(false);
         }
