@@ -86,9 +86,9 @@ public class FacePictureUIButton : MonoBehaviour
     public void Fill(string imagePath)
     {
         // A null result leaves the current picture and fill state untouched.
-        byte[] pointer = SimplePhotoTaker.LoadPhoto(imagePath);
+        byte[] imageBytes = SimplePhotoTaker.LoadPhoto(imagePath);
 
-        if (pointer != null)
+        if (imageBytes != null)
         {
             if (faceImage.texture != null)
             {
@@ -100,7 +100,7 @@ public class FacePictureUIButton : MonoBehaviour
             // The 2x2 size is only a placeholder; LoadImage resizes the texture to the loaded
             // image.
             Texture2D t2D = new Texture2D(2, 2);
-            t2D.LoadImage(pointer);
+            t2D.LoadImage(imageBytes);
 
             faceImage.texture = t2D;
 
@@ -114,9 +114,9 @@ public class FacePictureUIButton : MonoBehaviour
     /// <param name="imagePath">The image path.</param>
     public void Init(string imagePath)
     {
-        byte[] pointer = SimplePhotoTaker.LoadPhoto(imagePath);
+        byte[] imageBytes = SimplePhotoTaker.LoadPhoto(imagePath);
 
-        if (pointer != null)
+        if (imageBytes != null)
         {
             if (faceImage.texture != null)
             {
@@ -124,7 +124,7 @@ public class FacePictureUIButton : MonoBehaviour
             }
 
             Texture2D t2D = new Texture2D(2, 2);
-            t2D.LoadImage(pointer);
+            t2D.LoadImage(imageBytes);
 
             faceImage.texture = t2D;
 
