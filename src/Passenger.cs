@@ -224,27 +224,27 @@ public class Passenger : MonoBehaviour
 			neutralFace = new Texture2D(2, 2);
 
 		// Happy
-		byte[] filePath = SimplePhotoTaker.LoadPhoto(filePathRoot +  "happy.jpg");
-		if (filePath != null) {
-			happyFace.LoadImage(filePath);
+		byte[] photoBytes = SimplePhotoTaker.LoadPhoto(filePathRoot +  "happy.jpg");
+		if (photoBytes != null) {
+			happyFace.LoadImage(photoBytes);
 			hasPlayerHappyFace = true;
 		} else {
 			hasPlayerHappyFace = false;
 		}
 		
 		// Sad
-		filePath = SimplePhotoTaker.LoadPhoto(filePathRoot + "sad.jpg");
-		if (filePath != null) {
-			sadFace.LoadImage (filePath);
+		photoBytes = SimplePhotoTaker.LoadPhoto(filePathRoot + "sad.jpg");
+		if (photoBytes != null) {
+			sadFace.LoadImage (photoBytes);
 			hasPlayerSadFace = true;
 		} else {
 			hasPlayerSadFace = false;
 		}
 
 		// Neutral
-		filePath = SimplePhotoTaker.LoadPhoto(filePathRoot +  "neutral.jpg");
-		if (filePath != null) {
-			neutralFace.LoadImage(filePath);
+		photoBytes = SimplePhotoTaker.LoadPhoto(filePathRoot +  "neutral.jpg");
+		if (photoBytes != null) {
+			neutralFace.LoadImage(photoBytes);
 			hasPlayerNeutralFace = true;
 		} else {
 			hasPlayerNeutralFace = false;
@@ -289,22 +289,22 @@ public class Passenger : MonoBehaviour
 
 		// Happy
 		if (expression == PassengerFaces.Happy) {
-			byte[] filePath = SimplePhotoTaker.LoadPhoto(filePathRoot +  "happy.jpg");
-			if (filePath != null) {
-				happyFace.LoadImage(filePath);
+			byte[] photoBytes = SimplePhotoTaker.LoadPhoto(filePathRoot +  "happy.jpg");
+			if (photoBytes != null) {
+				happyFace.LoadImage(photoBytes);
 				hasPlayerHappyFace = true;
 			}
 		} else if (expression == PassengerFaces.Sad) {
-			byte[] filePath = SimplePhotoTaker.LoadPhoto(filePathRoot +  "sad.jpg");
-			if (filePath != null) {
-				sadFace.LoadImage(filePath);
+			byte[] photoBytes = SimplePhotoTaker.LoadPhoto(filePathRoot +  "sad.jpg");
+			if (photoBytes != null) {
+				sadFace.LoadImage(photoBytes);
 				hasPlayerSadFace = true;
 			}
 		} else if (expression == PassengerFaces.Neutral) {
 			// Neutral
-			byte[] filePath = SimplePhotoTaker.LoadPhoto(filePathRoot +  "neutral.jpg");
-			if (filePath != null) {
-				neutralFace.LoadImage(filePath);
+			byte[] photoBytes = SimplePhotoTaker.LoadPhoto(filePathRoot +  "neutral.jpg");
+			if (photoBytes != null) {
+				neutralFace.LoadImage(photoBytes);
 				hasPlayerNeutralFace = true;
 			}
 		}
