@@ -56,7 +56,7 @@ public class LeaderboardManager : MonoBehaviour {
             return;
         }
         triedToLoginOnce = true;
-        Social.localUser.Authenticate(AuthentificationCallback);
+        Social.localUser.Authenticate(AuthenticationCallback);
     }
 
     private string LeaderboardID = "LEADERBOARD_ID_PLACEHOLDER";
@@ -64,7 +64,7 @@ public class LeaderboardManager : MonoBehaviour {
     /// Both return flags are cleared on success and on failure, so a pending request never carries
     /// over to a later login.
     /// </summary>
-    void AuthentificationCallback(bool wasSuccessful, string errorInfo) {
+    void AuthenticationCallback(bool wasSuccessful, string errorInfo) {
         if (wasSuccessful) {
             Debug.Log("Login Successful");
 
