@@ -46,9 +46,8 @@ public class LocalNotificationRegistration : MonoBehaviour
 	/// </summary> 
 	public void RegisterNotifications()
 	{
-		bool isNotificationSwtichOff = GameSave.Instance.Data.PlayerSave.NotificationOff;
         // The player's setting overrides scheduling completely.
-        if (isNotificationSwtichOff) return;
+        if (GameSave.Instance.Data.PlayerSave.NotificationOff) return;
 		/// check if titles array have any data and contents also have same 
 		if (titles.Length > 0 && contents.Length > 0)
 		{
