@@ -69,8 +69,8 @@ public class MegaChallengeSetData
 		
 		// The first reset is the start of tomorrow in UTC, so a new save counts bonuses for today
 		// from 0.
-		System.DateTime today = System.DateTime.Today.AddDays(1);
-		MegaBonusResetDateUTC = today.ToUniversalTime();
+		System.DateTime tomorrow = System.DateTime.Today.AddDays(1);
+		MegaBonusResetDateUTC = tomorrow.ToUniversalTime();
 	}
 
 	public void AddResult (bool wasSuccessful) {
