@@ -44,8 +44,8 @@ public class DebugSaveData : MonoBehaviour
 			// never ends.
 			while(unlockedGames.Count < numOfUnlockedGames)
 			{
-				int newMicrogame = UnityEngine.Random.Range(0, allMicrogames.Count);
-				Microgame micro = allMicrogames[newMicrogame];
+				int randomIndex = UnityEngine.Random.Range(0, allMicrogames.Count);
+				Microgame micro = allMicrogames[randomIndex];
 				if(!unlockedGames.Contains( micro ))
 				{
 					unlockedGames.Add(micro);
