@@ -32,13 +32,13 @@ public class AgeGateMenuUI : MonoBehaviour {
   void HandleOnButtonClickCondition() {
     //Empty Check
     if(inputAgeText.text != string.Empty) {
-      int number;
-      // A failed parse leaves number at 0, which the range check below rejects.
-      int.TryParse(inputAgeText.text, out number);
+      int age;
+      // A failed parse leaves age at 0, which the range check below rejects.
+      int.TryParse(inputAgeText.text, out age);
       //Old Age Check
-      if(number > 0 && number < ageLimit) {
+      if(age > 0 && age < ageLimit) {
         //Age record
-        GameSave.Instance.Data.PlayerSave.PlayerAge = number;
+        GameSave.Instance.Data.PlayerSave.PlayerAge = age;
         GameSave.Instance.Save();
         ageGateMenu.SetActive(false);
         if(OnMenuClosed != null) {
