@@ -22,7 +22,7 @@ public class DuplicateGameObjectInEditor : MonoBehaviour {
 		// It is cleared first so that the next Update does not copy again.
 		createDuplicates = false;
 		for (int i = 0; i < numOfCopies; i++) {
-			GameObject tempGameObject = Instantiate(toDuplicate) as GameObject;
+			GameObject tempGameObject = Instantiate(toDuplicate);
 			tempGameObject.name = toDuplicate.name + " Copy " + (i + 1);
 			tempGameObject.transform.parent = toDuplicate.transform.parent;
 			tempGameObject.transform.position = toDuplicate.transform.position;
