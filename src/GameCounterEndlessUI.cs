@@ -22,10 +22,7 @@ public class GameCounterEndlessUI : MonoBehaviour {
     string[] values = new string[10];
 
     void Start() {
-        // An Increment before Start has already run Init; a second one would wipe its count.
-        if(counterTextLeftAnim == null || counterTextMiddleAnim == null || counterTextRightAnim == null) {
-            Init();
-        }
+        InitIfNeeded();
     }
     
     public void Increment() {
@@ -37,9 +34,7 @@ public class GameCounterEndlessUI : MonoBehaviour {
     IEnumerator DoIncrement() {
         // Increment can run before Start (e.g. called the same frame the object activates), so
         // lazily fill the digit strings and animators here.
-        if(counterTextLeftAnim == null || counterTextMiddleAnim == null || counterTextRightAnim == null) {
-            Init();
-        }
+        InitIfNeeded();
 
         // Scale
         counterTextLeftAnim.Scale(Vector3.one * scaleAmount, 0.1f, 0f, LeanTweenType.linear);
@@ -106,6 +101,16 @@ public class GameCounterEndlessUI : MonoBehaviour {
     // ----------------------------------------------------------------
     //  private
     // ----------------------------------------------------------------
+    
+    /// <summary>
+    /// Runs Init once: an Increment may come before Start, and a second Init would wipe its count.
+    /// </summary>
+    private void InitIfNeeded()
+    {
+        if(counterTextLeftAnim == null || counterTextMiddleAnim == null || counterTextRightAnim == null) {
+            Init();
+        }
+    }
     
     private void Init()
     {

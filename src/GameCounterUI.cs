@@ -23,11 +23,7 @@ public class GameCounterUI : MonoBehaviour {
 	string[] values = new string[10];
 
 	void Start () {
-		// An Increment or SetMaxGameCount before Start has already run Init; a second one would
-		// wipe the count and maximum they set.
-		if(counterTextMiddleAnim == null || counterTextRightAnim == null) {
-			Init();
-		}
+		InitIfNeeded();
 	}
     
 	public void Increment() {
@@ -38,9 +34,7 @@ public class GameCounterUI : MonoBehaviour {
 	
 	IEnumerator DoIncrement() {
 		// Guards against Increment arriving before Start has run Init.
-		if(counterTextMiddleAnim == null || counterTextRightAnim == null) {
-			Init();
-		}
+		InitIfNeeded();
 		
 		// Scale
 		counterTextMiddleAnim.Scale(Vector3.one * scaleAmount, 0.1f, 0f, LeanTweenType.linear);
@@ -84,9 +78,7 @@ public class GameCounterUI : MonoBehaviour {
 	/// </summary>
 	public void SetMaxGameCount(int count)
 	{
-		if(counterTextMiddleAnim == null || counterTextRightAnim == null) {
-			Init();
-		}
+		InitIfNeeded();
 		maxGameCount = count;
 		if(maxGameCount < 10)
 		{
@@ -133,6 +125,17 @@ public class GameCounterUI : MonoBehaviour {
 	// ----------------------------------------------------------------
 	//  private
 	// ----------------------------------------------------------------
+	
+	/// <summary>
+	/// Runs Init once: an Increment or SetMaxGameCount may come before Start, and a second Init would
+	/// wipe the count and maximum they set.
+	/// </summary>
+	private void InitIfNeeded()
+	{
+		if(counterTextMiddleAnim == null || counterTextRightAnim == null) {
+			Init();
+		}
+	}
 	
 	private void Init()
 	{
